@@ -1,0 +1,39 @@
+/*
+ * Each frame mirrors SourceCopy's text into this object's Text, or into its TextMeshProUGUI when
+ * no Text is present. After a short delay it sets the source scrollbar to 1.
+ */
+using UnityEngine;
+using System.Collections;
+using UnityEngine.UI;
+using System.Collections.Generic;
+
+public class CopyText : MonoBehaviour {
+	public Text SourceCopy;
+	public Scrollbar SourceCopyScrollbar;
+	// Use this for initialization
+	void Start () {
+	}
+	// Update is called once per frame
+	void Update () {
+		if(GetComponent<Text>()){
+			if(GetComponent<Text>().text != SourceCopy.GetComponent<Text>().text){
+				GetComponent<Text>().text = SourceCopy.GetComponent<Text>().text;
+				StartCoroutine(SetUpscrollBar());
+				// Appending a space makes the texts differ on the next frame, so the copy and the
+				// scrollbar reset repeat every frame.
+				SourceCopy.GetComponent<Text>().text += " ";
+
+			}			
+		}
+		else{ if(GetComponent<TMPro.TextMeshProUGUI>().text != SourceCopy.GetComponent<Text>().text){
+				GetComponent<TMPro.TextMeshProUGUI>().text = SourceCopy.GetComponent<Text>().text;
+				StartCoroutine(SetUpscrollBar());
+				SourceCopy.GetComponent<Text>().text += " ";
+			}
+		}
+	}
+	public IEnumerator SetUpscrollBar(){
+		yield return new WaitForSeconds(0.01f);
+		SourceCopyScrollbar.value = 1;
+	}
+}

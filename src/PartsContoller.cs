@@ -1,0 +1,229 @@
+/*
+ * Switches whole groups of the anatomy model on and off: male and female holders, each with its
+ * internal parts, and external, internal and accessory groups. Awake copies inspector references
+ * into static fields so that other scripts, such as the centring code that re-parents
+ * MainHolderStatic, can reach them without a lookup. Start reads the gender mode from
+ * GenderController to choose the first layout. The Activate and DeActivate helpers are private and
+ * are reached through SendMessage.
+ */
+using UnityEngine;
+using ORG.Selection;
+
+public class PartsContoller : MonoBehaviour {
+
+    public GameObject MaleHolder;
+    public GameObject FemaleHolder;
+    public GameObject InternalMaleHolder;
+    public GameObject InternalFemaleHolder;
+    /// <summary>
+    /// Static gender flags set by DataShowController when the gender is switched.
+    /// </summary>
+    public static bool isMale;
+    public static bool isFemale;
+    public bool ReAdjust;
+    public static GameObject MainHolderStatic;
+    public static GameObject MainHolderStaticAnimation;
+    public GameObject MainHolderLocal;
+    public GameObject MainHolderAnimationLocal;
+    public GameObject ExternalParts;
+    public GameObject InternalParts;
+    public GameObject AccessoryParts;
+    public GameObject FocusGameObjectHolder;
+    public GameObject SecondaryGameObjectHolder;
+    public static PartsContoller MainStatic;
+    public static GameObject Left;
+    public static GameObject Right;
+    public static GameObject Both;
+    public GameObject LeftLocal;
+    public GameObject RightLocal;
+    public GameObject BothLocal;
+    public GameObject TransHolder;
+    public static Color OriginalColor = Color.white;
+
+    /// <summary>
+    /// Awake runs before any Start, so the statics are set before other scripts use them in Start.
+    /// </summary>
+    void Awake()
+    {
+        MainHolderStatic = MainHolderLocal;
+        MainHolderStaticAnimation = MainHolderAnimationLocal;
+        MainStatic = GetComponent<PartsContoller>();
+
+        Left = LeftLocal;
+        Right = RightLocal;
+        Both = BothLocal;
+    }
+    void Start () {
+
+        // Nothing is switched unless ModelController carries a GenderController; other gender
+        // modes leave the scene as authored.
+        if(GameObject.Find("ModelController").GetComponent<ORG.GenderController>())
+        {
+            switch (GameObject.Find("ModelController").GetComponent<ORG.GenderController>().setactiveGender)
+            {
+                case ORG.GenderController.GenderTypes.QuickBothMaleFemale:
+                    ModelSetup();
+                    break;
+                case ORG.GenderController.GenderTypes.FemaleInternalOnly:
+                    ActivateOrganOrBones();
+                    break;
+                case ORG.GenderController.GenderTypes.MaleInternalOnly:
+                    ActivateOrganOrBones();
+                    break;
+                default:
+                    break;
+            }
+        }
+    }
+	
+	void Update () {
+	
+	}
+
+    public void SetColor(GameObject Obj)
+    {
+    }
+
+    public void Blues()
+    {
+        if (SelectionItems.SelectedItems.Count > 0)
+        {
+            foreach(GameObject bodyobj in SelectionItems.SelectedItems)
+            {
+                foreach(Transform obj in bodyobj.GetComponentsInChildren<Transform>())
+                {
+                    if(obj.gameObject.transform.gameObject.tag == "GameBody")
+                    {
+                    }
+
+                }
+            }
+        }
+    }
+
+    public void Reds()
+    {
+        if (SelectionItems.SelectedItems.Count > 0)
+        {
+            foreach (GameObject bodyobj in SelectionItems.SelectedItems)
+            {
+                foreach (Transform obj in bodyobj.GetComponentsInChildren<Transform>())
+                {
+                    if (obj.gameObject.transform.gameObject.tag == "GameBody")
+                    {
+                    }
+                }
+            }
+        }
+    }
+
+    public void ModelSetup()
+    {
+        ActivateMale();
+        ActivateFemale();
+    }
+
+    /// <summary>
+    /// The messages reach the private ActivateExternal and ActivateAccessory of any script on the
+    /// main holder. The internal-only modes then show one gender's holders and hide the other's.
+    /// </summary>
+    public void ActivateOrganOrBones()
+    {
+        MainHolderStatic.SendMessage("ActivateExternal", SendMessageOptions.DontRequireReceiver);
+        MainHolderStatic.SendMessage("ActivateAccessory", SendMessageOptions.DontRequireReceiver);
+
+        if (ORG.GenderController.MainGenderController.setactiveGender == ORG.GenderController.GenderTypes.FemaleInternalOnly)
+        {
+            DeActivateMale();
+            ActivateFemale();
+        }
+        else if (ORG.GenderController.MainGenderController.setactiveGender == ORG.GenderController.GenderTypes.MaleInternalOnly)
+        {
+            ActivateMale();
+            DeActivateFemale();
+        }
+    }
+
+    /// <summary>
+    /// Every active Body-tagged object that lacks a Renderer gets one added.
+    /// </summary>
+    public void MagicSwitch()
+    {
+        GameObject[] List = GameObject.FindGameObjectsWithTag("Body");
+
+        foreach (GameObject LocalItem in List)
+        {
+            if(LocalItem.GetComponent<Renderer>())
+            {
+
+            }
+            else
+            {
+                LocalItem.AddComponent<Renderer>();
+            }
+            
+        }
+    }
+
+    void ActivateExternal()
+    {
+        ExternalParts.gameObject.SetActive(true);
+    }
+
+    void DeActivateExternal()
+    {
+        ExternalParts.gameObject.SetActive(false);
+    }
+
+    void ActivateInternal()
+    {
+        InternalParts.gameObject.SetActive(true);
+    }
+
+    void DeActivateInternal()
+    {
+        InternalParts.gameObject.SetActive(false);
+    }
+
+    void ActivateAccessory()
+    {
+        AccessoryParts.gameObject.SetActive(true);
+    }
+
+    void DeActivateAccessory()
+    {
+        AccessoryParts.gameObject.SetActive(false);
+    }
+
+    /// <summary>
+    /// Each gender switch covers both the outer holder and its internal holder together.
+    /// </summary>
+    void ActivateMale()
+    {
+        MaleHolder.gameObject.SetActive(true);
+        InternalMaleHolder.gameObject.SetActive(true);
+    }
+
+    void DeActivateMale()
+    {
+        MaleHolder.gameObject.SetActive(false);
+        InternalMaleHolder.gameObject.SetActive(false);
+    }
+
+    void ActivateFemale()
+    {
+        FemaleHolder.gameObject.SetActive(true);
+        InternalFemaleHolder.gameObject.SetActive(true);
+    }
+
+    void DeActivateFemale()
+    {
+        FemaleHolder.gameObject.SetActive(false);
+        InternalFemaleHolder.gameObject.SetActive(false);
+    }
+
+    void ModifyMaterialsToTransparent(Transform target)
+    {
+        MeshRenderer ObjT = target.GetComponent<MeshRenderer>();
+    }
+}

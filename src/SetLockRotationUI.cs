@@ -1,0 +1,22 @@
+/*
+ * Sets AppRoot.LockModelMovement while the pointer is over this UI element and clears it on exit,
+ * looking AppRoot up again on every event.
+ */
+using UnityEngine.EventSystems;
+using UnityEngine;
+using MELSAREL;
+
+public class SetLockRotationUI : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
+{
+    public void OnPointerEnter(PointerEventData eventData)
+    {
+        AppRoot ModelPosition = FindObjectOfType<AppRoot>();
+        ModelPosition.LockModelMovement = true;
+    }
+
+    public void OnPointerExit(PointerEventData eventData)
+    {
+        AppRoot ModelPosition = FindObjectOfType<AppRoot>();
+        ModelPosition.LockModelMovement = false;
+    }
+}
