@@ -1,0 +1,59 @@
+// Stand-in for Unity's SceneManager (no Unity here): the host registers each build scene as code that builds it.
+using System;
+using System.Collections.Generic;
+using UnityEngine.StandIn;
+
+namespace UnityEngine.SceneManagement
+{
+    public struct Scene
+    {
+        public int buildIndex { get; internal set; }
+        public string name { get; internal set; }
+        public bool isLoaded { get { return true; } }
+        public bool IsValid() { return buildIndex >= 0; }
+    }
+
+    public enum LoadSceneMode { Single = 0, Additive = 1 }
+
+    public static class SceneManager
+    {
+        static readonly List<(string name, Action build)> scenes = new List<(string, Action)>();
+        static Scene active = new Scene { buildIndex = -1, name = "" };
+
+        public static int sceneCountInBuildSettings { get { return scenes.Count; } }
+        public static event Action<Scene, LoadSceneMode> sceneLoaded;
+
+        // Host side: the build settings' scene list.
+        public static void Register(string name, Action build) { scenes.Add((name, build)); }
+        public static void ClearRegistered() { scenes.Clear(); active = new Scene { buildIndex = -1, name = "" }; }
+
+        public static Scene GetActiveScene() { return active; }
+
+        public static void LoadScene(int index) { LoadScene(index, LoadSceneMode.Single); }
+        public static void LoadScene(int index, LoadSceneMode mode)
+        {
+            if (Engine.InFrame) { Engine.AfterFrame(() => LoadScene(index, mode)); return; }
+            if (index < 0 || index >= scenes.Count)
+            {
+                Debug.LogError("Scene with build index: " + index + " couldn't be loaded because it has not been added to the build settings");
+                return;
+            }
+            if (mode == LoadSceneMode.Single) Engine.Clear(false);
+            active = new Scene { buildIndex = index, name = scenes[index].name };
+            Debug.Log("[LoadScene] " + index + " " + scenes[index].name);
+            Engine.BeginLoad();
+            try { scenes[index].build(); }
+            finally { Engine.EndLoad(); }
+            sceneLoaded?.Invoke(active, mode);
+        }
+        public static void LoadScene(string name) { LoadScene(name, LoadSceneMode.Single); }
+        public static void LoadScene(string name, LoadSceneMode mode)
+        {
+            int i = scenes.FindIndex(s => s.name == name);
+            if (i < 0) { Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings"); return; }
+            LoadScene(i, mode);
+        }
+        public static AsyncOperation LoadSceneAsync(int index) { LoadScene(index); return new AsyncOperation(); }
+        public static AsyncOperation LoadSceneAsync(string name) { LoadScene(name); return new AsyncOperation(); }
+    }
+}
