@@ -8,13 +8,16 @@ namespace UnityEngine
 {
     public class WWW : CustomYieldInstruction
     {
-        static readonly HttpClient client = new HttpClient();
         volatile bool done;
         byte[] data = new byte[0];
         string failure;
+        static int pending;
+        // How many downloads are under way (the host waits for them as a user would).
+        public static int Pending { get { return pending; } }
 
         public WWW(string url)
         {
+            System.Threading.Interlocked.Increment(ref pending);
             System.Threading.Tasks.Task.Run(async () =>
             {
                 try
@@ -23,6 +26,7 @@ namespace UnityEngine
                     if (uri.IsFile)
                         data = File.ReadAllBytes(uri.LocalPath);
                     else
+                        using (var client = new HttpClient())
                         using (var response = await client.GetAsync(uri))
                         {
                             data = await response.Content.ReadAsByteArrayAsync();
@@ -35,6 +39,7 @@ namespace UnityEngine
                     failure = e.Message;
                 }
                 done = true;
+                System.Threading.Interlocked.Decrement(ref pending);
             });
         }
 
