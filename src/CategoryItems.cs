@@ -262,9 +262,9 @@ public class CategoryItems
 	{
 		// Nothing happens if the target has no MaterialObjectController or nothing is selected.
 		// The first selected item is spared, and any other target gets UnsetSelection.
-		if(Target.GetComponent<MaterialObjectController>()&&ORG.Selection.SelectionItems.SelectedItems.Count>0)
+		if(Target.GetComponent<MaterialObjectController>()&&MELSAREL.Selection.SelectionItems.SelectedItems.Count>0)
 		{
-			if(Target != ORG.Selection.SelectionItems.SelectedItems [0])
+			if(Target != MELSAREL.Selection.SelectionItems.SelectedItems [0])
 			{
 				
 				Target.GetComponent<MaterialObjectController>().UnsetSelection();

@@ -1,6 +1,6 @@
 /*
  * Drives the anatomy viewer's selection panel and window handling. A mouse release that did not
- * rotate the model goes through SelectItem, which raycasts and hands a hit to the ORG selection
+ * rotate the model goes through SelectItem, which raycasts and hands a hit to the MELSAREL selection
  * system; SelectItemObj then fills the name, description, Latin name and ancestor breadcrumb from
  * the parallel arrays in DataHolderLocal. DisTextSetup builds the disease list, and the centre
  * methods re-pivot the model around a part before the camera recentres. Update runs every frame:
@@ -537,10 +537,10 @@ public class DataShowController : MonoBehaviour
     public void SelectItem()
     {
         isDeadArea = false;
-        // Only these four selection modes respond to clicks, and only while AddMode is Enable.
-        if (ORG.Selection.SelectionItems.SelectedMode == ORG.Selection.SelectionItems.SelectionModes.Multiple || ORG.Selection.SelectionItems.SelectedMode == ORG.Selection.SelectionItems.SelectionModes.Search || ORG.Selection.SelectionItems.SelectedMode == ORG.Selection.SelectionItems.SelectionModes.Animation || ORG.Selection.SelectionItems.SelectedMode == ORG.Selection.SelectionItems.SelectionModes.Single)
+        // Only these four selection modes respond to clicks, and only while AddMode is None.
+        if (MELSAREL.Selection.SelectionItems.SelectedMode == MELSAREL.Selection.SelectionItems.SelectionModes.Multiple || MELSAREL.Selection.SelectionItems.SelectedMode == MELSAREL.Selection.SelectionItems.SelectionModes.Search || MELSAREL.Selection.SelectionItems.SelectedMode == MELSAREL.Selection.SelectionItems.SelectionModes.Animation || MELSAREL.Selection.SelectionItems.SelectedMode == MELSAREL.Selection.SelectionItems.SelectionModes.Single)
         {
-            if (ORG.Selection.SelectionItems.AddMode == ORG.Selection.SelectionItems.AddModes.Enable)
+            if (MELSAREL.Selection.SelectionItems.AddMode == MELSAREL.Selection.SelectionItems.AddModes.None)
             {
 
                 Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
@@ -554,9 +554,9 @@ public class DataShowController : MonoBehaviour
                         DisSetupMain.SetActive(false);
                         // In Animation mode a hit only closes the disease panel and selects
                         // nothing.
-                        if (ORG.Selection.SelectionItems.SelectedMode != ORG.Selection.SelectionItems.SelectionModes.Animation)
+                        if (MELSAREL.Selection.SelectionItems.SelectedMode != MELSAREL.Selection.SelectionItems.SelectionModes.Animation)
                         {
-                            ORG.Selection.SelectionItems.SetSelectedItem(hitInfo.hitObject);
+                            MELSAREL.Selection.SelectionItems.SetSelectedItem(hitInfo.hitObject);
 
                             // The disease list is rebuilt only while the Btn_Dis toggle exists and
                             // is on.
@@ -587,7 +587,7 @@ public class DataShowController : MonoBehaviour
                         SelectedItem = null;
                         ItemInfoTextHolder.transform.parent.gameObject.SetActive(false);
                         ClearParentLines();
-                        ORG.Selection.SelectionItems.ClearAllItems();
+                        MELSAREL.Selection.SelectionItems.ClearAllItems();
                     }
 
 
@@ -684,18 +684,16 @@ public class DataShowController : MonoBehaviour
     }
 
     /// <summary>
-    /// Double-tap centring. A tap on the object that is already first in the ORG selection, less
+    /// Double-tap centring. A tap on the object that is already first in the MELSAREL selection, less
     /// than 0.7 seconds after the timer was reset, re-pivots the model onto it and restarts the
-    /// timer. The first tap ever starts the timer; a tap on a different object restarts it. A
-    /// repeat tap on the same object after 0.7 seconds matches no branch, so the timer keeps
-    /// running. Example: tap A at 0 s, A becomes the first selected item, tap A at 0.4 s; 0.4 &lt;
+    /// timer. The first tap ever starts the timer; any other tap restarts it. Example: tap A at 0 s, A becomes the first selected item, tap A at 0.4 s; 0.4 &lt;
     /// 0.7 centres on A.
     /// </summary>
     public void TapCenterItem(GameObject Selected)
     {
 
         
-        if (ORG.Selection.SelectionItems.SelectedItems.Count > 0 && ORG.Selection.SelectionItems.SelectedItems[0] == Selected && TimeToDoubleTap < 0.7f)
+        if (MELSAREL.Selection.SelectionItems.SelectedItems.Count > 0 && MELSAREL.Selection.SelectionItems.SelectedItems[0] == Selected && TimeToDoubleTap < 0.7f)
         {
 
             if (PartsContoller.MainHolderStatic.activeSelf)
@@ -731,7 +729,7 @@ public class DataShowController : MonoBehaviour
             isSelected = true;
             previousselected = Selected;
         }
-        else if (previousselected != Selected)
+        else
         {
             TimeToDoubleTap = 0;
             previousselected = Selected;
@@ -863,7 +861,7 @@ public class DataShowController : MonoBehaviour
 
     /// <summary>
     /// Resets the displayed selection and cached materials but, unlike the miss branch in
-    /// SelectItem, leaves the breadcrumb buttons and the ORG selection list as they are.
+    /// SelectItem, leaves the breadcrumb buttons and the MELSAREL selection list as they are.
     /// </summary>
     public void Clear()
     {
@@ -902,7 +900,7 @@ public class DataShowController : MonoBehaviour
     /// </summary>
     public void SelectItemObj(GameObject LocalObj)
     {
-        if (ORG.Selection.SelectionItems.SelectedMode == ORG.Selection.SelectionItems.SelectionModes.Multiple)
+        if (MELSAREL.Selection.SelectionItems.SelectedMode == MELSAREL.Selection.SelectionItems.SelectionModes.Multiple)
         {
 
             ClearParentLines();
@@ -933,7 +931,7 @@ public class DataShowController : MonoBehaviour
                 SelectedName.text = "NO DATA";
             }
 
-            if (ORG.Selection.SelectionItems.SelectedMode == ORG.Selection.SelectionItems.SelectionModes.Single)
+            if (MELSAREL.Selection.SelectionItems.SelectedMode == MELSAREL.Selection.SelectionItems.SelectionModes.Single)
             {
                 string Localy = string.Empty;
 
@@ -1045,11 +1043,10 @@ public class DataShowController : MonoBehaviour
             }
 
 
-            // The Latin name is looked up by matching the object name against display names, so it
-            // updates only when an object is named exactly as its display name.
-            if (System.Linq.Enumerable.Contains(DataHolderLocal.DataName, SelectedItem.name))
+            // The Latin name is looked up by model file name, like the name and description.
+            if (System.Linq.Enumerable.Contains(DataHolderLocal.DataMaxFileName, SelectedItem.name))
             {
-                int DescriptionFinder = Array.IndexOf(DataHolderLocal.DataName, SelectedItem.name);
+                int DescriptionFinder = Array.IndexOf(DataHolderLocal.DataMaxFileName, SelectedItem.name);
                 SelectedNameLatin.text = DataHolderLocal.DataLatin[DescriptionFinder];
             }
 
@@ -1062,7 +1059,7 @@ public class DataShowController : MonoBehaviour
     /// </summary>
     public void ParentCreateButtons()
     {
-        if (ORG.Selection.SelectionItems.SelectedMode == ORG.Selection.SelectionItems.SelectionModes.Single)
+        if (MELSAREL.Selection.SelectionItems.SelectedMode == MELSAREL.Selection.SelectionItems.SelectionModes.Single)
         {
             StartCoroutine("ButtonsCall");
         }
@@ -1103,7 +1100,7 @@ public class DataShowController : MonoBehaviour
 
         // The last button is the selected part and takes the single-selection header's text
         // colour.
-        ORG.SelectionUI.SelectionItemsUI sel = FindObjectOfType(typeof(ORG.SelectionUI.SelectionItemsUI)) as ORG.SelectionUI.SelectionItemsUI;
+        MELSAREL.SelectionUI.SelectionItemsUI sel = FindObjectOfType(typeof(MELSAREL.SelectionUI.SelectionItemsUI)) as MELSAREL.SelectionUI.SelectionItemsUI;
         ParentButtons[ParentButtons.Count - 1].transform.GetChild(0).gameObject.GetComponent<TextMeshProUGUI>().color = sel.HeaderSingle.GetComponent<TextMeshProUGUI>().color;
 
         if (ParentButtonsLines.Count >= 1)

@@ -52,40 +52,40 @@ public class HideAllChildren : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Looks at each visible shared child whose third character is M or F. If it belongs to the
-	/// gender that is not active, the child is hidden and every shared child with the matching
-	/// gender letter and the same key is shown.
+	/// Looks at each visible child whose third character is M or F. If it belongs to the gender
+	/// that is not active, the child is hidden and every child with the matching gender letter and
+	/// the same key is shown.
 	/// </summary>
 	public void MapSwitchGenderV()
 	{
-		for (int i = 0; i < ListChilds.Count; i++) {
-			if (ListChilds [i].activeSelf) {
-				if (ListChilds [i].name.Substring (2, 1) == "M" || ListChilds [i].name.Substring (2, 1) == "F") {
+		for (int i = 0; i < ListAll.Count; i++) {
+			if (ListAll [i].activeSelf) {
+				if (ListAll [i].name.Substring (2, 1) == "M" || ListAll [i].name.Substring (2, 1) == "F") {
 					// The fourth character is the key. For a child whose characters 2 and 3 are F
-					// and 3, the key is 3, and in male mode every shared child whose name contains
+					// and 3, the key is 3, and in male mode every child whose name contains
 					// M3 is shown.
-					string Sbstr = ListChilds [i].name.Substring (3, 1);
+					string Sbstr = ListAll [i].name.Substring (3, 1);
 					if (PartsContoller.isMale) {
-						if (ListChilds [i].name.Contains ("F" + Sbstr)) {
-							ListChilds [i].SetActive (false);
-							for (int t = 0; t < ListChilds.Count;t++)
+						if (ListAll [i].name.Contains ("F" + Sbstr)) {
+							ListAll [i].SetActive (false);
+							for (int t = 0; t < ListAll.Count;t++)
 							{
-								if(ListChilds[t].name.Contains("M" + Sbstr))
+								if(ListAll[t].name.Contains("M" + Sbstr))
 								{
-									ListChilds [t].SetActive (true);
+									ListAll [t].SetActive (true);
 								}
 							}
 						}
 					}
 
 					if (PartsContoller.isFemale) {
-						if (ListChilds [i].name.Contains ("M" + Sbstr)) {
-							ListChilds [i].SetActive (false);
-							for (int t = 0; t < ListChilds.Count;t++)
+						if (ListAll [i].name.Contains ("M" + Sbstr)) {
+							ListAll [i].SetActive (false);
+							for (int t = 0; t < ListAll.Count;t++)
 							{
-								if(ListChilds[t].name.Contains("F" + Sbstr))
+								if(ListAll[t].name.Contains("F" + Sbstr))
 								{
-									ListChilds [t].SetActive (true);
+									ListAll [t].SetActive (true);
 								}
 							}
 						}

@@ -35,7 +35,7 @@ public class HoverItemName : MonoBehaviour {
 				return;
 			}
 
-		if (ORG.Selection.SelectionItems.SelectedMode == ORG.Selection.SelectionItems.SelectionModes.Draw) {
+		if (MELSAREL.Selection.SelectionItems.SelectedMode == MELSAREL.Selection.SelectionItems.SelectionModes.Draw) {
 			UIHover.SetActive (false);
 			return;
 		}
@@ -52,7 +52,7 @@ public class HoverItemName : MonoBehaviour {
 
 				// In Isolate mode, a hit outside layer 9 leaves the tooltip, its text and
 				// Selecteditems unchanged.
-				if (ORG.Selection.SelectionItems.AddMode == ORG.Selection.SelectionItems.AddModes.Isolate && hit.hitObject.layer != 9) {
+				if (MELSAREL.Selection.SelectionItems.AddMode == MELSAREL.Selection.SelectionItems.AddModes.Isolate && hit.hitObject.layer != 9) {
 					
 					return;
 				}

@@ -7,7 +7,7 @@
  * sprite name saved in Awake, and recolour the label.
  */
 using UnityEngine;
-using ORG.SelectionUI;
+using MELSAREL.SelectionUI;
 using UnityEngine.UI;
 using DG.Tweening;
 using UnityEngine.Events;

@@ -4,7 +4,7 @@
  * LoadNote and SaveNote need Start to have run.
  */
 using UnityEngine;
-using ORG.SelectionUI;
+using MELSAREL.SelectionUI;
 using UnityEngine.UI;
 using TMPro;
 

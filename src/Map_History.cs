@@ -74,14 +74,16 @@ public class Map_History : MonoBehaviour {
         {
 
             // Example: a change stored as true, which is the state after the click, is undone by
-            // setting the toggle to false.
+            // setting the toggle to false. Its listener pushes that change too, so the undone entry
+            // is removed together with what was pushed above it.
+            int Last = ToggleItemsUniqueBackTlg.Count - 1;
             ToggleItemsUniqueBackTlg[ToggleItemsUniqueBackTlg.Count - 1].isOn = !ToggleItemsUniqueBackBool[ToggleItemsUniqueBackBool.Count - 1];
             Debug.Log(ToggleItemsUniqueBackTlg[ToggleItemsUniqueBackTlg.Count - 1].isOn);
             Debug.Log(ToggleItemsUniqueBackTlg[ToggleItemsUniqueBackTlg.Count - 1]);
             Debug.Log(ToggleItemsUniqueBackBool[ToggleItemsUniqueBackBool.Count - 1]);
 
-            ToggleItemsUniqueBackTlg.RemoveAt(ToggleItemsUniqueBackTlg.Count - 1);
-            ToggleItemsUniqueBackBool.RemoveAt(ToggleItemsUniqueBackBool.Count - 1);
+            ToggleItemsUniqueBackTlg.RemoveRange(Last, ToggleItemsUniqueBackTlg.Count - Last);
+            ToggleItemsUniqueBackBool.RemoveRange(Last, ToggleItemsUniqueBackBool.Count - Last);
 
         }
        

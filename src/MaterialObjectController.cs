@@ -103,7 +103,7 @@ public class MaterialObjectController : MonoBehaviour
     {
     }
     /// <summary>
-    /// When selected, repaints every slot in the current mode's selection color: None gives the
+    /// When selected, repaints every slot in the current mode's selection color: Single gives the
     /// single color, Multiple the multi color and any other mode white. When not selected, it
     /// restores the recorded colors.
     /// </summary>
@@ -114,7 +114,7 @@ public class MaterialObjectController : MonoBehaviour
             Color col = Color.white;
             for (int i = 0; i < this.GetComponent<Renderer>().materials.Length; i++)
             {
-                if (MELSAREL.Selection.SelectionItems.SelectedMode == MELSAREL.Selection.SelectionItems.SelectionModes.None)
+                if (MELSAREL.Selection.SelectionItems.SelectedMode == MELSAREL.Selection.SelectionItems.SelectionModes.Single)
                 {
                     col = GenSettings.SingleSelectionColor;
                 }
@@ -141,7 +141,7 @@ public class MaterialObjectController : MonoBehaviour
     /// Does nothing if the object is already selected. Otherwise it marks the object selected and
     /// colors each slot. A slot with alpha below 1, as after SetFade, gets the mode's selection
     /// color at alpha 0.3 so it stays see-through, and an opaque slot gets the full selection
-    /// color. Modes other than None and Multiple leave col unchanged, which is white on the first
+    /// color. Modes other than Single and Multiple leave col unchanged, which is white on the first
     /// slot.
     /// </summary>
     public void SetSelectionColor()
@@ -155,7 +155,7 @@ public class MaterialObjectController : MonoBehaviour
                 if (this.GetComponent<Renderer>().materials[i].color.a < 1)
                 {
 
-                    if (MELSAREL.Selection.SelectionItems.SelectedMode == MELSAREL.Selection.SelectionItems.SelectionModes.None)
+                    if (MELSAREL.Selection.SelectionItems.SelectedMode == MELSAREL.Selection.SelectionItems.SelectionModes.Single)
                     {
                         col = new Color(GenSettings.SingleSelectionColor.r, GenSettings.SingleSelectionColor.g, GenSettings.SingleSelectionColor.b, 0.3f);
                     }
@@ -167,7 +167,7 @@ public class MaterialObjectController : MonoBehaviour
                 else
                 {
                     {
-                        if (MELSAREL.Selection.SelectionItems.SelectedMode == MELSAREL.Selection.SelectionItems.SelectionModes.None)
+                        if (MELSAREL.Selection.SelectionItems.SelectedMode == MELSAREL.Selection.SelectionItems.SelectionModes.Single)
                         {
                             col = GenSettings.SingleSelectionColor;
                         }

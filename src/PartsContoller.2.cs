@@ -13,11 +13,12 @@ using UnityEngine.SceneManagement;
 using System.Collections.Generic;
 using UnityEngine.UI;
 
-public class PartsContoller : MonoBehaviour
+public partial class PartsContoller : MonoBehaviour
 {
     /// <summary>
-    /// These flags are set as a pair by SetupGenderMale and SetupGenderFemale, so after Awake
-    /// exactly one of them is true. CategoryItems reads them directly.
+    /// These flags are set as a pair by SetupGenderMale and SetupGenderFemale, and by
+    /// DataShowController when the gender is switched, so after Awake exactly one of them is true.
+    /// CategoryItems reads them directly.
     /// </summary>
     public static bool isMale;
     public static bool isFemale;
@@ -78,12 +79,20 @@ public class PartsContoller : MonoBehaviour
 
 
     /// <summary>
+    /// Awake runs before any Start, so the statics are set before other scripts use them in Start.
     /// SetPublicSkinnedSRCObjectController runs first and uses MainHolderAnimation, so that field
     /// must be assigned. UIsettings must be assigned too.
     /// </summary>
     void Awake()
     {
-        
+        MainHolderStatic = MainHolderLocal;
+        MainHolderStaticAnimation = MainHolderAnimationLocal;
+        MainStatic = GetComponent<PartsContoller>();
+
+        Left = LeftLocal;
+        Right = RightLocal;
+        Both = BothLocal;
+
         SetPublicSkinnedSRCObjectController();
 
         DotColorOn = UIsettings.DotColorSelected;
@@ -681,9 +690,9 @@ public class PartsContoller : MonoBehaviour
 
         // Same rule as in CategoryItems: nothing happens without a MaterialObjectController or an
         // active selection, and the first selected item is never unset.
-        if(Target.GetComponent<MaterialObjectController>()&&ORG.Selection.SelectionItems.SelectedItems.Count>0)
+        if(Target.GetComponent<MaterialObjectController>()&&MELSAREL.Selection.SelectionItems.SelectedItems.Count>0)
         {
-            if(Target != ORG.Selection.SelectionItems.SelectedItems [0])
+            if(Target != MELSAREL.Selection.SelectionItems.SelectedItems [0])
             {
                 
                 Target.GetComponent<MaterialObjectController>().UnsetSelection();

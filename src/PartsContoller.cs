@@ -7,22 +7,15 @@
  * are reached through SendMessage.
  */
 using UnityEngine;
-using ORG.Selection;
+using MELSAREL.Selection;
 
-public class PartsContoller : MonoBehaviour {
+public partial class PartsContoller : MonoBehaviour {
 
     public GameObject MaleHolder;
     public GameObject FemaleHolder;
     public GameObject InternalMaleHolder;
     public GameObject InternalFemaleHolder;
-    /// <summary>
-    /// Static gender flags set by DataShowController when the gender is switched.
-    /// </summary>
-    public static bool isMale;
-    public static bool isFemale;
     public bool ReAdjust;
-    public static GameObject MainHolderStatic;
-    public static GameObject MainHolderStaticAnimation;
     public GameObject MainHolderLocal;
     public GameObject MainHolderAnimationLocal;
     public GameObject ExternalParts;
@@ -40,19 +33,6 @@ public class PartsContoller : MonoBehaviour {
     public GameObject TransHolder;
     public static Color OriginalColor = Color.white;
 
-    /// <summary>
-    /// Awake runs before any Start, so the statics are set before other scripts use them in Start.
-    /// </summary>
-    void Awake()
-    {
-        MainHolderStatic = MainHolderLocal;
-        MainHolderStaticAnimation = MainHolderAnimationLocal;
-        MainStatic = GetComponent<PartsContoller>();
-
-        Left = LeftLocal;
-        Right = RightLocal;
-        Both = BothLocal;
-    }
     void Start () {
 
         // Nothing is switched unless ModelController carries a GenderController; other gender
@@ -75,10 +55,6 @@ public class PartsContoller : MonoBehaviour {
             }
         }
     }
-	
-	void Update () {
-	
-	}
 
     public void SetColor(GameObject Obj)
     {

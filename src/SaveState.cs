@@ -239,7 +239,7 @@ public class SaveState : MonoBehaviour {
 		// After any load this flag is set back to true, so a later call that doesn't go through
 		// LoadPreconSystem reads the export folder.
 		LoadFromExport = true;
-		ORG.Selection.SelectionItems.SelectedMode=ORG.Selection.SelectionItems.SelectionModes.Single ;
+		MELSAREL.Selection.SelectionItems.SelectedMode=MELSAREL.Selection.SelectionItems.SelectionModes.Single ;
 		// Clearing the favourite name stops it from taking priority on the next load.
 		FavoriteNameLoad = string.Empty;
 		Debug.Log ("Load Precon");

@@ -307,7 +307,7 @@ public class SearchController : MonoBehaviour
     public void OpenSearch()
     {
 
-		ORG.Selection.SelectionItems.SetSelectionEnum("Search");
+		MELSAREL.Selection.SelectionItems.SetSelectionEnum("Search");
         SearchIsOn = true;
         EnableButtonExit.SetActive(true); 
         CreateSearch ();

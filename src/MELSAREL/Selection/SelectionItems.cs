@@ -90,7 +90,7 @@ namespace MELSAREL.Selection
 
         public void SetAddedMode(string Mode)
         {
-            SetSelectionEnum(Mode);
+            SetAddEnum(Mode);
         }
 
         /// <summary>

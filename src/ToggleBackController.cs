@@ -1,0 +1,16 @@
+/*
+ * Colours a toggle's background by its state: the selected icon colour of the UISettings asset
+ * when on, the deselected one when off. Called after a script sets isOn.
+ */
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ToggleBackController : MonoBehaviour
+{
+    public void CheckColor()
+    {
+        UISettings_SO UIsettings = Resources.Load<UISettings_SO>("ScriptableObjects/UISettings");
+        Toggle Tog = GetComponent<Toggle>();
+        Tog.targetGraphic.color = Tog.isOn ? UIsettings.IconsColorSelected : UIsettings.IconsColorDeselected;
+    }
+}
