@@ -27,15 +27,13 @@ namespace Player
         }
         public static InputField Field(string name, Transform parent)
         {
-            var f = Add<InputField>(name, parent);
-            f.textComponent = Text("Text", f.transform);
-            return f;
+            return Add<InputField>(name, parent);
         }
         // A button whose onClick calls the method on the target, as wired in the inspector.
         public static Button Button(string name, Transform parent, Object target = null, string method = null, object argument = null)
         {
             var b = Add<Button>(name, parent);
-            b.targetGraphic = b.gameObject.AddComponent<Image>();
+            b.gameObject.AddComponent<Image>();
             if (target != null)
             {
                 if (argument == null) b.onClick.AddPersistentListener(target, method);
@@ -46,7 +44,6 @@ namespace Player
         public static Toggle Toggle(string name, Transform parent, bool isOn = false, Object target = null, string method = null)
         {
             var t = Add<Toggle>(name, parent);
-            t.graphic = Add<Image>("Checkmark", t.transform);
             t.isOn = isOn;
             if (target != null) t.onValueChanged.AddPersistentListener(target, method);
             return t;
