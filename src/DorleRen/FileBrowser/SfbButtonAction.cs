@@ -1,0 +1,10 @@
+/*
+ * What a file browser button does when clicked.
+ */
+namespace DorleRen.FileBrowser
+{
+    public enum SfbButtonAction
+    {
+        Close
+    }
+}
