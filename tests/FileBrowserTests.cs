@@ -16,7 +16,6 @@ public class FileBrowserTests : SceneTest
         window = new GameObject("Window", typeof(RectTransform), typeof(Canvas));
         sfb = window.AddComponent<SfbWindow>();
     }
-    public override void Dispose() { if (Engine.Loading) Engine.EndLoad(); base.Dispose(); }
 
     GameObject Child(string name)
     {

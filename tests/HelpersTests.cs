@@ -10,7 +10,6 @@ using Xunit;
 public class HelpersTests : SceneTest
 {
     public HelpersTests() { Engine.BeginLoad(); }
-    public override void Dispose() { if (Engine.Loading) Engine.EndLoad(); base.Dispose(); }
 
     static T Add<T>(string name, Transform parent = null) where T : Component
     {

@@ -7,7 +7,6 @@ using Xunit;
 public class UiAssetTests : SceneTest
 {
     public UiAssetTests() { Engine.BeginLoad(); }
-    public override void Dispose() { if (Engine.Loading) Engine.EndLoad(); base.Dispose(); }
 
     static T Add<T>(string name, Transform parent = null) where T : Component
     {

@@ -158,7 +158,7 @@ namespace UnityEngine.StandIn
             foreach (var go in AllGameObjects().Where(g => g.transform.parent == null && (all || !g.dontDestroy)).ToList())
                 DestroyNow(go);
             objects.RemoveAll(g => g.destroyed);
-            if (all) { coroutines.Clear(); invokes.Clear(); pendingDestroy.Clear(); }
+            if (all) { coroutines.Clear(); invokes.Clear(); pendingDestroy.Clear(); Loading = false; }
         }
 
         // ---- coroutines
