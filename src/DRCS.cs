@@ -333,14 +333,14 @@ public class DRCS : MonoBehaviour
         }
 
         // A cached entry matches on DRCRay.Equals, the exact float distance and the
-        // ignoreColliders flag. On a match, the Physics.Raycast and all mesh tests below are
+        // ignoreColliders flag, and only entries stored by ungrouped queries. On a match, the Physics.Raycast and all mesh tests below are
         // skipped, and the stored array itself is assigned to hitInfos. All callers that repeat
         // the ray within the frame therefore share one array object.
         if (instance.cachingRays && cachedRaysSD.Count > 0)
         {
             foreach (CachedObjects ch in cachedRaysSD)
             {
-                if (ch.ray.Equals(ray) && distance == ch.distance && ignoreColliders == ch.ignoreColliders)
+                if (ch.ray.Equals(ray) && distance == ch.distance && ignoreColliders == ch.ignoreColliders && ch.groupdIDs == null)
                 {
                     if (ch.hitInfos == null)
                     {
@@ -451,7 +451,7 @@ public class DRCS : MonoBehaviour
                     }
                 }
                 // Waiting for the result
-                WaitHandle.WaitAll(resetEvents);
+                if (objectsCount > 0) WaitHandle.WaitAll(resetEvents);
             }
             else
             {
@@ -786,7 +786,7 @@ public class DRCS : MonoBehaviour
                 // Matches only when the stored group list holds the same entries in the same
                 // order, compared with SequenceEqual. The same groups in a different order produce
                 // a separate entry.
-                if (ch.ray.Equals(ray) && ch.distance == distance && ch.ignoreColliders == ignoreColliders && ch.groupdIDs.SequenceEqual(groupsIDs))
+                if (ch.ray.Equals(ray) && ch.distance == distance && ch.ignoreColliders == ignoreColliders && ch.groupdIDs != null && ch.groupdIDs.SequenceEqual(groupsIDs))
                 {
                     if (ch.hitInfos == null)
                     {
@@ -876,7 +876,7 @@ public class DRCS : MonoBehaviour
                     }
                 }
                 // Waiting for the result
-                WaitHandle.WaitAll(resetEvents);
+                if (objectsCount > 0) WaitHandle.WaitAll(resetEvents);
             }
             else
             {
@@ -1223,7 +1223,7 @@ public class DRCS : MonoBehaviour
                     }
                 }
                 // Waiting for the result
-                WaitHandle.WaitAll(resetEvents);
+                if (objectsCount > 0) WaitHandle.WaitAll(resetEvents);
             }
             else
             {
@@ -1335,10 +1335,10 @@ public class DRCS : MonoBehaviour
 
                     // A new DRCHitInfo per object, so every collected entry is a distinct object.
                     // PostProcessSCMT fills it and reports whether the object was hit.
-                    DRCHitInfo hitInfo = new DRCHitInfo();
-                    if (DRCSObjects[i].PostProcessSCMT(ref hitInfo))
+                    DRCHitInfo info = new DRCHitInfo();
+                    if (DRCSObjects[i].PostProcessSCMT(ref info))
                     {
-                        collectedInfo.Add(hitInfo);
+                        collectedInfo.Add(info);
                     }
                 }
                 catch (System.Exception e)
@@ -1358,10 +1358,10 @@ public class DRCS : MonoBehaviour
                 {
                     if (DRCSObjects[i].gameObject.activeInHierarchy && DRCSObjects[i].rootTransform.gameObject.activeInHierarchy)
                     {
-                        DRCHitInfo hitInfo = new DRCHitInfo();
-                        if (DRCSObjects[i].SphereCast(radius, oldPosition, currentPosition, ref hitInfo))
+                        DRCHitInfo info = new DRCHitInfo();
+                        if (DRCSObjects[i].SphereCast(radius, oldPosition, currentPosition, ref info))
                         {
-                            collectedInfo.Add(hitInfo);
+                            collectedInfo.Add(info);
                         }
                     }
                 }
@@ -1409,9 +1409,10 @@ public class DRCS : MonoBehaviour
             {
                 try
                 {
-                    // Objects outside the groups skip PreProcessSCMT.
+                    // Objects outside the groups skip PreProcessSCMT and are switched off.
                     if (!groupIDs.Contains(DRCSObjects[i].DRCGroupID))
                     {
+                        DRCSObjects[i].ToProcess = false;
                         continue;
                     }
 
@@ -1464,7 +1465,7 @@ public class DRCS : MonoBehaviour
                     }
                 }
                 // Waiting for the result
-                WaitHandle.WaitAll(resetEvents);
+                if (objectsCount > 0) WaitHandle.WaitAll(resetEvents);
             }
             else
             {
@@ -1571,10 +1572,10 @@ public class DRCS : MonoBehaviour
                     if (!DRCSObjects[i].ToProcess)
                         continue;
 
-                    DRCHitInfo hitInfo = new DRCHitInfo();
-                    if (DRCSObjects[i].PostProcessSCMT(ref hitInfo))
+                    DRCHitInfo info = new DRCHitInfo();
+                    if (DRCSObjects[i].PostProcessSCMT(ref info))
                     {
-                        collectedInfo.Add(hitInfo);
+                        collectedInfo.Add(info);
                     }
                 }
                 catch (System.Exception e)
@@ -1597,10 +1598,10 @@ public class DRCS : MonoBehaviour
                         continue;
                     }
 
-                    DRCHitInfo hitInfo = new DRCHitInfo();
-                    if (DRCSObjects[i].SphereCast(radius, oldPosition, currentPosition, ref hitInfo))
+                    DRCHitInfo info = new DRCHitInfo();
+                    if (DRCSObjects[i].SphereCast(radius, oldPosition, currentPosition, ref info))
                     {
-                        collectedInfo.Add(hitInfo);
+                        collectedInfo.Add(info);
                     }
                 }
                 catch (System.Exception e)

@@ -2,7 +2,7 @@
  * Fires a hit-scan weapon from the main camera, switchable between a sniper and a shotgun. Update
  * checks the fire key against a per-weapon cooldown, plays that weapon's sound and calls
  * RaycastFire or ShotgunFire. Those methods cast through DRCS and spawn a blood or surface
- * particle effect at the hit point, chosen by the type of object hit. Hits of type Regular are
+ * particle effect at the hit point, chosen by the type of object hit. Hits of type SkinnedMesh are
  * also sent the damage message, and the swap key toggles between the two weapons.
  */
 using UnityEngine;
@@ -140,7 +140,7 @@ public class SimpleWeapon : MonoBehaviour
 
     /// <summary>
     /// Casts once along the main camera ray without passing walls, then picks the effect by hit
-    /// type in this order. Regular gets blood and the damage message; RigidMesh gets a logged name
+    /// type in this order. SkinnedMesh gets blood and the damage message; RigidMesh gets a logged name
     /// and the surface effect; any other object with a MeshRenderer gets the same; only after that
     /// does a Collider hit get the surface effect.
     /// </summary>
@@ -152,7 +152,7 @@ public class SimpleWeapon : MonoBehaviour
         {
             if (hitOut.hitObject != null)
             {
-                if (hitOut.hitObjectType == ObjectType.Regular)
+                if (hitOut.hitObjectType == ObjectType.SkinnedMesh)
                 {
                     if (bloodPS)
                     {
@@ -202,7 +202,7 @@ public class SimpleWeapon : MonoBehaviour
     }
 
     /// <summary>
-    /// Casts shotgunRays spread rays and handles each hit through the Regular, RigidMesh and
+    /// Casts shotgunRays spread rays and handles each hit through the SkinnedMesh, RigidMesh and
     /// Collider branches; a hit of any other type gets no effect.
     /// </summary>
     void ShotgunFire ()
@@ -215,7 +215,7 @@ public class SimpleWeapon : MonoBehaviour
             hitOut.Clear ();
             if(DRCS.RayCast (ShotGunRay (), shootingDistance, ref hitOut, false))
             {
-                if (hitOut.hitObjectType == ObjectType.Regular)
+                if (hitOut.hitObjectType == ObjectType.SkinnedMesh)
                 {
                     if (bloodPS)
                     {

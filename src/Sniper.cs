@@ -455,7 +455,7 @@ public class Sniper : MonoBehaviour
 
                 // Shows the real seconds spent on the query and on all the hit handling above.
                 if (dbgTime)
-                    dbgTime.GetComponent<Text>().text = "No hit:" + (Time.realtimeSinceStartup - time).ToString();
+                    dbgTime.GetComponent<Text>().text = (Time.realtimeSinceStartup - time).ToString();
                 break;
 
             case FireType.RayCastAll:
