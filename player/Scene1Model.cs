@@ -66,6 +66,7 @@ namespace Player
             foreach (var c in parts.AllCategories)
             {
                 var t = Ui.Toggle(c.name.Substring(0, 2), map.transform);
+                t.gameObject.AddComponent<Image>();
                 var mt = t.gameObject.AddComponent<MapToggleButton>();
                 mt.ParentObj = c;
                 mt.ObjToFind = "1";

@@ -10,7 +10,6 @@ public class ToggleBackController : MonoBehaviour
     public void CheckColor()
     {
         UISettings_SO UIsettings = Resources.Load<UISettings_SO>("ScriptableObjects/UISettings");
-        Toggle Tog = GetComponent<Toggle>();
-        Tog.targetGraphic.color = Tog.isOn ? UIsettings.IconsColorSelected : UIsettings.IconsColorDeselected;
+        GetComponent<Image>().color = GetComponent<Toggle>().isOn ? UIsettings.IconsColorSelected : UIsettings.IconsColorDeselected;
     }
 }

@@ -4,7 +4,7 @@ using System;
 
 namespace UnityEngine
 {
-    public struct LayerMask
+    public partial struct LayerMask
     {
         public int value;
         public static implicit operator int(LayerMask mask) { return mask.value; }
