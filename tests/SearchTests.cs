@@ -1,0 +1,55 @@
+using System.Linq;
+using Player;
+using UnityEngine;
+using UnityEngine.StandIn;
+using UnityEngine.UI;
+using Xunit;
+
+// Search in scene 1: typed text lists the parts of the current sex; a row hides, shows and focuses its part.
+public class SearchTests : SceneTest
+{
+    static void Search(string text) { Pointer.Type(Find("SearchField"), text); Host.Frames(1); }
+    static string[] Rows() { return Find("SearchHolder").GetComponentsInChildren<Text>().Select(t => t.text).ToArray(); }
+
+    [Fact]
+    public void TypingListsPartsOfTheCurrentSexWithTheCount()
+    {
+        Load(1);
+        Search("sk");
+        Assert.Empty(Rows());
+        Search("SKI");
+        Assert.Equal(new[] { "Male Skin" }, Rows());
+        Assert.Equal("1 Results", Get<Text>("Results").text);
+        Search("sku");
+        Assert.Equal(new[] { "Skull" }, Rows());
+        Host.Click(Find("OnlyActive"));
+        Search("skul");
+        Assert.Empty(Rows());
+        Assert.Equal("0 Results", Get<Text>("Results").text);
+        Host.Click(Find("/UI/Categories/Female"));
+        Host.Click(Find("OnlyActive"));
+        Search("skin");
+        Assert.Equal(new[] { "Female Skin" }, Rows());
+    }
+
+    [Fact]
+    public void RowHidesShowsAndFocusesItsPart()
+    {
+        Load(1);
+        Search("skin");
+        var row = Find("SearchHolder").transform.GetChild(0);
+        Host.Click(row.Find("Hide").gameObject);
+        Assert.False(Find("Male Skin").activeSelf);
+        Host.Frames(30);
+        Assert.Equal(0.5f, row.Find("Hide").GetComponent<Image>().color.a);
+        Assert.False(row.Find("Focus").gameObject.activeSelf);
+        Assert.False(Get<Toggle>("/UI/Categories/01").isOn);
+        Host.Click(row.Find("Hide").gameObject);
+        Host.Frames(30);
+        Assert.True(Find("Male Skin").activeSelf);
+        Assert.True(Get<Toggle>("/UI/Categories/01").isOn);
+        Host.Click(row.Find("Focus").gameObject);
+        Assert.Equal(Find("Male Skin").transform.position, Find("CenterLocalFocus").transform.position);
+        Assert.Same(Find("Male Skin"), Get<RotateCenter>("Main Camera").ParentCenter);
+    }
+}
