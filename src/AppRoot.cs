@@ -112,7 +112,7 @@ public class AppRoot : MonoBehaviour
 			}
 		}
 
-		if (!wasOverUIwHENClicked)
+		if (!wasOverUIwHENClicked || LockModelMovement || LockModelMovementDragElement)
 		{
 			if (LockModelMovement || LockModelMovementDragElement || !wasOverUIwHENClicked)
 			{
