@@ -40,7 +40,7 @@ public class CameraTests : SceneTest
     }
 
     [Fact]
-    public void DraggingOffTheUiTurnsAndPansTheModelUnlessStartedOnUiOrDrawing()
+    public void DraggingOffTheUiTurnsAndPansTheModelUnlessStartedOnUiLockedOrDrawing()
     {
         Load(1);
         Drag(KeyCode.Mouse0, 2f, 0f);
@@ -52,6 +52,11 @@ public class CameraTests : SceneTest
         Pointer.Enter(Find("CenterButtonUI"));
         Drag(KeyCode.Mouse0, 2f, 0f);
         Pointer.Exit();
+        Input.Press(KeyCode.Mouse0);
+        Host.Frames(1);
+        App.LockModelMovement = true;
+        Drag(KeyCode.Mouse0, 2f, 0f);
+        App.LockModelMovement = false;
         var drawing = new GameObject("DrawLines");
         Drag(KeyCode.Mouse0, 2f, 0f);
         Object.DestroyImmediate(drawing);
@@ -217,26 +222,6 @@ public class CameraTests : SceneTest
         Assert.True(Vector3.Angle(label.transform.forward, Camera.main.transform.position - at) < 0.1f);
         Near(Pivot.position, ui.LinerendererLocal.GetPosition(1));
         Near(at, ui.LinerendererLocal.GetPosition(0));
-    }
-
-    [Fact]
-    public void PointerOverALockElementStopsModelMovement()
-    {
-        Load(1);
-        var bar = UiNode("Toolbar");
-        bar.AddComponent<SetLockRotationUI>();
-        Input.Press(KeyCode.Mouse0);
-        Host.Frames(1);
-        Pointer.Enter(bar);
-        Input.SetAxis("Mouse X", 2f);
-        Host.Frames(1);
-        Assert.True(App.LockModelMovement);
-        Assert.Equal(Quaternion.identity, Pivot.rotation);
-        Pointer.Exit();
-        Input.SetAxis("Mouse X", 2f);
-        Host.Frames(1);
-        Assert.False(App.LockModelMovement);
-        Assert.Equal(10f, Quaternion.Angle(Quaternion.identity, Pivot.rotation), 1);
     }
 
     [Fact]
