@@ -112,7 +112,7 @@ public class AppRoot : MonoBehaviour
 			}
 		}
 
-		if (!wasOverUIwHENClicked || LockModelMovement || LockModelMovementDragElement)
+		if (!wasOverUIwHENClicked)
 		{
 			if (LockModelMovement || LockModelMovementDragElement || !wasOverUIwHENClicked)
 			{
@@ -120,7 +120,7 @@ public class AppRoot : MonoBehaviour
 				return;
 			}
 		}
-		else
+		else if (!LockModelMovement && !LockModelMovementDragElement)
 		{
 			mTransform.Moveee();
 		}

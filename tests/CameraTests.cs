@@ -52,8 +52,6 @@ public class CameraTests : SceneTest
         Pointer.Enter(Find("CenterButtonUI"));
         Drag(KeyCode.Mouse0, 2f, 0f);
         Pointer.Exit();
-        Input.Press(KeyCode.Mouse0);
-        Host.Frames(1);
         App.LockModelMovement = true;
         Drag(KeyCode.Mouse0, 2f, 0f);
         App.LockModelMovement = false;
