@@ -37,7 +37,7 @@ public class SelectionTests : SceneTest
         ClickEmptySpace();
         Assert.Empty(SelectionItems.SelectedItems);
         Assert.False(Find("SingleMenu").activeSelf);
-        Assert.Equal(Color.white * new Color(0.9f, 0.7f, 0.6f, 1), Find("Skull").GetComponent<Renderer>().materials[0].color);
+        Assert.Equal(new Color(0.9f, 0.7f, 0.6f, 1), Find("Skull").GetComponent<Renderer>().materials[0].color);
     }
 
     [Fact]
@@ -97,5 +97,52 @@ public class SelectionTests : SceneTest
         Assert.False(Find("Skull").activeSelf);
         Press("/UI/Tools/UnhideAll");
         Assert.True(Find("Skull").activeSelf);
+    }
+
+    [Fact]
+    public void DoubleTapCentresEvenAfterASlowTap()
+    {
+        Load(1);
+        Press("/UI/Categories/02");
+        var skull = Find("Skull");
+        Host.Click(skull);
+        Host.Frames(50);
+        Host.Click(skull);
+        Assert.NotEqual(skull.transform.position, Find("CenterLocalFocus").transform.position);
+        Host.Click(skull);
+        Assert.Equal(skull.transform.position, Find("CenterLocalFocus").transform.position);
+        Assert.Same(skull, Get<RotateCenter>("Main Camera").ParentCenter);
+    }
+
+    [Fact]
+    public void DiseaseListForThePartsRegionShowsRowTextOnClick()
+    {
+        Load(1);
+        Press("/UI/Categories/02");
+        Host.Click(Find("Skull"));
+        Press("Btn_Dis");
+        Assert.True(Find("DeseaseHolder").activeSelf);
+        var list = Find("DiseaseList").transform;
+        Assert.Equal(new[] { "Bone conditions", "Fracture", "FractureT", "Osteoporosis", "OsteoporosisT" }, System.Linq.Enumerable.Select(System.Linq.Enumerable.Range(0, list.childCount), i => list.GetChild(i).name));
+        Assert.False(list.Find("FractureT").gameObject.activeSelf);
+        Press("/UI/DeseaseHolder/DiseaseList/Fracture");
+        Assert.True(list.Find("FractureT").gameObject.activeSelf);
+        Assert.Equal("A break in a bone.", list.Find("FractureT").GetComponent<TextMeshProUGUI>().text);
+    }
+
+    [Fact]
+    public void NotesAreKeptPerPartWithACounter()
+    {
+        Load(1);
+        Press("/UI/Categories/02");
+        Host.Click(Find("Skull"));
+        Press("NotesButton");
+        UnityEngine.StandIn.Pointer.Type(Find("Notes"), "Hard bone");
+        Assert.Equal("9/1000", Text("Counter"));
+        Press("SaveNote");
+        Host.Click(Find("Vertebra"));
+        Assert.Equal("", Get<InputField>("Notes").text);
+        Host.Click(Find("Skull"));
+        Assert.Equal("Hard bone", Get<InputField>("Notes").text);
     }
 }
