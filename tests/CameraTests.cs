@@ -251,4 +251,24 @@ public class CameraTests : SceneTest
         Host.Frames(30);
         Near(new Vector3(730f, 445f, 0f), panel.transform.position);
     }
+
+    [Fact]
+    public void PointerOverALockElementStopsModelMovement()
+    {
+        Load(1);
+        var bar = UiNode("Toolbar");
+        bar.AddComponent<SetLockRotationUI>();
+        Input.Press(KeyCode.Mouse0);
+        Host.Frames(1);
+        Pointer.Enter(bar);
+        Input.SetAxis("Mouse X", 2f);
+        Host.Frames(1);
+        Assert.True(App.LockModelMovement);
+        Assert.Equal(Quaternion.identity, Pivot.rotation);
+        Pointer.Exit();
+        Input.SetAxis("Mouse X", 2f);
+        Host.Frames(1);
+        Assert.False(App.LockModelMovement);
+        Assert.Equal(10f, Quaternion.Angle(Quaternion.identity, Pivot.rotation), 1);
+    }
 }
