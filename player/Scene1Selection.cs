@@ -54,6 +54,7 @@ namespace Player
             Ui.Button("Info", single, dsc, "InfoTextSetup");
             Ui.Button("NotesButton", single, dsc, "Notes");
             dsc.DisCheck = Ui.Toggle("Btn_Dis", single, false, dsc, "DisTextSetup");
+            dsc.SingleFadeToggle = Ui.Toggle("FadePart", single, false, dsc, "SetTransSingle");
 
             dsc.NotesHolder = Ui.Node("NotesHolder", root);
             var notes = UiRoot.AddComponent<ItemNotes>();
@@ -94,11 +95,13 @@ namespace Player
             sf.LeftToolBar = Ui.Add<CanvasGroup>("LeftToolBar", tools);
             sf.RightToolBar = Ui.Add<CanvasGroup>("RightToolBar", tools);
             sf.HideBtn = ui.HideSingle = Ui.Toggle("Hide", tools, false, sf, "CallHideSelection");
-            sf.FadeBtn = ui.FadeSingle = dsc.SingleFadeToggle = Ui.Toggle("Fade", tools, false, sf, "CallFadeOutSelection");
+            sf.FadeBtn = ui.FadeSingle = Ui.Toggle("Fade", tools, false, sf, "CallFadeOutSelection");
             sf.FadeOthersBtn = ui.FadeOthersSingle = dsc.SingleFadeOthersToggle = Ui.Toggle("FadeOthers", tools, false, dsc, "SetTransSingleOthers");
             sf.BackBtn = Ui.Toggle("Back", tools, false, history, "UndoCallHistory");
             Ui.Toggle("Isolate", tools, false, sf, "CallisolateItem");
             Ui.Button("UnhideAll", tools, history, "UnHideAll");
+            Ui.Button("FadeOthersOn", tools, sf, "CallFadeOutOthers", "ON");
+            Ui.Button("FadeOthersOff", tools, sf, "CallFadeOutOthers", "OFF");
             Ui.Button("SingleMode", tools, si, "SetSelectionMode", "Single");
             Ui.Button("MultipleMode", tools, si, "SetSelectionMode", "Multiple");
             Ui.Button("TopographicMode", tools, si, "SetSelectionMode", "Topographic");
@@ -107,6 +110,14 @@ namespace Player
             hover.UIHover = Ui.Node("Hover", root);
             Ui.Text("Text", hover.UIHover.transform);
             hover.UIHover.SetActive(false);
+
+            // The floating name label: the single window's path or the multiple window's count.
+            var label = Ui.Add<Image>("NameOut", root).gameObject.AddComponent<NameOutController>();
+            label.TextHolder = Ui.Node("Label", label.transform);
+            label.NameOut = Ui.Text("Text", label.TextHolder.transform);
+            label.NameOriginSingle = dsc.ItemParentRootText;
+            label.NameOriginMulti = ui.HeaderMulti;
+            label.NameInInfo = Ui.Text("InfoName", dsc.ItemInfoTextHolder.transform);
 
             var window = Ui.Node("Window", root).transform;
             dsc.ScreenSet = Ui.Add<Dropdown>("ScreenMode", window);

@@ -145,4 +145,88 @@ public class SelectionTests : SceneTest
         Host.Click(Find("Skull"));
         Assert.Equal("Hard bone", Get<InputField>("Notes").text);
     }
+
+    [Fact]
+    public void CtrlKeepsTheSelectionSearchModeDropsToSingleTopographicSelectsNothing()
+    {
+        Load(1);
+        Host.Click(Find("Male Skin"));
+        Input.Press(KeyCode.LeftControl);
+        ClickEmptySpace();
+        Input.Release(KeyCode.LeftControl);
+        Assert.Equal(new[] { Find("Male Skin") }, SelectionItems.SelectedItems);
+        Press("/UI/SearchMenu/OpenSearch");
+        Assert.Equal(SelectionItems.SelectionModes.Search, SelectionItems.SelectedMode);
+        Press("/UI/Categories/02");
+        Host.Click(Find("Skull"));
+        Assert.Equal(SelectionItems.SelectionModes.Single, SelectionItems.SelectedMode);
+        Assert.Equal(new[] { Find("Skull") }, SelectionItems.SelectedItems);
+        Assert.Equal("Skull", Text("/UI/SingleMenu/Name"));
+        Press("/UI/Tools/TopographicMode");
+        Assert.Equal(SelectionItems.SelectionModes.Topographic, SelectionItems.SelectedMode);
+        Host.Click(Find("Skull"));
+        Host.Frames(1);
+        Assert.Empty(SelectionItems.SelectedItems);
+        Assert.False(Find("SingleMenu").activeSelf);
+        Assert.False(Find("MutliMenu").activeSelf);
+    }
+
+    [Fact]
+    public void InfoNotesAndDiseasePanelsCloseOneAnother()
+    {
+        Load(1);
+        Host.Click(Find("Male Skin"));
+        Press("Info");
+        Assert.True(Find("TextHolder").activeSelf);
+        Press("NotesButton");
+        Assert.True(Find("NotesHolder").activeSelf);
+        Assert.False(Find("TextHolder").activeSelf);
+        Press("Info");
+        Assert.False(Find("NotesHolder").activeSelf);
+        Press("NotesButton");
+        Press("Btn_Dis");
+        Assert.True(Find("DeseaseHolder").activeSelf);
+        Assert.False(Find("NotesHolder").activeSelf);
+        Assert.False(Find("TextHolder").activeSelf);
+    }
+
+    static float Alpha(string part) { return Find(part).GetComponent<Renderer>().materials[0].color.a; }
+
+    [Fact]
+    public void FadeSelectionAndFadeOthersFromTheToolBar()
+    {
+        Load(1);
+        Press("/UI/Categories/02");
+        Host.Click(Find("Skull"));
+        Press("/UI/Tools/Fade");
+        Assert.True(Get<MaterialObjectController>("Skull").IsFaded);
+        Assert.Equal(0.3f, Alpha("Skull"));
+        Press("/UI/Tools/Fade");
+        Assert.False(Get<MaterialObjectController>("Skull").IsFaded);
+        Assert.Equal(Resources.Load<GeneralSettings_SO>("ScriptableObjects/GeneralSettings").SingleSelectionColor, Find("Skull").GetComponent<Renderer>().materials[0].color);
+        Press("FadeOthersOn");
+        Assert.True(Get<MaterialObjectController>("Vertebra").IsFaded);
+        Assert.False(Get<MaterialObjectController>("Skull").IsFaded);
+        Press("FadeOthersOff");
+        Assert.False(Get<MaterialObjectController>("Vertebra").IsFaded);
+        Assert.Equal(1f, Alpha("Vertebra"));
+    }
+
+    [Fact]
+    public void FadeTogglesForThePartAndTheOthers()
+    {
+        Load(1);
+        Press("/UI/Categories/02");
+        Host.Click(Find("Skull"));
+        Press("FadePart");
+        Assert.True(Get<MaterialObjectController>("Skull").IsFaded);
+        Assert.False(Get<MaterialObjectController>("Mandible").IsFaded);
+        Press("FadePart");
+        Assert.False(Get<MaterialObjectController>("Skull").IsFaded);
+        Press("/UI/Tools/FadeOthers");
+        Assert.True(Get<MaterialObjectController>("Mandible").IsFaded);
+        Assert.False(Get<MaterialObjectController>("Skull").IsFaded);
+        Press("/UI/Tools/FadeOthers");
+        Assert.False(Get<MaterialObjectController>("Mandible").IsFaded);
+    }
 }
