@@ -229,4 +229,103 @@ public class SelectionTests : SceneTest
         Press("/UI/Tools/FadeOthers");
         Assert.False(Get<MaterialObjectController>("Mandible").IsFaded);
     }
+
+    [Fact]
+    public void CentringAfterTheCameraResetMovesThePivotNotTheModel()
+    {
+        Load(1);
+        var skin = Find("Male Skin");
+        var place = skin.transform.position;
+        Get<DataShowController>("ModelController").CallCustomCenterItemTime(skin);
+        Host.Frames(100);
+        Assert.Equal(place, skin.transform.position);
+        Assert.Equal(place, Find("CenterLocalFocus").transform.position);
+        Assert.Same(Find("CenterLocalFocus").transform, Find("ModelRoot").transform.parent);
+        Assert.Same(skin, Get<RotateCenter>("Main Camera").ParentCenter);
+    }
+
+    [Fact]
+    public void WindowStartsFromTheSettingsKeepsItsMinimumAndSwitchesFullScreen()
+    {
+        Load(1);
+        Assert.Equal((1280, 900, false), (Screen.width, Screen.height, Screen.fullScreen));
+        Screen.SetResolution(1000, 700, false);
+        Host.Frames(2);
+        Assert.Equal((1280, 900), (Screen.width, Screen.height));
+        Assert.Equal("900", Text("HeightRes"));
+        Get<Dropdown>("ScreenMode").value = 1;
+        Host.Frames(1);
+        Assert.Equal((1920, 1080, true), (Screen.width, Screen.height, Screen.fullScreen));
+        Get<Dropdown>("ScreenMode").value = 0;
+        Host.Frames(1);
+        Assert.Equal((1280, 900, false), (Screen.width, Screen.height, Screen.fullScreen));
+    }
+
+    [Fact]
+    public void ScreenshotWritesThePreferredPathAndFlashes()
+    {
+        Load(1);
+        var path = System.IO.Path.Combine(Application.dataPath, "shot.jpg");
+        PlayerPrefs.SetString("IMAGEPATHSAVE", path);
+        Press("Screenshot");
+        Assert.True(System.IO.File.Exists(System.IO.Path.ChangeExtension(path, "png")));
+        Assert.Equal(0f, Get<Image>("Flash").color.a);
+        Host.Frames(26);
+        Assert.True(Get<Image>("Flash").color.a > 0.5f);
+    }
+
+    [Fact]
+    public void ReloadWebSiteAndResetPreferences()
+    {
+        Load(1);
+        var center = Find("Center");
+        Host.Click(Find("Male Skin"));
+        Input.mousePosition = new Vector3(5, 5, 0);
+        Press("Reload");
+        Assert.True(center == null);
+        Assert.NotNull(Find("Center"));
+        Assert.Empty(SelectionItems.SelectedItems);
+        Press("Website");
+        Assert.True(Logged("[OpenURL] http://www.anatomyviewer.example/"));
+        PlayerPrefs.SetString("Skull", "note");
+        Press("ResetPrefs");
+        Assert.False(PlayerPrefs.HasKey("Skull"));
+    }
+
+    [Fact]
+    public void HoverNamesThePartUnderTheMouseAndHidesOverTheUI()
+    {
+        Load(1);
+        Input.mousePosition = Camera.main.WorldToScreenPoint(Find("Male Skin").transform.position);
+        Host.Frames(1);
+        Assert.True(Find("Hover").activeSelf);
+        Assert.Equal("Male Skin", Text("/UI/Hover/Text"));
+        UnityEngine.StandIn.Pointer.Enter(Find("/UI/Tools/Fade"));
+        Host.Frames(1);
+        Assert.False(Find("Hover").activeSelf);
+        UnityEngine.StandIn.Pointer.Exit();
+        Input.mousePosition = new Vector3(5, 5, 0);
+        Host.Frames(1);
+        Assert.False(Find("Hover").activeSelf);
+    }
+
+    [Fact]
+    public void FloatingLabelFollowsTheOpenWindow()
+    {
+        Load(1);
+        Press("/UI/Categories/02");
+        Host.Click(Find("Skull"));
+        Host.Frames(1);
+        Assert.True(Find("/UI/NameOut/Label").activeSelf);
+        Assert.Equal("Body > Skeleton > Skull", Text("/UI/NameOut/Label/Text"));
+        Press("Info");
+        Assert.False(Find("/UI/NameOut/Label").activeSelf);
+        Assert.False(Get<Image>("NameOut").enabled);
+        Assert.Equal("Body > Skeleton > Skull", Text("InfoName"));
+        Press("/UI/Tools/MultipleMode");
+        Host.Click(Find("Skull"));
+        Host.Frames(1);
+        Assert.True(Find("/UI/NameOut/Label").activeSelf);
+        Assert.Equal("1", Text("/UI/NameOut/Label/Text"));
+    }
 }
