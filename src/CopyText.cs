@@ -19,16 +19,12 @@ public class CopyText : MonoBehaviour {
 			if(GetComponent<Text>().text != SourceCopy.GetComponent<Text>().text){
 				GetComponent<Text>().text = SourceCopy.GetComponent<Text>().text;
 				StartCoroutine(SetUpscrollBar());
-				// Appending a space makes the texts differ on the next frame, so the copy and the
-				// scrollbar reset repeat every frame.
-				SourceCopy.GetComponent<Text>().text += " ";
 
 			}			
 		}
 		else{ if(GetComponent<TMPro.TextMeshProUGUI>().text != SourceCopy.GetComponent<Text>().text){
 				GetComponent<TMPro.TextMeshProUGUI>().text = SourceCopy.GetComponent<Text>().text;
 				StartCoroutine(SetUpscrollBar());
-				SourceCopy.GetComponent<Text>().text += " ";
 			}
 		}
 	}

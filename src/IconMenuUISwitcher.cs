@@ -7,7 +7,7 @@
  * sprite name saved in Awake, and recolour the label.
  */
 using UnityEngine;
-using ORG.SelectionUI;
+using MELSAREL.SelectionUI;
 using UnityEngine.UI;
 using DG.Tweening;
 using UnityEngine.Events;
@@ -90,9 +90,6 @@ public class IconMenuUISwitcher : MonoBehaviour
         if (AutoSet_TMP_On_Start)
         {
             FontSetup = Resources.Load("ScriptableObjects/FontSettings") as FontSettings_SO;
-            // Replaces any inspector value with the shared font size, so the custom-size branch
-            // below applies that same size.
-            TMP_Custom_Fond_Size = FontSetup.s_Font_size;
             BaseTextPro = Resources.Load("TMP_Base") as GameObject;
 
             // Each button gets its own copy of the TMP_Base prefab as its label.
@@ -165,11 +162,11 @@ public class IconMenuUISwitcher : MonoBehaviour
     /// <summary>
     /// Lang_UI_Base.SetAllIcons calls this on every switcher; it reloads the main icon from
     /// TotalWhiteIcons and, when ChangeChild is set, the first child's icon from BlueIcons, all
-    /// under the IgnoreText check.
+    /// under the IgnoreIcon check.
     /// </summary>
     public void Set_Image()
     {
-        if (IgnoreText == false)
+        if (IgnoreIcon == false)
         {
             GetComponent<Image>().sprite = LangUIBase.ReturnValueIcon(LangID);
             if (ChangeChild == true)

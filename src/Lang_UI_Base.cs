@@ -75,14 +75,6 @@ public class Lang_UI_Base : MonoBehaviour {
     int Lang_Selected_ID;
     void Awake()
     {
-        // The stored choice is read first, but the enum checks below then assign the index, so for
-        // any of the four enum values the inspector setting decides.
-        if (PlayerPrefs.HasKey("3DOrganon_Anatomy_UILang"))
-        {
-            Lang_Selected_ID = PlayerPrefs.GetInt("3DOrganon_Anatomy_UILang");
-        } 
-       
-        
         if (LangSelectEnum == Languages.English)
         {
             Lang_Selected_ID = 0;
@@ -99,6 +91,11 @@ public class Lang_UI_Base : MonoBehaviour {
         {
             Lang_Selected_ID = 3;
         }
+        // The stored choice, once there is one, overrides the inspector setting.
+        if (PlayerPrefs.HasKey("3DOrganon_Anatomy_UILang"))
+        {
+            Lang_Selected_ID = PlayerPrefs.GetInt("3DOrganon_Anatomy_UILang");
+        } 
     }
 
     /// <summary>

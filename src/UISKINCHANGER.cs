@@ -232,19 +232,18 @@ public class UISKINCHANGER : MonoBehaviour {
 
         Camera.main.backgroundColor = BackgroundWhite;
 
-        // InfoText keeps whatever colour it had; only RootText turns grey here.
+        InfoText.color = UIGREY;
         RootText.color = UIGREY;
         InfoTextBack.color = BackgroundWhiteBack;
 
         DisTextBack.color = BackgroundWhiteBack;
         DisTextBack2.color = BackgroundWhiteBack;
         DisTextBack3.color = BackgroundWhiteBack;
+        DisTextBack4.color = BackgroundWhiteBack;
 
 
-        // Unlike in SetBlack, DisTextBack4 is grouped with DisTextBack5 under the iPhoneD check.
         if (iPhoneD)
         {
-            DisTextBack4.color = BackgroundWhiteBack;
             DisTextBack5.color = BackgroundWhiteBack;
         }
 
