@@ -120,7 +120,7 @@ public class AppRoot : MonoBehaviour
 				return;
 			}
 		}
-		else
+		else if (!LockModelMovement && !LockModelMovementDragElement)
 		{
 			mTransform.Moveee();
 		}
