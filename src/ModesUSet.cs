@@ -91,8 +91,8 @@ public class ModesUSet : MonoBehaviour
     {
         SwitchOff();
         SwitchOffAll();
-        // None, the single-selection mode, shows only RightMenu and leaves every toggle off.
-        if (MELSAREL.Selection.SelectionItems.SelectedMode == MELSAREL.Selection.SelectionItems.SelectionModes.None)
+        // Single, the single-selection mode, shows only RightMenu and leaves every toggle off.
+        if (MELSAREL.Selection.SelectionItems.SelectedMode == MELSAREL.Selection.SelectionItems.SelectionModes.Single)
         {
             RightMenu.SetActive(true);
         }
@@ -117,7 +117,7 @@ public class ModesUSet : MonoBehaviour
         }
         else if (MELSAREL.Selection.SelectionItems.SelectedMode == MELSAREL.Selection.SelectionItems.SelectionModes.Multiple)
         {
-            // Multiple shows RightMenu, the same menu as None, and adds only the Multiselect
+            // Multiple shows RightMenu, the same menu as Single, and adds only the Multiselect
             // toggle.
             RightMenu.SetActive(true);
             Multiselect.onValueChanged.SetPersistentListenerState(0, UnityEngine.Events.UnityEventCallState.Off);

@@ -1,3 +1,4 @@
+using MELSAREL.Selection;
 using Player;
 using TMPro;
 using UnityEngine;
@@ -8,21 +9,102 @@ using Xunit;
 // The viewer's look through scene 1: language table and menu buttons, skin, fonts, panels, layout, mode menus, camera.
 public class LookTests : SceneTest
 {
+    public LookTests() { Scene1.Language = Lang_UI_Base.Languages.English; }
+
     static UISettings_SO UI { get { return Resources.Load<UISettings_SO>("ScriptableObjects/UISettings"); } }
     static FontSettings_SO Fonts { get { return Resources.Load<FontSettings_SO>("ScriptableObjects/FontSettings"); } }
     static TextMeshProUGUI Label(string button) { return Find(button).GetComponentInChildren<TextMeshProUGUI>(); }
     static Sprite Icon(string path) { return Resources.Load<Sprite>(path); }
 
     [Fact]
+    public void MenuButtonsTakeColoursLabelAndIconAndRelabel()
+    {
+        Load(1);
+        var search = Get<Button>("Search");
+        Assert.Equal(UI.IconsColorSelected, search.colors.highlightedColor);
+        Assert.Equal(UI.IconsColorDeselected, search.colors.disabledColor);
+        Assert.Equal("Search", Label("Search").text);
+        Assert.Equal(Fonts.s_font_color_Light, Label("Search").color);
+        Assert.Equal(Fonts.s_Font_size, Label("Search").fontSize);
+        Assert.Equal(18f, Label("Animations").fontSize);
+        Assert.Same(Icon("TotalWhiteIcons/search_white"), Get<Image>("Search").sprite);
+
+        var table = Get<Lang_UI_Base>("ModelController").LangControll;
+        table.EnglishLang[0] = "Find";
+        search.gameObject.SetActive(false);
+        search.gameObject.SetActive(true);
+        Assert.Equal("Find", Label("Search").text);
+        table.EnglishLang[0] = "Look up";
+        search.GetComponent<IconMenuUISwitcher>().Set_Lang();
+        Assert.Equal("Look up", Label("Search").text);
+    }
+
+    [Fact]
+    public void StoredLanguageChoiceOutlivesTheInspectorSetting()
+    {
+        Scene1.Language = Lang_UI_Base.Languages.Spanish;
+        Load(1);
+        Assert.Equal("Buscar", Label("Search").text);
+        Host.Click(Find("SaveLanguage"));
+        Scene1.Language = Lang_UI_Base.Languages.Chinese;
+        Load(1);
+        Assert.Equal("Buscar", Label("Search").text);
+    }
+
+    [Fact]
+    public void SetAllIconsReloadsIconsUnlessIgnoreIcon()
+    {
+        Load(1);
+        var favorites = Get<IconMenuUISwitcher>("Favorites");
+        var regions = Get<IconMenuUISwitcher>("Regions");
+        favorites.IgnoreText = true;
+        regions.IgnoreIcon = true;
+        Get<Image>("Favorites").sprite = null;
+        Get<Image>("Regions").sprite = null;
+        Get<Lang_UI_Base>("ModelController").SetAllIcons();
+        Assert.Same(Icon("TotalWhiteIcons/favorite_white"), Get<Image>("Favorites").sprite);
+        Assert.Same(Icon("BlueIcons/favorite_white"), Get<Image>("Favorites/Icon").sprite);
+        Assert.Null(Get<Image>("Regions").sprite);
+    }
+
+    [Fact]
+    public void SkinSwitchRestylesSpritesColoursCameraIconsAndFade()
+    {
+        Load(1);
+        var skin = Get<UISKINCHANGER>("SkinChanger");
+        Host.Click(Find("Skin"));
+        Assert.Equal(skin.BackgroundBlack, Camera.main.backgroundColor);
+        Assert.Same(skin.Black[0], skin.Default[0].sprite);
+        Assert.Same(skin.BlackToggle, skin.UIColorToggleHolder.sprite);
+        Assert.Equal(skin.BackgroundBlackBack, skin.DisTextBack4.color);
+        Assert.Equal(skin.BackgroundWhite, skin.ColorOnly[0].color);
+        Assert.True(Get<Shadow>("ColorIcon").enabled);
+        Assert.Same(Icon("TotalWhiteIcons/search_black"), Get<Image>("Search").sprite);
+        Assert.Same(Icon("TotalWhiteIcons/favorite_black"), Get<Image>("Favorites/Icon").sprite);
+        Assert.Equal(0.15f, skin.FadeBase.color.a, 3);
+        Assert.Same(skin.CubeMap_Black, RenderSettings.skybox);
+
+        Host.Click(Find("Skin"));
+        Assert.Equal(skin.BackgroundWhite, Camera.main.backgroundColor);
+        Assert.Same(skin.White[0], skin.Default[0].sprite);
+        Assert.Equal(skin.UIGREY, skin.InfoText.color);
+        Assert.Equal(skin.BackgroundWhiteBack, skin.DisTextBack4.color);
+        Assert.False(Get<Shadow>("ColorIcon").enabled);
+        Assert.Same(Icon("TotalWhiteIcons/search_white"), Get<Image>("Search").sprite);
+        Assert.Equal(Fonts.s_font_color_Dark, Label("Search").color);
+        Assert.Equal(0.5f, skin.FadeBase.color.a, 3);
+    }
+
+    [Fact]
     public void SetFontStylesTextAndTextMeshProByCategory()
     {
         Load(1);
-        var description = Get<Text>("InfoText");
+        var description = Get<Text>("PanelText");
         Assert.Equal(Fonts.d_Font_size_Max, description.resizeTextMaxSize);
         Assert.Equal(Fonts.p_font_color_Dark, description.color);
-        var parents = Get<Text>("RootText");
+        var parents = Get<Text>("PanelPath");
         Assert.Equal(Fonts.p_Font_size, parents.fontSize);
-        var header = Get<TextMeshProUGUI>("Title");
+        var header = Get<TextMeshProUGUI>("PanelTitle");
         Assert.Equal(Fonts.h_font_color_Dark, header.color);
         Assert.Equal(Fonts.h_Font_size_Max, header.fontSizeMax);
     }
@@ -47,8 +129,8 @@ public class LookTests : SceneTest
     {
         Load(1);
         Assert.Same(UI.Logo, Get<Image>("Logo").sprite);
-        Assert.Equal(UI.ScrollBarColor, Get<Image>("InfoScroll").color);
-        Assert.Equal(UI.ScrollBarWidth, Find("InfoScroll").transform.localScale.x);
+        Assert.Equal(UI.ScrollBarColor, Get<Image>("PanelScroll").color);
+        Assert.Equal(UI.ScrollBarWidth, Find("PanelScroll").transform.localScale.x);
     }
 
     [Fact]
@@ -75,15 +157,55 @@ public class LookTests : SceneTest
     }
 
     [Fact]
+    public void ModeMenusAndTogglesFollowTheModeWithoutFiringTheirListeners()
+    {
+        Load(1);
+        Assert.True(Find("RightMenu").activeSelf);
+        Host.Click(Find("SearchToggle"));
+        Assert.Equal(SelectionItems.SelectionModes.Search, SelectionItems.SelectedMode);
+        Assert.True(Find("SearchPanel").activeSelf);
+        Assert.False(Find("RightMenu").activeSelf);
+        Host.Click(Find("MultipleToggle"));
+        Assert.Equal(SelectionItems.SelectionModes.Multiple, SelectionItems.SelectedMode);
+        Assert.False(Get<Toggle>("SearchToggle").isOn);
+        Assert.True(Get<Toggle>("MultipleToggle").isOn);
+        Assert.True(Find("RightMenu").activeSelf);
+        Assert.False(Find("SearchPanel").activeSelf);
+        Assert.Equal(UI.IconsColorSelected, Get<Image>("MultipleToggle").color);
+    }
+
+    [Fact]
+    public void FlashFadesOut()
+    {
+        Load(1);
+        var flash = Get<Image>("Flash");
+        Get<FlashCamera>("Flash").SetFlashOn();
+        Host.Frames(1);
+        Assert.Equal(1f, flash.color.a);
+        Host.Frames(25);
+        Assert.True(flash.color.a <= 0f);
+    }
+
+    [Fact]
     public void CopyMirrorsItsSourceAndScrollsItToTheEnd()
     {
         Load(1);
-        Get<Text>("InfoText").text = "Heart";
-        Get<Scrollbar>("InfoScroll").value = 0;
+        Get<Text>("PanelText").text = "Heart";
+        Get<Scrollbar>("PanelScroll").value = 0;
         Host.Frames(3);
-        Assert.Equal("Heart", Get<TextMeshProUGUI>("InfoCopy").text);
-        Assert.Equal("Heart", Get<Text>("InfoText").text);
-        Assert.Equal(1f, Get<Scrollbar>("InfoScroll").value);
+        Assert.Equal("Heart", Get<TextMeshProUGUI>("PanelCopy").text);
+        Assert.Equal("Heart", Get<Text>("PanelText").text);
+        Assert.Equal(1f, Get<Scrollbar>("PanelScroll").value);
+    }
+
+    [Fact]
+    public void ToggleSendsItsOnOrOffValue()
+    {
+        Load(1);
+        Host.Click(Find("IsolateMode"));
+        Assert.Equal(SelectionItems.AddModes.Isolate, SelectionItems.AddMode);
+        Host.Click(Find("IsolateMode"));
+        Assert.Equal(SelectionItems.AddModes.None, SelectionItems.AddMode);
     }
 
     [Fact]
