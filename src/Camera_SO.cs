@@ -1,6 +1,6 @@
 /*
  * Camera tuning asset, creatable from the Assets menu. It holds zoom limits and the speeds for
- * zoom, rotation, pan and focus, but nothing in it reads or applies them.
+ * zoom, rotation, pan and focus; AppRoot loads them and TransformObject applies them.
  */
 using UnityEngine;
 

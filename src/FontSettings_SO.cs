@@ -1,7 +1,7 @@
 /*
  * Holds one asset's font, size, style and light and dark colours for four text roles: small,
  * header, parents and description. It is created from the "3DOrganon/FontSettings" asset menu, and
- * the fields are plain data that this code never reads.
+ * SetFont styles the texts with it.
  */
 using UnityEngine;
 using TMPro;
