@@ -197,6 +197,9 @@ public class SaveState : MonoBehaviour {
 		Coontroller.DisableAllMuscles ();
 		// An empty state leaves the model hidden and skips the camera restore.
 		if (SetHolder.AllChildsItemsNames.Count == 0) {
+			ControlCamera.LockModelMovementDragElement = false;
+			LoadFromExport = true;
+			FavoriteNameLoad = string.Empty;
 			return;
 		}
 		for (int i = 0; i< SetHolder.AllChildsItemsNames.Count; i++) {
@@ -346,9 +349,11 @@ public class SaveState : MonoBehaviour {
 					LocalSaves.Add (file.Name);
 				}
 			}
+			DropDownList.options.Clear ();
 			foreach (string line in LocalSaves) {
 				DropDownList.options.Add (new Dropdown.OptionData (line));
 			}
+			DropDownList.RefreshShownValue ();
 			for (int i =0; i<LocalSaves.Count; i++) {
 				GameObject here = Instantiate<GameObject> (FavoritePrefab);
 				// Child 1 of the prefab holds the label. The .xml is stripped here, and LoadItems
@@ -419,7 +424,7 @@ public class SaveState : MonoBehaviour {
 	}
 	public void DeleteSaveStateLocal (string FileDelete) {
 
-		File.Delete (Application.dataPath + "/SavedScenes/" + FileDelete + ".xml");
+		File.Delete (Application.dataPath + "/Resources/LocalScenes/" + FileDelete + ".xml");
 		LoadSavedFiles ();
 		
 	}
@@ -541,13 +546,13 @@ public class SaveState : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Stores the toggle state as True or False under the name of the toggle's parent, which is the
-	/// preset name. PreconSetup compares ignoring case, so True marks a favourite.
+	/// Stores the toggle state as true or false under the name of the toggle's parent, which is the
+	/// preset name, as FavoritePreconAdd writes and reads it.
 	/// </summary>
 	public void SetNewFavoritePrecon(Toggle FavToggle) {
 		Debug.Log (FavToggle.isOn.ToString ());
 		Debug.Log (FavToggle.gameObject.transform.parent.name);
-		PlayerPrefs.SetString (FavToggle.gameObject.transform.parent.name,FavToggle.isOn.ToString());
+		PlayerPrefs.SetString (FavToggle.gameObject.transform.parent.name,FavToggle.isOn.ToString().ToLower());
 	}
 	//data holder class and serialization!
 	[System.Serializable]

@@ -110,6 +110,8 @@ namespace UnityEngine
         public Transform Find(string n)
         {
             var t = this;
+            // A path with a leading "/" that names this hierarchy's root is resolved from that root.
+            if (n.StartsWith("/") && n.Split('/')[1] == root.name) { t = root; n = n.Substring(root.name.Length + 1); }
             foreach (var part in n.Split('/'))
             {
                 if (part.Length == 0) continue;
