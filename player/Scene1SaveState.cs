@@ -26,12 +26,12 @@ namespace Player
             Directory.CreateDirectory(Path.Combine(Application.dataPath, "Resources/LocalScenes"));
 
             ss.TextFroSave = Ui.Field("SaveName", root);
-            Ui.Button("Save", root, ss, "SaveItems");
+            Ui.Button("SaveView", root, ss, "SaveItems");
             ss.DropDownList = Ui.Add<Dropdown>("SavedViews", root);
             ss.DropDownList.captionText = Ui.Text("Label", ss.DropDownList.transform);
-            Ui.Button("Load", root, ss, "LoadItems");
-            ss.FavoriteHolder = Ui.Node("Favorites", root);
-            var templates = Ui.Node("Templates", root).transform;
+            Ui.Button("LoadView", root, ss, "LoadItems");
+            ss.FavoriteHolder = Ui.Node("SavedViewRows", root);
+            var templates = Ui.Node("SaveTemplates", root).transform;
             ss.FavoritePrefab = Ui.Add<Image>("FavoriteRow", templates).gameObject;
             ss.FavoritePrefab.AddComponent<FavoriteBtn>().isLoad = true;
             Ui.Add<FavoriteBtn>("Delete", ss.FavoritePrefab.transform).isDelete = true;
@@ -41,7 +41,7 @@ namespace Player
             var open = Ui.Button("PresetsButton", root);
             open.onClick.AddPersistentListener(window, "SetActive", true);
             open.onClick.AddPersistentListener(ss, "OpenWindowPrecon");
-            Ui.Button("Close", window.transform).onClick.AddPersistentListener(window, "SetActive", false);
+            Ui.Button("PresetClose", window.transform).onClick.AddPersistentListener(window, "SetActive", false);
             var cats = Ui.Node("PreconCategoriesIcons", window.transform);
             ss.CatPrecons = cats.AddComponent<CanvasGroup>();
             var group = cats.AddComponent<ToggleGroup>();
@@ -51,7 +51,7 @@ namespace Player
                 t.group = group;
                 t.onValueChanged.AddPersistentListener(ss, "SetNewCat", code);
             }
-            ss.PreconHolder = Ui.Node("Presets", window.transform);
+            ss.PreconHolder = Ui.Node("PresetList", window.transform);
             var button = Ui.Button("PreconButton", templates);
             button.onClick.AddPersistentListener(button.gameObject.AddComponent<PreconButton>(), "SendDataOepnPrecon");
             Ui.Text("Text", button.transform);

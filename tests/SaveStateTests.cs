@@ -15,15 +15,15 @@ public class SaveStateTests : SceneTest
     static bool Faded(string name) { return Find(name).GetComponent<MaterialObjectController>().IsFaded; }
     static bool Locked { get { return Get<AppRoot>("ModelController").LockModelMovementDragElement; } }
     static string Saved(string name) { return Path.Combine(Application.dataPath, "SavedScenes", name + ".xml"); }
-    static string[] Rows() { return Find("Favorites").GetComponentsInChildren<FavoriteBtn>().Where(b => b.isLoad).Select(b => b.transform.GetChild(1).GetComponent<Text>().text).OrderBy(s => s).ToArray(); }
-    static string[] Buttons() { return Find("Presets").GetComponentsInChildren<PreconButton>().Select(b => b.name).ToArray(); }
-    static GameObject Row(string label) { return Find("Favorites").GetComponentsInChildren<FavoriteBtn>().First(b => b.isLoad && b.transform.GetChild(1).GetComponent<Text>().text == label).gameObject; }
+    static string[] Rows() { return Find("SavedViewRows").GetComponentsInChildren<FavoriteBtn>().Where(b => b.isLoad).Select(b => b.transform.GetChild(1).GetComponent<Text>().text).OrderBy(s => s).ToArray(); }
+    static string[] Buttons() { return Find("PresetList").GetComponentsInChildren<PreconButton>().Select(b => b.name).ToArray(); }
+    static GameObject Row(string label) { return Find("SavedViewRows").GetComponentsInChildren<FavoriteBtn>().First(b => b.isLoad && b.transform.GetChild(1).GetComponent<Text>().text == label).gameObject; }
 
     static void Save(string name)
     {
         Pointer.Type(Find("SaveName"), name);
         Host.Frames(1);
-        Host.Click(Find("Save"));
+        Host.Click(Find("SaveView"));
     }
 
     // The skeleton shown with the spine faded, the model turned and the camera zoomed in.
@@ -49,7 +49,7 @@ public class SaveStateTests : SceneTest
     {
         Load(1);
         BonesView();
-        Host.Click(Find("Save"));
+        Host.Click(Find("SaveView"));
         Assert.Empty(Directory.GetFiles(Path.Combine(Application.dataPath, "SavedScenes")));
         Save("bones");
         var x = XDocument.Load(Saved("bones")).Root;
@@ -83,7 +83,7 @@ public class SaveStateTests : SceneTest
         Assert.False(Locked);
 
         list.value = list.options.FindIndex(o => o.text == "skin.xml");
-        Host.Click(Find("Load"));
+        Host.Click(Find("LoadView"));
         Host.Frames(60);
         Assert.False(Shown("Skull"));
         Assert.True(Shown("Male Skin"));
