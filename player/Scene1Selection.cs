@@ -25,6 +25,18 @@ namespace Player
             dsc.Dease = (DataShowController.DeseaseHolder)new XmlSerializer(typeof(DataShowController.DeseaseHolder))
                 .Deserialize(new StringReader(Resources.Load<TextAsset>("DiseasesData").text));
             dsc.BasicBodymodel = ModelRoot;
+            // Pieces that the part data marks male or female, under a shared part; the gender buttons switch them.
+            var spine = ModelRoot.transform.Find("02 Bones/02_2 Spine");
+            if (!spine.GetComponent<BodyPartsCategory>()) spine.gameObject.AddComponent<BodyPartsCategory>();
+            foreach (var sex in new[] { "Male", "Female" })
+            {
+                var piece = Part(sex + " Sacrum", 1.5f, 0);
+                piece.transform.SetParent(spine.GetChild(0), false);
+                piece.SetActive(false);
+            }
+            var gender = UiRoot.transform.Find("Categories");
+            gender.Find("Male").GetComponent<Button>().onClick.AddPersistentListener(dsc, "EnaleMaleParts");
+            gender.Find("Female").GetComponent<Button>().onClick.AddPersistentListener(dsc, "EnableFemaleParts");
             dsc.HolderRotateCheck = CenterLocalFocus;
             var si = ModelController.AddComponent<SelectionItems>();
             var ui = ModelController.GetComponent<SelectionItemsUI>();

@@ -53,9 +53,9 @@ public class SaveStateTests : SceneTest
         Assert.Empty(Directory.GetFiles(Path.Combine(Application.dataPath, "SavedScenes")));
         Save("bones");
         var x = XDocument.Load(Saved("bones")).Root;
-        Assert.Equal(new[] { "01 Skin/01M1 Skin (male)/Male Skin", "02 Bones/02_1 Skull/Skull", "02 Bones/02_1 Skull/Mandible", "02 Bones/02_2 Spine/Vertebra" }
-            .Select(p => "/CenterLocalFocus/ModelRoot/" + p), x.Element("AllChildsItemsNames").Elements().Select(e => e.Value));
-        Assert.Equal(new[] { "false", "false", "false", "true" }, x.Element("ItemIsFade").Elements().Select(e => e.Value));
+        Assert.Equal(new[] { "01 Skin/01M1 Skin (male)/Male Skin", "02 Bones/02_1 Skull/Skull", "02 Bones/02_1 Skull/Mandible", "02 Bones/02_2 Spine/Vertebra",
+            "02 Bones/02_2 Spine/Vertebra/Male Sacrum", "02 Bones/02_2 Spine/Vertebra/Female Sacrum" }.Select(p => "/CenterLocalFocus/ModelRoot/" + p), x.Element("AllChildsItemsNames").Elements().Select(e => e.Value));
+        Assert.Equal(new[] { "false", "false", "false", "true", "false", "false" }, x.Element("ItemIsFade").Elements().Select(e => e.Value));
         Assert.Equal(40f, float.Parse(x.Element("Obj2Rot").Element("y").Value), 3);
         Assert.Equal(20.19073f, float.Parse(x.Element("Obj1Pos").Element("y").Value), 3);
         Assert.InRange(float.Parse(x.Element("CameraZoom").Value), 15f, 16f);

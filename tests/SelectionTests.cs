@@ -328,4 +328,18 @@ public class SelectionTests : SceneTest
         Assert.True(Find("/UI/NameOut/Label").activeSelf);
         Assert.Equal("1", Text("/UI/NameOut/Label/Text"));
     }
+
+    [Fact]
+    public void GenderButtonsSwitchThePiecesTheDataMarks()
+    {
+        Load(1);
+        Press("/UI/Categories/02");
+        Press("/UI/Categories/Female");
+        Assert.True(Find("Female Sacrum").activeSelf);
+        Assert.False(Find("Male Sacrum").activeSelf);
+        Press("/UI/Categories/Male");
+        Assert.True(Find("Male Sacrum").activeSelf);
+        Assert.False(Find("Female Sacrum").activeSelf);
+        Assert.True(Find("Vertebra").activeSelf);
+    }
 }
