@@ -1036,6 +1036,10 @@ public class DataShowController : MonoBehaviour
                 {
                     ItemInfoText.text = "NO DATA";
                 }
+                else
+                {
+                    ItemInfoText.text = string.Empty;
+                }
             }
             else
             {

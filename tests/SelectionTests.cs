@@ -24,8 +24,14 @@ public class SelectionTests : SceneTest
     public void ClickSelectsAPartShowsItsDataAndEmptyClickClears()
     {
         Load(1);
+        Press("/UI/Categories/03");
+        Press("/UI/Categories/Deeper");
+        Host.Click(Find("Male Pectoralis"));
+        Assert.Equal("NO DATA", Text("/UI/SingleMenu/Name"));
+        Assert.Equal("ITEM DOESNT EXIST", Text("InfoText"));
         Press("/UI/Categories/02");
         Host.Click(Find("Skull"));
+        Assert.Equal("", Text("InfoText"));
         Assert.Equal(new[] { Find("Skull") }, SelectionItems.SelectedItems);
         Assert.Equal("Skull", Text("/UI/SingleMenu/Name"));
         Assert.Equal("Cranium", Text("/UI/SingleMenu/Latin"));
