@@ -1,0 +1,55 @@
+// The help screen of scene 1: the list from the HelpSettings asset, a topic with its video and play icon, back and close.
+using System.Linq;
+using Player;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.Video;
+using Xunit;
+
+public class HelpTests : SceneTest
+{
+    [Fact]
+    public void HelpListOpensATopicPlaysItsVideoAndClosesStepByStep()
+    {
+        Load(1);
+        Host.Click(Find("HelpButton"));
+        var list = Find("List").transform;
+        Assert.Equal(new[] { "Header", "1", "2" }, list.Cast<Transform>().Select(t => t.name.Replace("(Clone)", "")));
+        Assert.Equal("Viewing the model", list.GetChild(0).GetChild(0).GetComponent<Text>().text);
+        Assert.Equal("Select a part", list.GetChild(2).GetChild(3).GetComponent<Text>().text);
+        Assert.Equal("Select", list.GetChild(2).GetChild(1).GetComponent<Image>().sprite.name);
+
+        Host.Click(list.GetChild(2).gameObject);
+        var video = Get<VideoPlayer>("Video");
+        Assert.True(video.isPlaying);
+        Assert.Equal("Select", video.clip.name);
+        Assert.Equal("Click a part to select it and read its description.", Get<Text>("Description").text);
+        Assert.False(Find("Scrollbar").activeSelf);
+        Host.Frames(40);
+        var icon = Get<Image>("Icon");
+        Assert.True(icon.color.a < 0.3f && Find("BackCircle").transform.localScale.x > 3.9f);
+
+        Host.Click(Find("PlayButton"));
+        Host.Frames(40);
+        Assert.False(video.isPlaying);
+        Assert.Equal("Stop", icon.sprite.name);
+        Assert.True(icon.color.a > 0.5f);
+
+        Host.Click(Find("Back"));
+        Assert.False(Find("Detail").activeSelf);
+        Assert.True(Find("Scrollbar").activeSelf);
+        Host.Click(Find("Back"));
+        Assert.False(Find("Help").activeSelf);
+    }
+
+    [Fact]
+    public void HelpWindowClosesAndResetsItsScrollbar()
+    {
+        Load(1);
+        Host.Click(Find("HelpButton"));
+        Get<Scrollbar>("Scrollbar").value = 0.7f;
+        Host.Click(Find("CloseWindow"));
+        Assert.False(Find("Help").activeSelf);
+        Assert.Equal(0f, Get<Scrollbar>("Scrollbar").value);
+    }
+}
