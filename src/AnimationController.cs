@@ -102,7 +102,6 @@ public class AnimationController : MonoBehaviour
 	/// </summary>
 	public void ClickBarAnimation()
 	{
-		PauseAnimation();
 		if (PlayToggle.isOn)
 		{
 			WasPlayingWhenScrolled = true;
@@ -111,6 +110,7 @@ public class AnimationController : MonoBehaviour
 		{
 			WasPlayingWhenScrolled = false;
 		}
+		PauseAnimation();
 	}
 
 	/// <summary>
