@@ -1,5 +1,7 @@
-// Stand-in for Unity's legacy Animation component (no Unity here): named clip states whose time the frame loop
-// advances by speed; Once stops and rewinds a state at the clip's end, Loop lets time run on. No pose is sampled.
+// Stand-in for Unity's Animation, Animator and CharacterController (no Unity here). The animator plays no clips: it keeps
+// its parameters and the time since its current state was entered (one second a clip), the controller its velocity.
+// Animation holds named clip states whose time the frame loop advances by speed; Once stops and rewinds a state at the
+// clip's end, Loop lets time run on. No pose is sampled.
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -7,6 +9,31 @@ using UnityEngine.StandIn;
 
 namespace UnityEngine
 {
+    public struct AnimatorStateInfo
+    {
+        public float normalizedTime;
+    }
+
+    public class Animator : Behaviour
+    {
+        readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+        float stateStart = float.NegativeInfinity;
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+        {
+            return new AnimatorStateInfo { normalizedTime = Time.time - stateStart };
+        }
+        public void CrossFade(string stateName, float normalizedTransitionDuration) { stateStart = Time.time; }
+        public void SetFloat(string name, float value) { parameters[name] = value; }
+        public void SetBool(string name, bool value) { parameters[name] = value; }
+        public bool GetBool(string name) { return parameters.TryGetValue(name, out var v) && (bool)v; }
+    }
+
+    public class CharacterController : Collider
+    {
+        public Vector3 velocity { get; set; }
+        internal override bool Intersect(Ray local, out float t, out Vector3 normal) { t = 0f; normal = Vector3.zero; return false; }
+    }
+
     public enum WrapMode { Default = 0, Once = 1, Loop = 2 }
 
     public class AnimationClip : Object
