@@ -16,8 +16,8 @@ namespace Player
             var window = panel.AddComponent<HelpWindow>();
             Ui.Button("HelpButton", canvas, panel, "SetActive", true);
             help.HelpDataHolder = Resources.Load<HelpSettings_SO>("ScriptableObjects/HelpSettings");
-            help.HelperHolder = Ui.Node("List", Ui.Node("Scroll", panel.transform).transform);
-            window.ScrollBarHeight = Ui.Add<Scrollbar>("Scrollbar", panel.transform);
+            help.HelperHolder = Ui.Node("HelpList", Ui.Node("Scroll", panel.transform).transform);
+            window.ScrollBarHeight = Ui.Add<Scrollbar>("HelpScrollbar", panel.transform);
             help.Scrollbarr = window.ScrollBarHeight.gameObject;
 
             help.HelperMainPrefab = Ui.Node("Header", panel.transform);
@@ -30,18 +30,18 @@ namespace Player
             Ui.Text("Text", tile.transform);
             help.HelderSubPrefab = tile.gameObject;
 
-            var detail = Ui.Node("Detail", panel.transform).transform;
+            var detail = Ui.Node("HelpDetail", panel.transform).transform;
             help.SelectedObjectHolder = detail.gameObject;
-            help.Title = Ui.Text("Title", detail);
-            help.Description = Ui.Text("Description", detail);
-            help._PlayerMovie = Ui.Add<VideoPlayer>("Video", detail);
-            help.TogglePlayButton = Ui.Button("PlayButton", detail, help, "ToggleVideo");
-            help.BackCircle = Ui.Add<Image>("BackCircle", help.TogglePlayButton.transform);
-            help.Icon = Ui.Add<Image>("Icon", help.TogglePlayButton.transform);
+            help.Title = Ui.Text("HelpTitle", detail);
+            help.Description = Ui.Text("HelpDescription", detail);
+            help._PlayerMovie = Ui.Add<VideoPlayer>("HelpVideo", detail);
+            help.TogglePlayButton = Ui.Button("HelpPlay", detail, help, "ToggleVideo");
+            help.BackCircle = Ui.Add<Image>("HelpCircle", help.TogglePlayButton.transform);
+            help.Icon = Ui.Add<Image>("HelpIcon", help.TogglePlayButton.transform);
             help.PlaySprite = Blank("Play");
             help.StopSprite = Blank("Stop");
-            Ui.Button("Back", panel.transform, help, "Close");
-            Ui.Button("CloseWindow", panel.transform, window, "CloseWindow");
+            Ui.Button("HelpBack", panel.transform, help, "Close");
+            Ui.Button("HelpClose", panel.transform, window, "HelpClose");
             panel.SetActive(false);
         }
 

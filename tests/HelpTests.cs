@@ -13,32 +13,32 @@ public class HelpTests : SceneTest
     {
         Load(1);
         Host.Click(Find("HelpButton"));
-        var list = Find("List").transform;
+        var list = Find("HelpList").transform;
         Assert.Equal(new[] { "Header", "1", "2" }, list.Cast<Transform>().Select(t => t.name.Replace("(Clone)", "")));
         Assert.Equal("Viewing the model", list.GetChild(0).GetChild(0).GetComponent<Text>().text);
         Assert.Equal("Select a part", list.GetChild(2).GetChild(3).GetComponent<Text>().text);
         Assert.Equal("Select", list.GetChild(2).GetChild(1).GetComponent<Image>().sprite.name);
 
         Host.Click(list.GetChild(2).gameObject);
-        var video = Get<VideoPlayer>("Video");
+        var video = Get<VideoPlayer>("HelpVideo");
         Assert.True(video.isPlaying);
         Assert.Equal("Select", video.clip.name);
-        Assert.Equal("Click a part to select it and read its description.", Get<Text>("Description").text);
-        Assert.False(Find("Scrollbar").activeSelf);
+        Assert.Equal("Click a part to select it and read its description.", Get<Text>("HelpDescription").text);
+        Assert.False(Find("HelpScrollbar").activeSelf);
         Host.Frames(40);
-        var icon = Get<Image>("Icon");
-        Assert.True(icon.color.a < 0.3f && Find("BackCircle").transform.localScale.x > 3.9f);
+        var icon = Get<Image>("HelpIcon");
+        Assert.True(icon.color.a < 0.3f && Find("HelpCircle").transform.localScale.x > 3.9f);
 
-        Host.Click(Find("PlayButton"));
+        Host.Click(Find("HelpPlay"));
         Host.Frames(40);
         Assert.False(video.isPlaying);
         Assert.Equal("Stop", icon.sprite.name);
         Assert.True(icon.color.a > 0.5f);
 
-        Host.Click(Find("Back"));
-        Assert.False(Find("Detail").activeSelf);
-        Assert.True(Find("Scrollbar").activeSelf);
-        Host.Click(Find("Back"));
+        Host.Click(Find("HelpBack"));
+        Assert.False(Find("HelpDetail").activeSelf);
+        Assert.True(Find("HelpScrollbar").activeSelf);
+        Host.Click(Find("HelpBack"));
         Assert.False(Find("Help").activeSelf);
     }
 
@@ -47,9 +47,9 @@ public class HelpTests : SceneTest
     {
         Load(1);
         Host.Click(Find("HelpButton"));
-        Get<Scrollbar>("Scrollbar").value = 0.7f;
-        Host.Click(Find("CloseWindow"));
+        Get<Scrollbar>("HelpScrollbar").value = 0.7f;
+        Host.Click(Find("HelpClose"));
         Assert.False(Find("Help").activeSelf);
-        Assert.Equal(0f, Get<Scrollbar>("Scrollbar").value);
+        Assert.Equal(0f, Get<Scrollbar>("HelpScrollbar").value);
     }
 }
