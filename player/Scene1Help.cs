@@ -41,7 +41,7 @@ namespace Player
             help.PlaySprite = Blank("Play");
             help.StopSprite = Blank("Stop");
             Ui.Button("HelpBack", panel.transform, help, "Close");
-            Ui.Button("HelpClose", panel.transform, window, "HelpClose");
+            Ui.Button("HelpClose", panel.transform, window, "CloseWindow");
             panel.SetActive(false);
         }
 
