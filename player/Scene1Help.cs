@@ -10,7 +10,7 @@ namespace Player
     {
         static partial void BuildHelp()
         {
-            var canvas = Ui.Canvas("HelpCanvas").transform;
+            var canvas = Canvas.transform;
             var panel = Ui.Node("Help", canvas);
             var help = panel.AddComponent<HelpControlller>();
             var window = panel.AddComponent<HelpWindow>();
