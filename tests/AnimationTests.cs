@@ -114,6 +114,15 @@ public class AnimationTests : SceneTest
 
         Host.Click(Find("AnimationRewind"));
         Assert.True(Clip("Breathing").time < 0.1f);
+
+        Host.Click(Find("AnimationPause"));
+        Pointer.Down(slider);
+        Host.Frames(1);
+        slider.GetComponent<Slider>().value = 1f;
+        Host.Frames(2);
+        Pointer.Up(slider);
+        Host.Frames(3);
+        Assert.True(On("AnimationPause") && Clip("Breathing").time == 1f);
     }
 
     [Fact]
