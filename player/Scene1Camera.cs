@@ -11,6 +11,8 @@ namespace Player
 
         static partial void BuildCamera()
         {
+            // ModelController comes first: PartsContoller wakes before the model's own scripts, as its set-up expects.
+            ModelController = new GameObject("ModelController");
             var center = new GameObject("Center");
             center.transform.position = new Vector3(0f, 6.16f, 0.1f);
             CenterLocalFocus = new GameObject("CenterLocalFocus");
@@ -31,8 +33,6 @@ namespace Player
             zoom.maxDistance = 25;
             zoom.SmoothZoom = 5f;
             MainCamera.AddComponent<RotateCenter>().ParentCenter = center;
-
-            ModelController = new GameObject("ModelController");
             ModelController.AddComponent<AppRoot>().mGOFlat = CenterLocalFocus;
 
             Canvas = Ui.Canvas("Canvas");

@@ -27,20 +27,33 @@ namespace Player
             var male = Node("03M1 Muscles (male)", muscles, layers.Select((l, i) => Part("Male " + l, i * 1.5f - 3, 0)).ToArray());
             Node("03F1 Muscles (female)", muscles, layers.Select((l, i) => Part("Female " + l, i * 1.5f - 3, -1.5f)).ToArray()).SetActive(false);
             var female = muscles.transform.GetChild(1);
+            // Organs: shared items with pieces named by the part data's file names, under BodyPartsCategory.
+            var organs = Node("04 Organs", ModelRoot);
+            var pelvis = Part("Pelvis", 3, 0);
+            foreach (var piece in new[] { Part("Prostate", 0, 0), Part("Uterus", 0, 0) }) piece.transform.SetParent(pelvis.transform, false);
+            pelvis.transform.GetChild(1).gameObject.SetActive(false);
+            Node("04_1 Pelvis", organs, pelvis);
+            Node("04_2 Gonads (male)", organs, Part("Testis", 3, -1.5f));
+            Node("04_3 Gonads (female)", organs, Part("Ovary", 3, -1.5f));
+            foreach (Transform item in organs.transform) item.gameObject.AddComponent<BodyPartsCategory>();
             GameObject[] Layer(int i) { return new[] { male.transform.GetChild(i).gameObject, female.GetChild(i).gameObject }; }
-            parts.AllCategories = new[] { skin, bones, muscles };
+            parts.AllCategories = new[] { skin, bones, muscles, organs };
             parts.MainHolder = ModelRoot;
             parts.MainHolderAnimation = AnimationHolder;
             parts.MuscleHolder = muscles;
             parts.Muscle01 = Layer(0); parts.Muscle02 = Layer(1); parts.Muscle03 = Layer(2); parts.Muscle04 = Layer(3);
             parts.UIsettings = Resources.Load<UISettings_SO>("ScriptableObjects/UISettings");
             foreach (var c in parts.AllCategories) c.AddComponent<HideAllChildren>();
+            // The legacy holders of the first layout: skin and muscle items of each sex.
+            ModelController.AddComponent<ORG.GenderController>().setactiveGender = ORG.GenderController.GenderTypes.MaleInternalOnly;
+            parts.MaleHolder = skin.transform.GetChild(0).gameObject; parts.FemaleHolder = skin.transform.GetChild(1).gameObject;
+            parts.InternalMaleHolder = male; parts.InternalFemaleHolder = female.gameObject;
 
             UiRoot = Ui.Canvas("UI");
             UiRoot.AddComponent<CanvasScaler>();
             var status = UiRoot.AddComponent<UIMainCatStatus>();
             var cats = Ui.Node("Categories", UiRoot.transform).transform;
-            foreach (var n in new[] { "01", "02", "03" })
+            foreach (var n in new[] { "01", "02", "03", "04" })
             {
                 var t = Ui.Toggle(n, cats, n == "01");
                 t.onValueChanged.AddPersistentListener(parts, "CheckToggle", t);
@@ -57,6 +70,25 @@ namespace Player
             Ui.Button("Female", cats, parts, "SetupGenderFemale");
             Ui.Button("Reset", cats, parts, "ResetScene");
             Ui.Button("Exit", cats, parts, "Exitapp");
+            // The menu's "all organs" toggle, read by the organ category's HideAllChildren and GeneralMenuToggles.
+            var all = Ui.Toggle("AllOrgans", cats, false);
+            organs.GetComponent<HideAllChildren>().ButtonT = all;
+            var menu = organs.AddComponent<GeneralMenuToggles>();
+            menu.ButtonToggle = all;
+            all.onValueChanged.AddPersistentListener(menu, "EnableAllParts");
+
+            // The older multi-selection window, with the flags button.
+            var older = Ui.Node("MultiSelection", UiRoot.transform).transform;
+            var sc = older.gameObject.AddComponent<SelectionController>();
+            sc.SelectMultiColor = new Color(1, 0.5f, 0, 1);
+            sc.TextMulti = Ui.Text("ItemsSelected", older);
+            Ui.Toggle("EnableG", older);
+            sc.FadeAllT = Ui.Toggle("FadeAll", older, false, sc, "FadeAllSelected");
+            sc.FadeAllOthersT = Ui.Toggle("FadeAllOthers", older, false, sc, "FadeAllOthers");
+            Ui.Button("HideAll", older, sc, "ToggleHideAllObjects");
+            Ui.Button("UnselectAll", older, sc, "UnSelectedAllItems");
+            var flags = Ui.Button("Flags", older);
+            flags.onClick.AddPersistentListener(flags.gameObject.AddComponent<MELSAREL_Flags>(), "ToggleFlags");
 
             // The anatomy map, opened from the menu: one toggle per category for the items with key "1".
             var map = Ui.Node("Map", UiRoot.transform);
