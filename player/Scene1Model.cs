@@ -1,6 +1,7 @@
 // Scene 1: the model as the part scripts expect it (category roots "NN ..." under the model root, items whose
 // third character marks male/female, small meshes with renderers), PartsContoller with its category, lock,
-// gender and muscle-layer controls, the "UI" object with UIMainCatStatus and the anatomy map panel.
+// gender and muscle-layer controls, the "UI" object with UIMainCatStatus, the anatomy map panel,
+// the older multi-selection window and the flags button.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
