@@ -32,6 +32,10 @@ namespace Player
             template.onClick.AddPersistentListener(anim, "PlayAnimation", template.gameObject);
             Ui.Add<Image>("HolderImage", template.transform);
             Ui.Text("Text", template.transform);
+            var star = Ui.Toggle("Favorite", template.transform);
+            var favorite = star.gameObject.AddComponent<FavoritePreconAdd>();
+            favorite.AnimSet = true;
+            star.onValueChanged.AddPersistentListener(favorite, "SetFavorite");
             template.gameObject.SetActive(false);
             anim.AnimationPrefabPrecon = template.gameObject;
             Ui.Toggle("FavoritesOnly", panel, false, anim, "SetCategory");

@@ -35,7 +35,7 @@ public class AnimationTests : SceneTest
         Assert.Equal("The beating heart", button.Find("Text").GetComponent<Text>().text);
         Assert.Equal("HeartbeatB", button.Find("HolderImage").GetComponent<Image>().sprite.name);
 
-        PlayerPrefs.SetString("Action_Breathing", "true");
+        Host.Click(Find("Breathing").transform.Find("Favorite").gameObject);
         Host.Click(Find("FavoritesOnly"));
         Assert.Equal(new[] { "Breathing" }, Listed());
         Host.Click(Find("FavoritesOnly"));

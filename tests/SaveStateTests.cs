@@ -162,22 +162,20 @@ public class SaveStateTests : SceneTest
     public void AnimationStarKeepsActionKeyWhileOn()
     {
         Load(1);
-        Find("PreconButton").GetComponentInChildren<FavoritePreconAdd>(true).AnimSet = true;
-        OpenPresets();
-        var star = Find("01-01 Skin").transform.Find("Favorite").gameObject;
+        Host.Click(Find("AnimationToggle"));
+        var star = Find("Heartbeat").transform.Find("Favorite").gameObject;
         Host.Click(star);
-        Assert.Equal("true", PlayerPrefs.GetString("Action_01-01 Skin"));
+        Assert.Equal("true", PlayerPrefs.GetString("Action_Heartbeat"));
         Host.Click(star);
-        Assert.False(PlayerPrefs.HasKey("Action_01-01 Skin"));
-        Assert.Equal("false", PlayerPrefs.GetString("01-01 Skin"));
+        Assert.False(PlayerPrefs.HasKey("Action_Heartbeat"));
+        Assert.Equal("false", PlayerPrefs.GetString("Heartbeat"));
         Host.Click(star);
 
         PlayerPrefs.Reload();
         Load(1);
-        Find("PreconButton").GetComponentInChildren<FavoritePreconAdd>(true).AnimSet = true;
-        PlayerPrefs.SetString("01-01 Skin", "false");
-        OpenPresets();
-        Assert.True(Find("01-01 Skin").GetComponentInChildren<Toggle>().isOn);
+        PlayerPrefs.SetString("Heartbeat", "false");
+        Host.Click(Find("AnimationToggle"));
+        Assert.True(Find("Heartbeat").GetComponentInChildren<Toggle>().isOn);
     }
 
     [Fact]
