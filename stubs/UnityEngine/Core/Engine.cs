@@ -14,7 +14,6 @@ namespace UnityEngine.StandIn
         static readonly List<CoroutineRun> coroutines = new List<CoroutineRun>();
         static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
         static readonly List<(Object obj, float time)> pendingDestroy = new List<(Object, float)>();
-        public static int MainThreadId = Environment.CurrentManagedThreadId;
 
         public static float FixedStep = 0.02f;
 

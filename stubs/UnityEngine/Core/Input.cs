@@ -7,29 +7,18 @@ namespace UnityEngine
     {
         static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
         static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
-        static readonly HashSet<string> buttons = new HashSet<string>(), buttonsDown = new HashSet<string>();
 
         public static Vector3 mousePosition { get; set; }
-        public static Vector2 mouseScrollDelta { get { return new Vector2(0f, GetAxis("Mouse ScrollWheel")); } }
-        public static bool anyKey { get { return held.Count > 0; } }
         public static bool anyKeyDown { get { return down.Count > 0; } }
-        public static bool mousePresent { get { return true; } }
-        public static bool touchSupported { get { return false; } }
-        public static int touchCount { get { return 0; } }
-        public static string inputString { get; set; } = "";
 
         public static bool GetKey(KeyCode key) { return held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
         public static bool GetKey(string name) { return GetKey(KeyFromName(name)); }
         public static bool GetKeyDown(string name) { return GetKeyDown(KeyFromName(name)); }
         public static bool GetMouseButton(int button) { return held.Contains(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonDown(int button) { return down.Contains(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonUp(int button) { return up.Contains(KeyCode.Mouse0 + button); }
         public static float GetAxis(string axisName) { return axes.TryGetValue(axisName, out var v) ? v : 0f; }
-        public static float GetAxisRaw(string axisName) { return GetAxis(axisName); }
-        public static bool GetButton(string name) { return buttons.Contains(name); }
-        public static bool GetButtonDown(string name) { return buttonsDown.Contains(name); }
 
         static KeyCode KeyFromName(string name)
         {
@@ -40,16 +29,14 @@ namespace UnityEngine
         public static void Press(KeyCode key) { if (held.Add(key)) down.Add(key); }
         public static void Release(KeyCode key) { if (held.Remove(key)) up.Add(key); }
         public static void SetAxis(string axisName, float value) { axes[axisName] = value; }
-        public static void PressButton(string name) { if (buttons.Add(name)) buttonsDown.Add(name); }
-        public static void ReleaseButton(string name) { buttons.Remove(name); }
         public static void ResetAll()
         {
-            held.Clear(); down.Clear(); up.Clear(); axes.Clear(); buttons.Clear(); buttonsDown.Clear();
+            held.Clear(); down.Clear(); up.Clear(); axes.Clear();
             mousePosition = Vector3.zero;
         }
         internal static void EndFrame()
         {
-            down.Clear(); up.Clear(); buttonsDown.Clear();
+            down.Clear(); up.Clear();
             axes.Remove("Mouse X"); axes.Remove("Mouse Y"); axes.Remove("Mouse ScrollWheel");
         }
     }

@@ -10,24 +10,14 @@ namespace UnityEngine
     {
         public virtual int width { get; set; }
         public virtual int height { get; set; }
-        public FilterMode filterMode { get; set; }
         public TextureWrapMode wrapMode { get; set; }
     }
-    public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
     public enum TextureWrapMode { Repeat = 0, Clamp = 1 }
     public enum TextureFormat { RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
     public partial class Texture2D : Texture
     {
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
         public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { }
-        public static Texture2D whiteTexture { get { return new Texture2D(4, 4); } }
-        public static Texture2D blackTexture { get { return new Texture2D(4, 4); } }
-        public void Apply() { }
-        public void SetPixel(int x, int y, Color c) { }
-        public Color GetPixel(int x, int y) { return Color.white; }
-        public bool LoadImage(byte[] data) { return data != null; }
-        public byte[] EncodeToPNG() { return new byte[0]; }
-        public void ReadPixels(Rect source, int destX, int destY) { }
     }
     public class RenderTexture : Texture
     {
@@ -47,7 +37,6 @@ namespace UnityEngine
     public partial class Shader : Object
     {
         public static Shader Find(string name) { return new Shader { name = name }; }
-        public static int PropertyToID(string name) { return name.GetHashCode(); }
     }
 
     public partial class Material : Object
@@ -63,29 +52,18 @@ namespace UnityEngine
             name = source.name;
         }
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-        public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
-        public int renderQueue { get; set; } = 2000;
         public Color GetColor(string n) { return props.TryGetValue(n, out var v) ? (Color)v : Color.white; }
         public void SetColor(string n, Color c) { props[n] = c; }
         public float GetFloat(string n) { return props.TryGetValue(n, out var v) ? (float)v : 0f; }
         public void SetFloat(string n, float f) { props[n] = f; }
         public void SetInt(string n, int i) { props[n] = (float)i; }
         public int GetInt(string n) { return (int)GetFloat(n); }
-        public Texture GetTexture(string n) { return props.TryGetValue(n, out var v) ? (Texture)v : null; }
-        public void SetTexture(string n, Texture t) { props[n] = t; }
-        public bool HasProperty(string n) { return true; }
-        public void EnableKeyword(string k) { props["kw:" + k] = 1f; }
-        public void DisableKeyword(string k) { props.Remove("kw:" + k); }
-        public bool IsKeywordEnabled(string k) { return props.ContainsKey("kw:" + k); }
-        public void SetOverrideTag(string tag, string val) { props["tag:" + tag] = val; }
         public string GetTag(string tag, bool searchFallbacks) { return props.TryGetValue("tag:" + tag, out var v) ? (string)v : ""; }
     }
 
     public static class RenderSettings
     {
         public static Material skybox { get; set; }
-        public static Color ambientLight { get; set; }
-        public static bool fog { get; set; }
     }
 
     public partial class Renderer : Component
@@ -109,11 +87,7 @@ namespace UnityEngine
         }
         internal override void OnReset() { instances = null; }
         public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
-        public int sortingOrder { get; set; }
-        public ShadowCastingMode shadowCastingMode { get; set; }
-        public bool receiveShadows { get; set; }
     }
-    public enum ShadowCastingMode { Off = 0, On = 1 }
 
     public partial class MeshFilter : Component
     {
@@ -136,15 +110,12 @@ namespace UnityEngine
     {
         Vector3[] verts = new Vector3[0];
         public Vector3[] vertices { get { return (Vector3[])verts.Clone(); } set { verts = (Vector3[])value.Clone(); } }
-        public int vertexCount { get { return verts.Length; } }
         public int[] triangles { get; set; } = new int[0];
         public Vector3[] normals { get; set; } = new Vector3[0];
         public Vector2[] uv { get; set; } = new Vector2[0];
         public Color[] colors { get; set; } = new Color[0];
         public BoneWeight[] boneWeights { get; set; } = new BoneWeight[0];
         public Matrix4x4[] bindposes { get; set; } = new Matrix4x4[0];
-        public int subMeshCount { get { return 1; } set { } }
-        public bool isReadable { get { return true; } }
         public Bounds bounds { get { return WorldBounds(Matrix4x4.identity); } }
         internal Bounds WorldBounds(Matrix4x4 m)
         {
@@ -153,21 +124,6 @@ namespace UnityEngine
             foreach (var v in verts) b.Encapsulate(m.MultiplyPoint3x4(v));
             return b;
         }
-        public int[] GetTriangles(int submesh) { return triangles; }
-        public void SetTriangles(int[] t, int submesh) { triangles = t; }
-        public void RecalculateNormals()
-        {
-            var n = new Vector3[verts.Length];
-            var t = triangles;
-            for (int i = 0; i + 2 < t.Length; i += 3)
-            {
-                var f = Vector3.Cross(verts[t[i + 1]] - verts[t[i]], verts[t[i + 2]] - verts[t[i]]);
-                n[t[i]] += f; n[t[i + 1]] += f; n[t[i + 2]] += f;
-            }
-            for (int i = 0; i < n.Length; i++) n[i] = n[i].normalized;
-            normals = n;
-        }
-        public void RecalculateBounds() { }
         public void Clear() { verts = new Vector3[0]; triangles = new int[0]; normals = new Vector3[0]; }
     }
 
@@ -181,7 +137,6 @@ namespace UnityEngine
     {
         public Mesh sharedMesh { get; set; }
         public Transform[] bones { get; set; } = new Transform[0];
-        public Transform rootBone { get; set; }
         // Bakes the skinned vertices into the mesh, in the renderer's local space (linear blend skinning).
         public void BakeMesh(Mesh mesh)
         {
@@ -219,21 +174,10 @@ namespace UnityEngine
     public partial class LineRenderer : Renderer
     {
         Vector3[] points = new Vector3[2];
-        public int positionCount { get { return points.Length; } set { Array.Resize(ref points, value); } }
-        public int numPositions { get { return positionCount; } set { positionCount = value; } }
-        public float startWidth { get; set; } = 1f;
-        public float endWidth { get; set; } = 1f;
-        public Color startColor { get; set; } = Color.white;
-        public Color endColor { get; set; } = Color.white;
-        public bool useWorldSpace { get; set; } = true;
         public void SetPosition(int index, Vector3 position) { points[index] = position; }
         public Vector3 GetPosition(int index) { return points[index]; }
-        public void SetPositions(Vector3[] positions) { points = (Vector3[])positions.Clone(); }
-        public void SetVertexCount(int count) { positionCount = count; }
-        public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
     }
 
-    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
     [Flags] public enum DepthTextureMode { None = 0, Depth = 1, DepthNormals = 2, MotionVectors = 4 }
 
     public partial class Camera : Behaviour
@@ -246,10 +190,8 @@ namespace UnityEngine
         public float depth { get; set; }
         public int cullingMask { get; set; } = -1;
         public Color backgroundColor { get; set; } = new Color(0.19f, 0.3f, 0.47f, 0f);
-        public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
         public DepthTextureMode depthTextureMode { get; set; }
         public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
-        public RenderTexture targetTexture { get; set; }
         public float aspect { get { return pixelHeight == 0 ? 1f : (float)pixelWidth / pixelHeight; } }
         public int pixelWidth { get { return Screen.width; } }
         public int pixelHeight { get { return Screen.height; } }
@@ -267,13 +209,6 @@ namespace UnityEngine
             }
         }
         public static Camera[] allCameras { get { return FindObjectsOfType<Camera>(); } }
-        public static int allCamerasCount { get { return allCameras.Length; } }
-
-        public Matrix4x4 worldToCameraMatrix
-        {
-            get { return Matrix4x4.Scale(new Vector3(1, 1, -1)) * Matrix4x4.TRS(transform.position, transform.rotation, Vector3.one).inverse; }
-        }
-        public Matrix4x4 projectionMatrix { get { return Matrix4x4.Perspective(fieldOfView, aspect, nearClipPlane, farClipPlane); } }
 
         public Vector3 WorldToScreenPoint(Vector3 p)
         {
@@ -289,16 +224,6 @@ namespace UnityEngine
             var s = WorldToScreenPoint(p);
             return new Vector3(s.x / pixelWidth, s.y / pixelHeight, s.z);
         }
-        public Vector3 ScreenToWorldPoint(Vector3 s)
-        {
-            var r = ScreenPointToRay(s);
-            var fwd = transform.forward;
-            float along = Vector3.Dot(r.direction, fwd);
-            return r.origin + r.direction * (orthographic ? s.z : s.z / along);
-        }
-        public Vector3 ScreenToViewportPoint(Vector3 s) { return new Vector3(s.x / pixelWidth, s.y / pixelHeight, s.z); }
-        public Vector3 ViewportToScreenPoint(Vector3 v) { return new Vector3(v.x * pixelWidth, v.y * pixelHeight, v.z); }
-        public Ray ViewportPointToRay(Vector3 v) { return ScreenPointToRay(ViewportToScreenPoint(v)); }
         public Ray ScreenPointToRay(Vector3 s)
         {
             float nx = s.x / pixelWidth * 2f - 1f, ny = s.y / pixelHeight * 2f - 1f;
@@ -323,6 +248,5 @@ namespace UnityEngine
     public partial class Light : Behaviour
     {
         public Color color { get; set; } = Color.white;
-        public float intensity { get; set; } = 1f;
     }
 }

@@ -9,8 +9,6 @@ namespace UnityEngine.SceneManagement
     {
         public int buildIndex { get; internal set; }
         public string name { get; internal set; }
-        public bool isLoaded { get { return true; } }
-        public bool IsValid() { return buildIndex >= 0; }
     }
 
     public enum LoadSceneMode { Single = 0, Additive = 1 }
@@ -20,7 +18,6 @@ namespace UnityEngine.SceneManagement
         static readonly List<(string name, Action build)> scenes = new List<(string, Action)>();
         static Scene active = new Scene { buildIndex = -1, name = "" };
 
-        public static int sceneCountInBuildSettings { get { return scenes.Count; } }
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
 
         // Host side: the build settings' scene list.

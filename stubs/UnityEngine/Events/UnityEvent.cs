@@ -13,7 +13,6 @@ namespace UnityEngine.Events
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
     public enum UnityEventCallState { Off = 0, EditorAndRuntime = 1, RuntimeOnly = 2 }
-    public enum PersistentListenerMode { EventDefined, Void, Object, Int, Float, String, Bool }
 
     public sealed class PersistentCall
     {
@@ -29,11 +28,7 @@ namespace UnityEngine.Events
         internal List<PersistentCall> persistent = new List<PersistentCall>();
         protected List<Delegate> runtime = new List<Delegate>();
 
-        public int GetPersistentEventCount() { return persistent.Count; }
-        public Object GetPersistentTarget(int index) { return persistent[index].target; }
-        public string GetPersistentMethodName(int index) { return persistent[index].methodName; }
         public void SetPersistentListenerState(int index, UnityEventCallState state) { persistent[index].callState = state; }
-        public void RemoveAllListeners() { runtime.Clear(); }
 
         // Scene side: what the inspector wires. With no argument the method gets the event's own value, if it takes one.
         public void AddPersistentListener(Object target, string methodName) { persistent.Add(new PersistentCall { target = target, methodName = methodName }); }

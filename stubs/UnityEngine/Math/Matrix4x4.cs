@@ -55,15 +55,6 @@ namespace UnityEngine
         }
 
         public Vector4 GetColumn(int index) => new Vector4(this[0, index], this[1, index], this[2, index], this[3, index]);
-        public Vector4 GetRow(int index) => new Vector4(this[index, 0], this[index, 1], this[index, 2], this[index, 3]);
-        public void SetColumn(int index, Vector4 column)
-        {
-            this[0, index] = column.x; this[1, index] = column.y; this[2, index] = column.z; this[3, index] = column.w;
-        }
-        public void SetRow(int index, Vector4 row)
-        {
-            this[index, 0] = row.x; this[index, 1] = row.y; this[index, 2] = row.z; this[index, 3] = row.w;
-        }
 
         public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
         {
@@ -96,17 +87,6 @@ namespace UnityEngine
             };
         }
 
-        public static Matrix4x4 Perspective(float fov, float aspect, float zNear, float zFar)
-        {
-            float cot = 1f / (float)Math.Tan(fov * Math.PI / 360.0);
-            float depth = zNear - zFar;
-            return new Matrix4x4
-            {
-                m00 = cot / aspect, m11 = cot,
-                m22 = (zFar + zNear) / depth, m23 = 2f * zFar * zNear / depth,
-                m32 = -1f
-            };
-        }
 
         public Matrix4x4 transpose
         {

@@ -6,11 +6,6 @@ namespace UnityEngine
         static System.Random generator = new System.Random();
         static readonly object gate = new object();
 
-        public static void InitState(int seed)
-        {
-            lock (gate)
-                generator = new System.Random(seed);
-        }
 
         public static float value
         {
