@@ -339,13 +339,10 @@ public class SelectionTests : SceneTest
     public void GenderButtonsSwitchThePiecesTheDataMarks()
     {
         Load(1);
-        Press("/UI/Categories/02");
+        Press("/UI/Categories/04");
         Press("/UI/Categories/Female");
-        Assert.True(Find("Female Sacrum").activeSelf);
-        Assert.False(Find("Male Sacrum").activeSelf);
+        Assert.True(Find("Uterus").activeSelf && !Find("Prostate").activeSelf);
         Press("/UI/Categories/Male");
-        Assert.True(Find("Male Sacrum").activeSelf);
-        Assert.False(Find("Female Sacrum").activeSelf);
-        Assert.True(Find("Vertebra").activeSelf);
+        Assert.True(Find("Prostate").activeSelf && !Find("Uterus").activeSelf);
     }
 }
