@@ -333,9 +333,10 @@ public class DRCS : MonoBehaviour
         }
 
         // A cached entry matches on DRCRay.Equals, the exact float distance and the
-        // ignoreColliders flag, and only entries stored by ungrouped queries. On a match, the Physics.Raycast and all mesh tests below are
-        // skipped, and the stored array itself is assigned to hitInfos. All callers that repeat
-        // the ray within the frame therefore share one array object.
+        // ignoreColliders flag, and only entries stored by ungrouped queries. On a match, the
+        // Physics.Raycast and all mesh tests below are skipped, and the stored array itself is
+        // assigned to hitInfos. All callers that repeat the ray within the frame therefore share
+        // one array object.
         if (instance.cachingRays && cachedRaysSD.Count > 0)
         {
             foreach (CachedObjects ch in cachedRaysSD)

@@ -686,8 +686,8 @@ public class DataShowController : MonoBehaviour
     /// <summary>
     /// Double-tap centring. A tap on the object that is already first in the MELSAREL selection, less
     /// than 0.7 seconds after the timer was reset, re-pivots the model onto it and restarts the
-    /// timer. The first tap ever starts the timer; any other tap restarts it. Example: tap A at 0 s, A becomes the first selected item, tap A at 0.4 s; 0.4 &lt;
-    /// 0.7 centres on A.
+    /// timer. The first tap ever starts the timer; any other tap restarts it. Example: tap A at
+    /// 0 s, A becomes the first selected item, tap A at 0.4 s; 0.4 &lt; 0.7 centres on A.
     /// </summary>
     public void TapCenterItem(GameObject Selected)
     {

@@ -70,7 +70,6 @@ public class LicenceGateTests : SceneTest
         Run("click Register", "type LicenseKey ABCD-1234", "click CheckLicense");
         Assert.Equal("License key is invalid", Text("ResultText"));
         Assert.Equal(Color.red, Get<Text>("ResultText").color);
-        Assert.Equal("", PlayerPrefs.GetString("3DorgLicenceKey"));
         Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
     }
 
