@@ -64,7 +64,7 @@ public class DrcsTests : SceneTest
         return go;
     }
 
-    public static void Near(Vector3 expected, Vector3 actual)
+    internal static void Near(Vector3 expected, Vector3 actual)
     {
         Assert.True((expected - actual).magnitude < 1e-3f, expected + " != " + actual);
     }

@@ -1,14 +1,9 @@
 // Stand-in for Unity's UnityEngine.Video module and the MovieTexture type (no Unity here): a player holds its clip
-// and its playing state; no frames are decoded. Video files under Resources load as VideoClips.
-using System.Runtime.CompilerServices;
+// and its playing state; no frames are decoded. Resources loads .mp4 files as VideoClips.
 
 namespace UnityEngine.Video
 {
-    public sealed class VideoClip : Object
-    {
-        [ModuleInitializer]
-        internal static void Register() { Resources.MediaMakers[".mp4"] = () => new VideoClip(); }
-    }
+    public sealed class VideoClip : Object { }
 
     public sealed class VideoPlayer : Behaviour
     {
