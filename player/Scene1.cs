@@ -15,7 +15,6 @@ namespace Player
             BuildLook();
             BuildAnimation();
             BuildHelp();
-            BuildMisc();
         }
 
         static partial void BuildCamera();
@@ -26,6 +25,5 @@ namespace Player
         static partial void BuildLook();
         static partial void BuildAnimation();
         static partial void BuildHelp();
-        static partial void BuildMisc();
     }
 }

@@ -2,8 +2,9 @@
  * Holds the model camera controls. It loads zoom, rotation and pan speeds from the CameraSettings
  * asset in Resources and, each frame, lets a TransformObject move the model only while a mouse
  * press that began outside the UI is held. Other scripts set LockModelMovementDragElement and
- * change the pivot through SetNewRotateObject. TimerToRotate counts unscaled seconds and is zeroed
- * on every frame that does not move the model.
+ * change the pivot through SetNewRotateObject; either lock flag stops the movement. TimerToRotate
+ * counts unscaled seconds and is zeroed on every frame that does not move the model, except a
+ * locked frame while the press is held.
  */
 using UnityEngine;
 using UnityEngine.SceneManagement;

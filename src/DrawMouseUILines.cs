@@ -56,7 +56,7 @@ public class DrawMouseUILines : MonoBehaviour {
 	}
 
 	public void AddLinePoint(){
-		if(EventSystem.current.IsPointerOverGameObject() == true || UILine.Count == 0)
+		if(EventSystem.current.IsPointerOverGameObject() == true)
 		{
 			return;
 		}

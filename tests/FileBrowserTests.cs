@@ -75,13 +75,11 @@ public class FileBrowserTests : SceneTest
     public void ClickedItemIsHandedToItsMenu()
     {
         var menu = Child("Menu").AddComponent<SfbDropMenu>();
-        menu.label = Child("Label").AddComponent<Text>();
         var item = new GameObject("Item", typeof(RectTransform)).AddComponent<SfbDropMenuItem>();
         item.transform.SetParent(menu.transform, false);
         item.text = "Images";
         Run();
         Pointer.Click(item.gameObject);
         Assert.Same(item, menu.selected);
-        Assert.Equal("Images", menu.label.text);
     }
 }

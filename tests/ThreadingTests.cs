@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using UnityThreading;
 using Xunit;
@@ -80,7 +81,7 @@ public class ThreadingTests
         int thread = 0, ended = 0;
         var task = UnityThreading.Task.Create(() => { thread = Environment.CurrentManagedThreadId; });
         task.WhenEnded(() => ended++);
-        NullDispatcher.Null.AddTask(task);
+        typeof(NullDispatcher).GetMethod("AddTask", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(NullDispatcher.Null, new object[] { task });
         Assert.Equal(Environment.CurrentManagedThreadId, thread);
         Assert.Equal(1, ended);
         task.WhenEnded(() => ended++);

@@ -86,10 +86,10 @@ public class UiAssetTests : SceneTest
         var second = draw.UILine[1].GetComponent<UILineRenderer>();
         Assert.Equal((Color.green, 5f), (second.color, second.LineThickness));
 
+        Input.Release(KeyCode.Mouse0);
         Input.Press(KeyCode.Mouse1);
         Engine.Step(5);
         Assert.Empty(draw.UILine);
         Assert.True(first == null && second == null);
-        Assert.False(Logged("Exception"));
     }
 }

@@ -6,7 +6,6 @@ using UnityEngine.SceneManagement;
 namespace UnityEngine
 {
     public enum ScreenOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5, Landscape = 3 }
-    public enum FullScreenMode { ExclusiveFullScreen = 0, FullScreenWindow = 1, MaximizedWindow = 2, Windowed = 3 }
 
     public static class Application
     {
@@ -33,11 +32,6 @@ namespace UnityEngine
         public static void Quit() { quitRequested = true; Debug.Log("[Quit]"); }
         public static void LoadLevel(int index) { SceneManager.LoadScene(index); }
         public static void LoadLevel(string name) { SceneManager.LoadScene(name); }
-        public static void CaptureScreenshot(string filename) { ScreenCapture.CaptureScreenshot(filename); }
-    }
-
-    public static class ScreenCapture
-    {
         // No pixels are drawn: a blank 1x1 PNG stands for the screen.
         static readonly byte[] blankPng = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8/5+hHgAHggJ/PchI7wAAAABJRU5ErkJggg==");
         public static void CaptureScreenshot(string filename)
@@ -61,17 +55,14 @@ namespace UnityEngine
         public static int width { get; private set; } = 1280;
         public static int height { get; private set; } = 800;
         public static bool fullScreen { get; set; }
-        public static FullScreenMode fullScreenMode { get; set; } = FullScreenMode.Windowed;
         public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
         public static Resolution currentResolution { get; set; } = new Resolution { width = 1920, height = 1080, refreshRate = 60 };
         public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
-        public static void SetResolution(int w, int h, FullScreenMode mode) { SetResolution(w, h, mode != FullScreenMode.Windowed); fullScreenMode = mode; }
     }
 
     public static class SystemInfo
     {
-        // The host may report another device (STANDIN_DEVICE).
-        public static string deviceModel { get; set; } = Environment.GetEnvironmentVariable("STANDIN_DEVICE") ?? "PC";
+        public static string deviceModel { get; set; } = "PC";
     }
 
     public static class Debug
@@ -93,8 +84,5 @@ namespace UnityEngine
         public static void DrawRay(Vector3 start, Vector3 dir) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
-        public static void DrawLine(Vector3 start, Vector3 end) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
     }
 }

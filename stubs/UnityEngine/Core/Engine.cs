@@ -32,7 +32,6 @@ namespace UnityEngine.StandIn
         }
         internal static IEnumerable<GameObject> AllGameObjects() { return objects.Where(g => !g.destroyed).ToList(); }
         internal static IEnumerable<GameObject> Roots() { return AllGameObjects().Where(g => g.transform.parent == null); }
-        internal static int RootIndex(GameObject go) { return Roots().ToList().IndexOf(go); }
         public static IEnumerable<GameObject> SceneRoots() { return Roots(); }
 
         // The active state of the object and its subtree before a change, to send OnEnable/OnDisable after it.
@@ -205,7 +204,6 @@ namespace UnityEngine.StandIn
             if (w is WaitForSecondsRealtime) return Time.realtimeSinceStartup >= run.WaitUntilTime;
             if (w is CoroutineRun other) return other.Done;
             if (w is CustomYieldInstruction cy) return !cy.keepWaiting;
-            if (w is AsyncOperation op) return op.isDone;
             return true;
         }
 

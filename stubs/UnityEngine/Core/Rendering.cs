@@ -13,15 +13,9 @@ namespace UnityEngine
         public TextureWrapMode wrapMode { get; set; }
     }
     public enum TextureWrapMode { Repeat = 0, Clamp = 1 }
-    public enum TextureFormat { RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
     public partial class Texture2D : Texture
     {
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
-        public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { }
-    }
-    public class RenderTexture : Texture
-    {
-        public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
     }
     public partial class Sprite : Object
     {
@@ -54,10 +48,6 @@ namespace UnityEngine
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
         public Color GetColor(string n) { return props.TryGetValue(n, out var v) ? (Color)v : Color.white; }
         public void SetColor(string n, Color c) { props[n] = c; }
-        public float GetFloat(string n) { return props.TryGetValue(n, out var v) ? (float)v : 0f; }
-        public void SetFloat(string n, float f) { props[n] = f; }
-        public void SetInt(string n, int i) { props[n] = (float)i; }
-        public int GetInt(string n) { return (int)GetFloat(n); }
         public string GetTag(string tag, bool searchFallbacks) { return props.TryGetValue("tag:" + tag, out var v) ? (string)v : ""; }
     }
 
@@ -111,7 +101,6 @@ namespace UnityEngine
         Vector3[] verts = new Vector3[0];
         public Vector3[] vertices { get { return (Vector3[])verts.Clone(); } set { verts = (Vector3[])value.Clone(); } }
         public int[] triangles { get; set; } = new int[0];
-        public Vector3[] normals { get; set; } = new Vector3[0];
         public Vector2[] uv { get; set; } = new Vector2[0];
         public Color[] colors { get; set; } = new Color[0];
         public BoneWeight[] boneWeights { get; set; } = new BoneWeight[0];
@@ -124,7 +113,7 @@ namespace UnityEngine
             foreach (var v in verts) b.Encapsulate(m.MultiplyPoint3x4(v));
             return b;
         }
-        public void Clear() { verts = new Vector3[0]; triangles = new int[0]; normals = new Vector3[0]; }
+        public void Clear() { verts = new Vector3[0]; triangles = new int[0]; }
     }
 
     public struct BoneWeight
@@ -185,8 +174,6 @@ namespace UnityEngine
         public float fieldOfView { get; set; } = 60f;
         public float nearClipPlane { get; set; } = 0.3f;
         public float farClipPlane { get; set; } = 1000f;
-        public bool orthographic { get; set; }
-        public float orthographicSize { get; set; } = 5f;
         public float depth { get; set; }
         public int cullingMask { get; set; } = -1;
         public Color backgroundColor { get; set; } = new Color(0.19f, 0.3f, 0.47f, 0f);
@@ -213,8 +200,6 @@ namespace UnityEngine
         public Vector3 WorldToScreenPoint(Vector3 p)
         {
             var local = Quaternion.Inverse(transform.rotation) * (p - transform.position);
-            if (orthographic)
-                return new Vector3((local.x / (orthographicSize * aspect) + 1f) * 0.5f * pixelWidth, (local.y / orthographicSize + 1f) * 0.5f * pixelHeight, local.z);
             float f = 1f / Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
             float z = Mathf.Abs(local.z) < 1e-6f ? 1e-6f : local.z;
             return new Vector3((local.x * f / aspect / z + 1f) * 0.5f * pixelWidth, (local.y * f / z + 1f) * 0.5f * pixelHeight, local.z);
@@ -227,11 +212,6 @@ namespace UnityEngine
         public Ray ScreenPointToRay(Vector3 s)
         {
             float nx = s.x / pixelWidth * 2f - 1f, ny = s.y / pixelHeight * 2f - 1f;
-            if (orthographic)
-            {
-                var o = transform.position + transform.rotation * new Vector3(nx * orthographicSize * aspect, ny * orthographicSize, 0f);
-                return new Ray(o, transform.forward);
-            }
             float t = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
             var dir = transform.rotation * new Vector3(nx * t * aspect, ny * t, 1f);
             return new Ray(transform.position, dir);

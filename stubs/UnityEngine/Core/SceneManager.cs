@@ -18,7 +18,6 @@ namespace UnityEngine.SceneManagement
         static readonly List<(string name, Action build)> scenes = new List<(string, Action)>();
         static Scene active = new Scene { buildIndex = -1, name = "" };
 
-        public static event Action<Scene, LoadSceneMode> sceneLoaded;
 
         // Host side: the build settings' scene list.
         public static void Register(string name, Action build) { scenes.Add((name, build)); }
@@ -41,7 +40,6 @@ namespace UnityEngine.SceneManagement
             Engine.BeginLoad();
             try { scenes[index].build(); }
             finally { Engine.EndLoad(); }
-            sceneLoaded?.Invoke(active, mode);
         }
         public static void LoadScene(string name) { LoadScene(name, LoadSceneMode.Single); }
         public static void LoadScene(string name, LoadSceneMode mode)
@@ -50,7 +48,5 @@ namespace UnityEngine.SceneManagement
             if (i < 0) { Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings"); return; }
             LoadScene(i, mode);
         }
-        public static AsyncOperation LoadSceneAsync(int index) { LoadScene(index); return new AsyncOperation(); }
-        public static AsyncOperation LoadSceneAsync(string name) { LoadScene(name); return new AsyncOperation(); }
     }
 }

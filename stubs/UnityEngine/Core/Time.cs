@@ -5,12 +5,10 @@ namespace UnityEngine
     {
         static readonly System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
         public static float time { get; private set; }
-        public static float unscaledTime { get; private set; }
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeScale { get; set; } = 1f;
-        public static int frameCount { get; private set; }
         public static float realtimeSinceStartup { get { return (float)clock.Elapsed.TotalSeconds; } }
 
         internal static void BeginFrame(float step)
@@ -19,8 +17,6 @@ namespace UnityEngine
             deltaTime = step * timeScale;
             fixedDeltaTime = deltaTime;
             time += deltaTime;
-            unscaledTime += step;
-            frameCount++;
         }
     }
 }
