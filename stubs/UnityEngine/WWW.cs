@@ -43,7 +43,6 @@ namespace UnityEngine
             });
         }
 
-        public bool isDone { get { return done; } }
         public string error { get { return done ? failure : null; } }
         public string text { get { return done ? Encoding.UTF8.GetString(data) : string.Empty; } }
         public override bool keepWaiting { get { return !done; } }
