@@ -11,13 +11,10 @@ namespace Player
 {
     public static partial class Scene1
     {
-        // The inspector's UI language.
-        public static Lang_UI_Base.Languages Language;
-
         static partial void BuildLook()
         {
             var lang = ModelController.AddComponent<Lang_UI_Base>();
-            lang.LangSelectEnum = Language;
+            lang.LangSelectEnum = Lang_UI_Base.Languages.English;
             lang.LangControll = new LangController();
             lang.LangControll.Load(Path.Combine(Resources.Root, "UILanguages.xml"));
 

@@ -2,6 +2,7 @@ using MELSAREL.Selection;
 using Player;
 using TMPro;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.StandIn;
 using UnityEngine.UI;
 using Xunit;
@@ -9,7 +10,14 @@ using Xunit;
 // The viewer's look through scene 1: language table and menu buttons, skin, fonts, panels, layout, mode menus, camera.
 public class LookTests : SceneTest
 {
-    public LookTests() { Scene1.Language = Lang_UI_Base.Languages.English; }
+    // Scene 1 as saved with another inspector language.
+    static void LoadWithLanguage(Lang_UI_Base.Languages language)
+    {
+        SceneManager.ClearRegistered();
+        SceneManager.Register("Login", Scene0.Build);
+        SceneManager.Register("Main", () => { Scene1.Build(); Find("ModelController").GetComponent<Lang_UI_Base>().LangSelectEnum = language; });
+        Load(1);
+    }
 
     static UISettings_SO UI { get { return Resources.Load<UISettings_SO>("ScriptableObjects/UISettings"); } }
     static FontSettings_SO Fonts { get { return Resources.Load<FontSettings_SO>("ScriptableObjects/FontSettings"); } }
@@ -42,12 +50,10 @@ public class LookTests : SceneTest
     [Fact]
     public void StoredLanguageChoiceOutlivesTheInspectorSetting()
     {
-        Scene1.Language = Lang_UI_Base.Languages.Spanish;
-        Load(1);
+        LoadWithLanguage(Lang_UI_Base.Languages.Spanish);
         Assert.Equal("Buscar", Label("Search").text);
         Host.Click(Find("SaveLanguage"));
-        Scene1.Language = Lang_UI_Base.Languages.Chinese;
-        Load(1);
+        LoadWithLanguage(Lang_UI_Base.Languages.Chinese);
         Assert.Equal("Buscar", Label("Search").text);
     }
 

@@ -32,6 +32,7 @@ public abstract class SceneTest : IDisposable
     {
         Debug.Logged -= logger;
         Engine.Clear(true);
+        if (Directory.Exists(Application.dataPath)) Directory.Delete(Application.dataPath, true);
     }
 
     protected static void Load(int scene)
