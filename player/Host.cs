@@ -72,14 +72,7 @@ namespace Player
             var go = GameObject.Find(nameOrPath);
             if (go != null) return go;
             return Engine.SceneRoots().SelectMany(r => r.GetComponentsInChildren<Transform>(true))
-                .Select(t => t.gameObject).FirstOrDefault(g => g.name == nameOrPath || Path(g) == nameOrPath);
-        }
-
-        public static string Path(GameObject go)
-        {
-            var names = new List<string>();
-            for (var t = go.transform; t != null; t = t.parent) names.Insert(0, t.name);
-            return "/" + string.Join("/", names);
+                .Select(t => t.gameObject).FirstOrDefault(g => g.name == nameOrPath || SaveState.GetGameObjectPath(g) == nameOrPath);
         }
 
         // A click: on a UI object through the pointer; on a scene object with the mouse at its place on screen.
@@ -117,14 +110,14 @@ namespace Player
                 {
                     var g = t.gameObject;
                     var field = g.GetComponent<InputField>();
-                    if (field != null) yield return Path(g) + " [field] " + field.text;
+                    if (field != null) yield return SaveState.GetGameObjectPath(g) + " [field] " + field.text;
                     var toggle = g.GetComponent<Toggle>();
-                    if (toggle != null) yield return Path(g) + " [toggle] " + (toggle.isOn ? "on" : "off");
+                    if (toggle != null) yield return SaveState.GetGameObjectPath(g) + " [toggle] " + (toggle.isOn ? "on" : "off");
                     var text = g.GetComponent<Text>();
                     if (text != null && text.enabled && !string.IsNullOrEmpty(text.text) && (t.parent == null || t.parent.GetComponent<InputField>() == null))
-                        yield return Path(g) + " [text] " + text.text;
+                        yield return SaveState.GetGameObjectPath(g) + " [text] " + text.text;
                     var tmp = g.GetComponent<TMPro.TextMeshProUGUI>();
-                    if (tmp != null && tmp.enabled && !string.IsNullOrEmpty(tmp.text)) yield return Path(g) + " [text] " + tmp.text;
+                    if (tmp != null && tmp.enabled && !string.IsNullOrEmpty(tmp.text)) yield return SaveState.GetGameObjectPath(g) + " [text] " + tmp.text;
                 }
         }
     }
