@@ -24,10 +24,9 @@ namespace Player
             Node("02_1 Skull", bones, Part("Skull", 0, 3), Part("Mandible", 1.5f, 3));
             Node("02_2 Spine", bones, Part("Vertebra", 0, 1.5f));
             var muscles = Node("03 Muscles", ModelRoot);
+            // The muscle layers are shared by both sexes: the layer code shows them whatever the mode.
             string[] layers = { "Deltoid", "Pectoralis", "Biceps", "Soleus" };
-            var male = Node("03M1 Muscles (male)", muscles, layers.Select((l, i) => Part("Male " + l, i * 1.5f - 3, 0)).ToArray());
-            Node("03F1 Muscles (female)", muscles, layers.Select((l, i) => Part("Female " + l, i * 1.5f - 3, -1.5f)).ToArray()).SetActive(false);
-            var female = muscles.transform.GetChild(1);
+            var layered = Node("03_1 Muscles", muscles, layers.Select((l, i) => Part(l, i * 1.5f - 3, 0)).ToArray());
             // Organs: shared items with pieces named by the part data's file names, under BodyPartsCategory.
             var organs = Node("04 Organs", ModelRoot);
             var pelvis = Part("Pelvis", 3, 0);
@@ -37,7 +36,7 @@ namespace Player
             Node("04_2 Gonads (male)", organs, Part("Testis", 3, -1.5f));
             Node("04_3 Gonads (female)", organs, Part("Ovary", 3, -1.5f));
             foreach (Transform item in organs.transform) item.gameObject.AddComponent<BodyPartsCategory>();
-            GameObject[] Layer(int i) { return new[] { male.transform.GetChild(i).gameObject, female.GetChild(i).gameObject }; }
+            GameObject[] Layer(int i) { return new[] { layered.transform.GetChild(i).gameObject }; }
             parts.AllCategories = new[] { skin, bones, muscles, organs };
             parts.MainHolder = ModelRoot;
             parts.MainHolderAnimation = AnimationHolder;
@@ -45,10 +44,10 @@ namespace Player
             parts.Muscle01 = Layer(0); parts.Muscle02 = Layer(1); parts.Muscle03 = Layer(2); parts.Muscle04 = Layer(3);
             parts.UIsettings = Resources.Load<UISettings_SO>("ScriptableObjects/UISettings");
             foreach (var c in parts.AllCategories) c.AddComponent<HideAllChildren>();
-            // The legacy holders of the first layout: skin and muscle items of each sex.
+            // The legacy holders of the first layout: the skin and the internal organ of each sex.
             ModelController.AddComponent<ORG.GenderController>().setactiveGender = ORG.GenderController.GenderTypes.MaleInternalOnly;
             parts.MaleHolder = skin.transform.GetChild(0).gameObject; parts.FemaleHolder = skin.transform.GetChild(1).gameObject;
-            parts.InternalMaleHolder = male; parts.InternalFemaleHolder = female.gameObject;
+            parts.InternalMaleHolder = pelvis.transform.GetChild(0).gameObject; parts.InternalFemaleHolder = pelvis.transform.GetChild(1).gameObject;
 
             UiRoot = Ui.Canvas("UI");
             UiRoot.AddComponent<CanvasScaler>();
@@ -77,6 +76,7 @@ namespace Player
             var menu = organs.AddComponent<GeneralMenuToggles>();
             menu.ButtonToggle = all;
             all.onValueChanged.AddPersistentListener(menu, "EnableAllParts");
+            all.onValueChanged.AddPersistentListener(organs.GetComponent<HideAllChildren>(), "SwitchONfAllgenderToggle");
 
             // The older multi-selection window, with the flags button.
             var older = Ui.Node("MultiSelection", UiRoot.transform).transform;

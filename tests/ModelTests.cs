@@ -1,3 +1,4 @@
+using System.Linq;
 using Player;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -21,7 +22,7 @@ public class ModelTests : SceneTest
         Assert.True(Shown("Male Skin"));
         Assert.False(Shown("Female Skin"));
         Assert.False(Find("02_1 Skull").activeSelf);
-        Assert.False(Find("Male Deltoid").activeSelf);
+        Assert.False(Find("Deltoid").activeSelf);
         var skull = Find("Skull");
         Assert.NotNull(skull.GetComponent<MaterialObjectController>());
         Assert.NotNull(skull.GetComponent<ExampleSelectable>());
@@ -53,19 +54,23 @@ public class ModelTests : SceneTest
     }
 
     [Fact]
-    public void MuscleDotsStepTheLayersShown()
+    public void MuscleDotsStepTheLayersShownInEitherGenderMode()
     {
-        Load(1);
-        Press("/UI/Categories/03");
-        Assert.True(Shown("Male Deltoid"));
-        Assert.False(Shown("Male Pectoralis"));
-        Press("/UI/Categories/Deeper");
-        Press("/UI/Categories/Deeper");
-        Assert.True(Shown("Male Pectoralis") && Shown("Male Biceps"));
-        Assert.False(Shown("Male Soleus"));
-        Assert.Equal(Get<PartsContoller>("ModelController").UIsettings.DotColorSelected, Get<Image>("Dot2").color);
+        string[] layers = { "Deltoid", "Pectoralis", "Biceps", "Soleus" };
+        foreach (var mode in new[] { "Male", "Female" })
+        {
+            Load(1);
+            Press("/UI/Categories/" + mode);
+            Press("/UI/Categories/03");
+            for (int n = 1; n <= 4; n++)
+            {
+                Assert.Equal(layers.Take(n), Find("03 Muscles").GetComponentsInChildren<Renderer>().Select(r => r.name));
+                Press("/UI/Categories/Deeper");
+            }
+        }
+        Assert.Equal(Get<PartsContoller>("ModelController").UIsettings.DotColorSelected, Get<Image>("Dot3").color);
         Press("/UI/Categories/Shallower");
-        Assert.False(Shown("Male Biceps"));
+        Assert.False(Shown("Soleus"));
     }
 
     [Fact]
@@ -146,8 +151,8 @@ public class ModelTests : SceneTest
         Assert.True(Find("Uterus").activeSelf);
         Find("/UI/Map").SetActive(true);
         Press("/UI/Map/MapGender");
-        Assert.True(Shown("Female Skin") && Find("03F1 Muscles (female)").activeSelf);
-        Assert.False(Find("01M1 Skin (male)").activeSelf || Find("03M1 Muscles (male)").activeSelf);
+        Assert.True(Shown("Female Skin"));
+        Assert.False(Find("01M1 Skin (male)").activeSelf);
         Get<DataShowController>("ModelController").EnaleMaleParts();
         Assert.True(Find("Prostate").activeSelf);
         Assert.False(Find("Uterus").activeSelf);
@@ -161,8 +166,8 @@ public class ModelTests : SceneTest
         Load(1);
         var organs = Get<HideAllChildren>("04 Organs");
         Press("/UI/Categories/AllOrgans");
-        Assert.True(Shown("Testis"));
-        Assert.False(Shown("Ovary") || Shown("Pelvis"));
+        Assert.True(Shown("Testis") && Shown("Pelvis"));
+        Assert.False(Shown("Ovary"));
         Press("/UI/Categories/AllOrgans");
         Assert.False(Shown("Testis"));
         organs.SwitchONfAll();
@@ -258,8 +263,8 @@ public class ModelTests : SceneTest
             SceneManager.LoadScene(1);
             Get<ORG.GenderController>("ModelController").setactiveGender = mode;
             Host.Frames(1);
-            Assert.True(Find("01F1 Skin (female)").activeSelf && Find("03F1 Muscles (female)").activeSelf);
-            Assert.Equal(mode == ORG.GenderController.GenderTypes.QuickBothMaleFemale, Find("01M1 Skin (male)").activeSelf && Find("03M1 Muscles (male)").activeSelf);
+            Assert.True(Find("01F1 Skin (female)").activeSelf && Find("Uterus").activeSelf);
+            Assert.Equal(mode == ORG.GenderController.GenderTypes.QuickBothMaleFemale, Find("01M1 Skin (male)").activeSelf && Find("Prostate").activeSelf);
         }
     }
 

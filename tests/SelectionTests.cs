@@ -26,7 +26,7 @@ public class SelectionTests : SceneTest
         Load(1);
         Press("/UI/Categories/03");
         Press("/UI/Categories/Deeper");
-        Host.Click(Find("Male Pectoralis"));
+        Host.Click(Find("Pectoralis"));
         Assert.Equal("NO DATA", Text("/UI/SingleMenu/Name"));
         Assert.Equal("ITEM DOESNT EXIST", Text("InfoText"));
         Press("/UI/Categories/02");
@@ -40,6 +40,8 @@ public class SelectionTests : SceneTest
         Assert.Equal(Resources.Load<GeneralSettings_SO>("ScriptableObjects/GeneralSettings").SingleSelectionColor, Find("Skull").GetComponent<Renderer>().materials[0].color);
         Host.Frames(10);
         Assert.Equal(3, Find("/UI/SingleMenu/Lines").transform.GetChild(2).Find("Horizontal").childCount);
+        Host.Click(Find("Male Skin"));
+        Assert.Equal("Body > Male Skin", Text("/UI/SingleMenu/Path"));
         ClickEmptySpace();
         Assert.Empty(SelectionItems.SelectedItems);
         Assert.False(Find("SingleMenu").activeSelf);
