@@ -159,6 +159,20 @@ public class DrcsTests : SceneTest
         Assert.Equal(new[] { "Back" }, Names(hits));
     }
 
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void SphereCastFindsAShallowSweepIntoAFloor(bool mt)
+    {
+        Manager(mt);
+        Quad("Floor", Vector3.zero, half: 40f).transform.rotation = Quaternion.Euler(90, 0, 0);
+        var hits = new DRCHitInfo[0];
+        Assert.True(DRCS.SphereCast(0.5f, new Vector3(-30, 2, 0), new Vector3(30, -1, 0), ref hits));
+        Assert.Equal(30.04f, hits[0].hitDistance, 2);
+        Near(Vector3.zero, hits[0].hitPoint);
+        Near(Vector3.up, hits[0].hitNormal);
+    }
+
     [Fact]
     public void OverlapsTestVerticesOrTrianglesWithinTheirGroups()
     {
