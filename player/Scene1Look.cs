@@ -40,8 +40,10 @@ namespace Player
             scroll.gameObject.AddComponent<Image>();
             scroll.gameObject.AddComponent<SetScrollBar>();
             var copy = Ui.Add<TextMeshProUGUI>("PanelCopy", info.transform).gameObject.AddComponent<CopyText>();
-            copy.SourceCopy = infoText;
-            copy.SourceCopyScrollbar = scroll;
+            // The copy mirrors the part panel's description text and scrollbar, as DataShowController fills them.
+            var dsc = ModelController.GetComponent<DataShowController>();
+            copy.SourceCopy = dsc.ItemInfoText;
+            copy.SourceCopyScrollbar = dsc.InfoScroll;
             var dis = new Image[5];
             for (int i = 0; i < 5; i++) dis[i] = Panel("DisTextBack" + (i + 1), root);
             var orientation = Canvas.AddComponent<OrientetionControllerUI>();
@@ -53,11 +55,13 @@ namespace Player
             orientation.disHolderWidthLandscape = 360; orientation.disHolderHeightLandscape = 160;
 
             var skin = Ui.Node("SkinChanger", root).AddComponent<UISKINCHANGER>();
+            var si = ModelController.GetComponent<SelectionItems>();
             var menu = Ui.Node("MainMenu", root);
             string[] labels = { "Search", "Favorites", "Regions", "Animations", "Skin" };
+            string[] modeOf = { "Search", "Favorite", "Regional", "Animation" };
             for (int i = 0; i < labels.Length; i++)
             {
-                var b = Ui.Button(labels[i], menu.transform, i == 4 ? skin : null, "SwitchUI");
+                var b = i == 4 ? Ui.Button(labels[i], menu.transform, skin, "SwitchUI") : Ui.Button(labels[i], menu.transform, si, "SetSelectionMode", modeOf[i]);
                 if (i == 1) Ui.Add<Image>("Icon", b.transform);
                 var sw = b.gameObject.AddComponent<IconMenuUISwitcher>();
                 sw.LangID = i + 1;
@@ -93,7 +97,6 @@ namespace Player
             skin.CubeMap_Black = new Material(Shader.Find("Skybox/Cubemap")) { name = "SkyBlack" };
 
             // The mode toggles: listener 0 sets the mode, listener 1 (where ModesUSet mutes two) colours the toggle.
-            var si = ModelController.GetComponent<SelectionItems>();
             var modes = ModelController.AddComponent<ModesUSet>();
             var bar = Ui.Node("Modes", root).transform;
             Toggle Mode(string mode, bool two)
@@ -121,9 +124,10 @@ namespace Player
             GameObject Menu(string name) { return Ui.Node(name, root); }
             modes.RightMenu = Menu("RightMenu");
             modes.TopographicMenu = Menu("TopographicMenu");
-            modes.RegionalMenu = Menu("RegionalMenu");
-            modes.SearchMenu = Menu("SearchPanel");
-            modes.FavoriteMenu = Menu("FavoriteMenu");
+            // The real panels: the anatomy map, the search panel and the saved-views and presets panel.
+            modes.RegionalMenu = UiRoot.transform.Find("Map").gameObject;
+            modes.SearchMenu = ModelController.GetComponent<SearchController>().SearchWindow;
+            modes.FavoriteMenu = UiRoot.transform.Find("EditotSaveState").gameObject;
             modes.AnimationMenu = Menu("AnimationMenu");
             modes.AnimationsHolder = Menu("AnimationsList");
             modes.AnimationsHolder.SetActive(false);

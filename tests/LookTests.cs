@@ -169,15 +169,16 @@ public class LookTests : SceneTest
         Assert.True(Find("RightMenu").activeSelf);
         Host.Click(Find("SearchToggle"));
         Assert.Equal(SelectionItems.SelectionModes.Search, SelectionItems.SelectedMode);
-        Assert.True(Find("SearchPanel").activeSelf);
+        Assert.True(Find("SearchMenu").activeSelf);
         Assert.False(Find("RightMenu").activeSelf);
         Host.Click(Find("MultipleToggle"));
         Assert.Equal(SelectionItems.SelectionModes.Multiple, SelectionItems.SelectedMode);
         Assert.False(Get<Toggle>("SearchToggle").isOn);
         Assert.True(Get<Toggle>("MultipleToggle").isOn);
         Assert.True(Find("RightMenu").activeSelf);
-        Assert.False(Find("SearchPanel").activeSelf);
+        Assert.False(Find("SearchMenu").activeSelf);
         Assert.Equal(UI.IconsColorSelected, Get<Image>("MultipleToggle").color);
+        Assert.Equal(UI.IconsColorDeselected, Get<Image>("SearchToggle").color);
     }
 
     [Fact]
@@ -193,15 +194,31 @@ public class LookTests : SceneTest
     }
 
     [Fact]
-    public void CopyMirrorsItsSourceAndScrollsItToTheEnd()
+    public void CopyMirrorsThePartDescriptionAndScrollsItToTheEnd()
     {
         Load(1);
-        Get<Text>("PanelText").text = "Heart";
-        Get<Scrollbar>("PanelScroll").value = 0;
+        Host.Click(Find("/UI/Categories/03"));
+        Host.Click(Find("/UI/Categories/Deeper"));
+        Host.Click(Find("Male Pectoralis"));
         Host.Frames(3);
-        Assert.Equal("Heart", Get<TextMeshProUGUI>("PanelCopy").text);
-        Assert.Equal("Heart", Get<Text>("PanelText").text);
-        Assert.Equal(1f, Get<Scrollbar>("PanelScroll").value);
+        Assert.Equal("ITEM DOESNT EXIST", Get<TextMeshProUGUI>("PanelCopy").text);
+        Assert.Equal(1f, Get<Scrollbar>("InfoScroll").value);
+    }
+
+    [Fact]
+    public void MainMenuButtonsTurnOnTheirModesAndPanels()
+    {
+        Load(1);
+        Assert.False(Find("EditotSaveState").activeSelf || Find("Map").activeSelf);
+        Host.Click(Find("Favorites"));
+        Assert.True(Get<Toggle>("FavoriteToggle").isOn && Find("EditotSaveState").activeSelf);
+        Host.Click(Find("Regions"));
+        Assert.True(Get<Toggle>("RegionalToggle").isOn && Find("Map").activeSelf);
+        Assert.False(Find("EditotSaveState").activeSelf);
+        Host.Click(Find("Search"));
+        Assert.True(Get<Toggle>("SearchToggle").isOn && Find("SearchMenu").activeSelf);
+        Host.Click(Find("Animations"));
+        Assert.True(Get<Toggle>("AnimationToggle").isOn);
     }
 
     [Fact]

@@ -90,7 +90,7 @@ public class ModelTests : SceneTest
     public void MapToggleFollowsTheModelAndUndoes()
     {
         Load(1);
-        Find("/UI/Map").SetActive(true);
+        Press("RegionalToggle");
         var skin = Get<Toggle>("/UI/Map/01");
         Assert.True(skin.isOn);
         Assert.Equal(Resources.Load<UISettings_SO>("ScriptableObjects/UISettings").IconsColorSelected, skin.GetComponent<Image>().color);
@@ -128,7 +128,7 @@ public class ModelTests : SceneTest
     public void MapResetPutsTheFirstStatesBack()
     {
         Load(1);
-        Find("/UI/Map").SetActive(true);
+        Press("RegionalToggle");
         Press("/UI/Map/01");
         Press("/UI/Map/02");
         Press("/UI/Map/MapReset");
@@ -144,7 +144,7 @@ public class ModelTests : SceneTest
         Get<DataShowController>("ModelController").EnableFemaleParts();
         Assert.False(Find("Prostate").activeSelf);
         Assert.True(Find("Uterus").activeSelf);
-        Find("/UI/Map").SetActive(true);
+        Press("RegionalToggle");
         Press("/UI/Map/MapGender");
         Assert.True(Shown("Female Skin") && Find("03F1 Muscles (female)").activeSelf);
         Assert.False(Find("01M1 Skin (male)").activeSelf || Find("03M1 Muscles (male)").activeSelf);

@@ -37,6 +37,7 @@ public class SaveStateTests : SceneTest
 
     static void OpenPresets(string category = null)
     {
+        Host.Click(Find("FavoriteToggle"));
         Host.Click(Find("PresetsButton"));
         Host.Frames(10);
         if (category == null) return;
@@ -48,6 +49,7 @@ public class SaveStateTests : SceneTest
     public void SaveWritesShownPartsFadesRigAndZoom()
     {
         Load(1);
+        Host.Click(Find("FavoriteToggle"));
         BonesView();
         Host.Click(Find("SaveView"));
         Assert.Empty(Directory.GetFiles(Path.Combine(Application.dataPath, "SavedScenes")));
@@ -66,6 +68,7 @@ public class SaveStateTests : SceneTest
     public void SavedViewsAreListedAndLoadFromRowOrDropdownRestoreTheView()
     {
         Load(1);
+        Host.Click(Find("FavoriteToggle"));
         BonesView();
         Save("bones");
         Host.Click(Find("/UI/Categories/02"));
@@ -95,6 +98,7 @@ public class SaveStateTests : SceneTest
     public void DeleteFromRowRemovesFileRowAndOption()
     {
         Load(1);
+        Host.Click(Find("FavoriteToggle"));
         Save("a");
         Save("b");
         Host.Click(Row("a").transform.Find("Delete").gameObject);
@@ -108,6 +112,7 @@ public class SaveStateTests : SceneTest
     public void EmptyViewLoadLeavesDragUnlockedAndForgetsTheRow()
     {
         Load(1);
+        Host.Click(Find("FavoriteToggle"));
         Host.Click(Find("/UI/Categories/01"));
         Save("empty");
         Host.Click(Row("empty"));
@@ -182,6 +187,7 @@ public class SaveStateTests : SceneTest
     public void LocalSlotSavesLoadsAtOnceAndDeletes()
     {
         Load(1);
+        Host.Click(Find("FavoriteToggle"));
         BonesView();
         Assert.True(SS.SaveItemsLocal("slot"));
         var file = Path.Combine(Application.dataPath, "Resources/LocalScenes/slot.xml");

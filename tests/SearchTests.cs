@@ -15,6 +15,7 @@ public class SearchTests : SceneTest
     public void TypingListsPartsOfTheCurrentSexWithTheCount()
     {
         Load(1);
+        Host.Click(Find("SearchToggle"));
         Search("sk");
         Assert.Empty(Rows());
         Search("SKI");
@@ -36,6 +37,7 @@ public class SearchTests : SceneTest
     public void RowHidesShowsAndFocusesItsPart()
     {
         Load(1);
+        Host.Click(Find("SearchToggle"));
         Search("skin");
         var row = Find("SearchHolder").transform.GetChild(0);
         Host.Click(row.Find("Hide").gameObject);

@@ -161,7 +161,7 @@ public class SelectionTests : SceneTest
         ClickEmptySpace();
         Input.Release(KeyCode.LeftControl);
         Assert.Equal(new[] { Find("Male Skin") }, SelectionItems.SelectedItems);
-        Press("/UI/SearchMenu/OpenSearch");
+        Press("SearchToggle");
         Assert.Equal(SelectionItems.SelectionModes.Search, SelectionItems.SelectedMode);
         Press("/UI/Categories/02");
         Host.Click(Find("Skull"));
