@@ -95,7 +95,7 @@ public class ModelTests : SceneTest
     public void MapToggleFollowsTheModelAndUndoes()
     {
         Load(1);
-        Find("/UI/Map").SetActive(true);
+        Press("RegionalToggle");
         var skin = Get<Toggle>("/UI/Map/01");
         Assert.True(skin.isOn);
         Assert.Equal(Resources.Load<UISettings_SO>("ScriptableObjects/UISettings").IconsColorSelected, skin.GetComponent<Image>().color);
@@ -133,7 +133,7 @@ public class ModelTests : SceneTest
     public void MapResetPutsTheFirstStatesBack()
     {
         Load(1);
-        Find("/UI/Map").SetActive(true);
+        Press("RegionalToggle");
         Press("/UI/Map/01");
         Press("/UI/Map/02");
         Press("/UI/Map/MapReset");
@@ -149,7 +149,7 @@ public class ModelTests : SceneTest
         Get<DataShowController>("ModelController").EnableFemaleParts();
         Assert.False(Find("Prostate").activeSelf);
         Assert.True(Find("Uterus").activeSelf);
-        Find("/UI/Map").SetActive(true);
+        Press("RegionalToggle");
         Press("/UI/Map/MapGender");
         Assert.True(Shown("Female Skin"));
         Assert.False(Find("01M1 Skin (male)").activeSelf);
