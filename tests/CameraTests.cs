@@ -34,11 +34,6 @@ public class CameraTests : SceneTest
         return go;
     }
 
-    static void Near(Vector3 expected, Vector3 actual, float within = 0.01f)
-    {
-        Assert.True(Vector3.Distance(expected, actual) < within, expected + " != " + actual);
-    }
-
     [Fact]
     public void DraggingOffTheUiTurnsAndPansTheModelUnlessStartedOnUiLockedOrDrawing()
     {

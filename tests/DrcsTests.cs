@@ -64,11 +64,6 @@ public class DrcsTests : SceneTest
         return go;
     }
 
-    internal static void Near(Vector3 expected, Vector3 actual)
-    {
-        Assert.True((expected - actual).magnitude < 1e-3f, expected + " != " + actual);
-    }
-
     static string[] Names(DRCHitInfo[] hits) { return hits.Select(h => h.hitObject.name).ToArray(); }
 
     [Theory]

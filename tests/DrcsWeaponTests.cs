@@ -106,7 +106,7 @@ public class DrcsWeaponTests : SceneTest
         Assert.True(float.TryParse(Text("DebugTimeConsole"), out _));
 
         var sticker = GameObject.Find("Sticker(Clone)").transform;
-        DrcsTests.Near(new Vector3(0, 0, 5), sticker.position);
+        Near(new Vector3(0, 0, 5), sticker.position);
         enemy.transform.Find("Head").position += new Vector3(0, 0, 1);
         Engine.Step();
         Assert.True(sticker.position.z > 5.3f);

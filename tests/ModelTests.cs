@@ -9,9 +9,6 @@ using Xunit;
 // The anatomy model of scene 1: set-up, category toggles, gender switch, muscle layers, lock and the map.
 public class ModelTests : SceneTest
 {
-    static bool Shown(string name) { return Find(name).activeInHierarchy; }
-    static void Press(string path) { Host.Click(Find(path)); }
-
     [Fact]
     public void LoadSortsCategoriesHidesMostAndAddsControllers()
     {

@@ -11,7 +11,6 @@ using Xunit;
 public class SaveStateTests : SceneTest
 {
     static SaveState SS { get { return Get<SaveState>("EditotSaveState"); } }
-    static bool Shown(string name) { return Find(name).activeInHierarchy; }
     static bool Faded(string name) { return Find(name).GetComponent<MaterialObjectController>().IsFaded; }
     static bool Locked { get { return Get<AppRoot>("ModelController").LockModelMovementDragElement; } }
     static string Saved(string name) { return Path.Combine(Application.dataPath, "SavedScenes", name + ".xml"); }

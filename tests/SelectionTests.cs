@@ -8,7 +8,6 @@ using Xunit;
 // Selection in scene 1: clicking parts, selection modes, isolation, hiding with undo.
 public class SelectionTests : SceneTest
 {
-    static void Press(string path) { Host.Click(Find(path)); }
     static string Text(string path) { var t = Find(path); return t.GetComponent<Text>() ? t.GetComponent<Text>().text : t.GetComponent<TextMeshProUGUI>().text; }
 
     static void ClickEmptySpace()

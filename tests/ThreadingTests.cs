@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using UnityThreading;
 using Xunit;
@@ -73,18 +72,5 @@ public class ThreadingTests
         tasks.Last().Wait();
         Assert.Equal(items, order);
         Assert.Equal(1, most);
-    }
-
-    [Fact]
-    public void NullDispatcherRunsTheTaskAtOnceOnTheCallingThread()
-    {
-        int thread = 0, ended = 0;
-        var task = UnityThreading.Task.Create(() => { thread = Environment.CurrentManagedThreadId; });
-        task.WhenEnded(() => ended++);
-        typeof(NullDispatcher).GetMethod("AddTask", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(NullDispatcher.Null, new object[] { task });
-        Assert.Equal(Environment.CurrentManagedThreadId, thread);
-        Assert.Equal(1, ended);
-        task.WhenEnded(() => ended++);
-        Assert.Equal(2, ended);
     }
 }

@@ -201,7 +201,6 @@ namespace UnityEngine.StandIn
             if (w is WaitForEndOfFrame) return endOfFrame;
             if (endOfFrame) return false;
             if (w is WaitForSeconds) return Time.time >= run.WaitUntilTime;
-            if (w is WaitForSecondsRealtime) return Time.realtimeSinceStartup >= run.WaitUntilTime;
             if (w is CoroutineRun other) return other.Done;
             if (w is CustomYieldInstruction cy) return !cy.keepWaiting;
             return true;
@@ -231,7 +230,6 @@ namespace UnityEngine.StandIn
                 if (y is IEnumerator nested && !(y is CustomYieldInstruction)) { run.Stack.Push(nested); continue; }
                 run.Waiting = y;
                 if (y is WaitForSeconds ws) run.WaitUntilTime = Time.time + ws.seconds;
-                if (y is WaitForSecondsRealtime wr) run.WaitUntilTime = Time.realtimeSinceStartup + wr.waitTime;
                 if (y is CustomYieldInstruction cy && !cy.keepWaiting) continue;
                 return;
             }

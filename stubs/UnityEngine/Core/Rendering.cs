@@ -102,10 +102,8 @@ namespace UnityEngine
         public Vector3[] vertices { get { return (Vector3[])verts.Clone(); } set { verts = (Vector3[])value.Clone(); } }
         public int[] triangles { get; set; } = new int[0];
         public Vector2[] uv { get; set; } = new Vector2[0];
-        public Color[] colors { get; set; } = new Color[0];
         public BoneWeight[] boneWeights { get; set; } = new BoneWeight[0];
         public Matrix4x4[] bindposes { get; set; } = new Matrix4x4[0];
-        public Bounds bounds { get { return WorldBounds(Matrix4x4.identity); } }
         internal Bounds WorldBounds(Matrix4x4 m)
         {
             if (verts.Length == 0) return new Bounds(m.MultiplyPoint3x4(Vector3.zero), Vector3.zero);
@@ -113,7 +111,6 @@ namespace UnityEngine
             foreach (var v in verts) b.Encapsulate(m.MultiplyPoint3x4(v));
             return b;
         }
-        public void Clear() { verts = new Vector3[0]; triangles = new int[0]; }
     }
 
     public struct BoneWeight

@@ -11,8 +11,6 @@ namespace UnityEngine.SceneManagement
         public string name { get; internal set; }
     }
 
-    public enum LoadSceneMode { Single = 0, Additive = 1 }
-
     public static class SceneManager
     {
         static readonly List<(string name, Action build)> scenes = new List<(string, Action)>();
@@ -25,28 +23,26 @@ namespace UnityEngine.SceneManagement
 
         public static Scene GetActiveScene() { return active; }
 
-        public static void LoadScene(int index) { LoadScene(index, LoadSceneMode.Single); }
-        public static void LoadScene(int index, LoadSceneMode mode)
+        public static void LoadScene(int index)
         {
-            if (Engine.InFrame) { Engine.AfterFrame(() => LoadScene(index, mode)); return; }
+            if (Engine.InFrame) { Engine.AfterFrame(() => LoadScene(index)); return; }
             if (index < 0 || index >= scenes.Count)
             {
                 Debug.LogError("Scene with build index: " + index + " couldn't be loaded because it has not been added to the build settings");
                 return;
             }
-            if (mode == LoadSceneMode.Single) Engine.Clear(false);
+            Engine.Clear(false);
             active = new Scene { buildIndex = index, name = scenes[index].name };
             Debug.Log("[LoadScene] " + index + " " + scenes[index].name);
             Engine.BeginLoad();
             try { scenes[index].build(); }
             finally { Engine.EndLoad(); }
         }
-        public static void LoadScene(string name) { LoadScene(name, LoadSceneMode.Single); }
-        public static void LoadScene(string name, LoadSceneMode mode)
+        public static void LoadScene(string name)
         {
             int i = scenes.FindIndex(s => s.name == name);
             if (i < 0) { Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings"); return; }
-            LoadScene(i, mode);
+            LoadScene(i);
         }
     }
 }

@@ -7,7 +7,6 @@ namespace UnityEngine
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeScale { get; set; } = 1f;
         public static float realtimeSinceStartup { get { return (float)clock.Elapsed.TotalSeconds; } }
 
@@ -15,7 +14,6 @@ namespace UnityEngine
         {
             unscaledDeltaTime = step;
             deltaTime = step * timeScale;
-            fixedDeltaTime = deltaTime;
             time += deltaTime;
         }
     }

@@ -66,13 +66,6 @@ namespace UnityEngine
             return m;
         }
 
-        public static Matrix4x4 Translate(Vector3 vector)
-        {
-            Matrix4x4 m = identity;
-            m.m03 = vector.x; m.m13 = vector.y; m.m23 = vector.z;
-            return m;
-        }
-
         public static Matrix4x4 Scale(Vector3 vector) => new Matrix4x4 { m00 = vector.x, m11 = vector.y, m22 = vector.z, m33 = 1f };
 
         public static Matrix4x4 Rotate(Quaternion q)
@@ -99,8 +92,6 @@ namespace UnityEngine
                 return t;
             }
         }
-
-        public static Matrix4x4 Inverse(Matrix4x4 m) => m.inverse;
 
         public Matrix4x4 inverse
         {
@@ -140,13 +131,6 @@ namespace UnityEngine
                         result[r, c] = (float)a[r, c + 4];
                 return result;
             }
-        }
-
-        public Vector3 MultiplyPoint(Vector3 p)
-        {
-            Vector3 r = MultiplyPoint3x4(p);
-            float w = m30 * p.x + m31 * p.y + m32 * p.z + m33;
-            return w == 1f || w == 0f ? r : r / w;
         }
 
         public Vector3 MultiplyPoint3x4(Vector3 p) => new Vector3(

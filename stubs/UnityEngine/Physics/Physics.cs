@@ -1,4 +1,4 @@
-// Stand-in for Unity's physics queries (no Unity here): Physics.Raycast really intersects the enabled box and sphere
+// Stand-in for Unity's physics queries (no Unity here): Physics.Raycast really intersects the enabled box
 // colliders of the scene's active objects in world space, nearest first, honouring the layer mask.
 using System;
 
@@ -42,20 +42,6 @@ namespace UnityEngine
             for (int i = 1; i < 3; i++) if (Mathf.Abs(q[i] / size[i]) > Mathf.Abs(q[axis] / size[axis])) axis = i;
             normal[axis] = Mathf.Sign(q[axis]);
             return true;
-        }
-    }
-
-    public class SphereCollider : Collider
-    {
-        public Vector3 center;
-        public float radius = 0.5f;
-        internal override bool Intersect(Ray local, out float t, out Vector3 normal)
-        {
-            var oc = local.origin - center;
-            float b = Vector3.Dot(oc, local.direction), c = oc.sqrMagnitude - radius * radius, disc = b * b - c;
-            t = -b - Mathf.Sqrt(Mathf.Max(disc, 0f));
-            normal = (local.GetPoint(t) - center).normalized;
-            return c > 0f && disc >= 0f && t >= 0f;
         }
     }
 
