@@ -199,7 +199,7 @@ public class LookTests : SceneTest
         Load(1);
         Host.Click(Find("/UI/Categories/03"));
         Host.Click(Find("/UI/Categories/Deeper"));
-        Host.Click(Find("Male Pectoralis"));
+        Host.Click(Find("Pectoralis"));
         Host.Frames(3);
         Assert.Equal("ITEM DOESNT EXIST", Get<TextMeshProUGUI>("PanelCopy").text);
         Assert.Equal(1f, Get<Scrollbar>("InfoScroll").value);
