@@ -29,6 +29,13 @@ namespace Player
                     if (go == null) { Console.WriteLine("no object " + arg); return true; }
                     Click(go);
                     break;
+                case "drag":
+                    var words = arg.Split(' ');
+                    var control = words.Length > 2 ? Find(string.Join(" ", words, 0, words.Length - 2)) : null;
+                    if (!(control?.transform is RectTransform) || !float.TryParse(words[^2], out var from) || !float.TryParse(words[^1], out var to))
+                    { Console.WriteLine("no control " + arg); return true; }
+                    Drag(control, from, to);
+                    break;
                 case "key":
                     if (!Enum.TryParse<KeyCode>(arg, true, out var key)) { Console.WriteLine("no key " + arg); return true; }
                     Key(key);
@@ -92,6 +99,19 @@ namespace Player
             Frames(1);
             Input.Release(KeyCode.Mouse0);
             Frames(1);
+        }
+
+        // A drag along a UI control, from and to as fractions of its rect (across, or up a vertical scrollbar), a frame a move.
+        public static void Drag(GameObject go, float from, float to)
+        {
+            var rt = (RectTransform)go.transform;
+            var bar = go.GetComponent<Scrollbar>();
+            bool up = bar != null && bar.direction == Scrollbar.Direction.BottomToTop;
+            Func<float, Vector2> at = f => rt.TransformPoint(up ? new Vector3(rt.rect.center.x, rt.rect.y + f * rt.rect.height, 0f)
+                : new Vector3(rt.rect.x + f * rt.rect.width, rt.rect.center.y, 0f));
+            Pointer.Drag(go, at(from), at(to), 10, () => Frames(1));
+            Frames(1);
+            Pointer.Exit();
         }
 
         public static void Key(KeyCode key)

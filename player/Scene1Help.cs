@@ -18,6 +18,7 @@ namespace Player
             help.HelpDataHolder = Resources.Load<HelpSettings_SO>("ScriptableObjects/HelpSettings");
             help.HelperHolder = Ui.Node("HelpList", Ui.Node("Scroll", panel.transform).transform);
             window.ScrollBarHeight = Ui.Add<Scrollbar>("HelpScrollbar", panel.transform);
+            window.ScrollBarHeight.direction = Scrollbar.Direction.BottomToTop;
             help.Scrollbarr = window.ScrollBarHeight.gameObject;
 
             help.HelperMainPrefab = Ui.Node("Header", panel.transform);

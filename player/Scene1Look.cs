@@ -37,6 +37,7 @@ namespace Player
             var rootText = Styled(Ui.Text("PanelPath", info.transform), SetFont.FontTypeCategory.Parents);
             Styled(Ui.Add<TextMeshProUGUI>("PanelTitle", info.transform), SetFont.FontTypeCategory.Header);
             var scroll = Ui.Add<Scrollbar>("PanelScroll", info.transform);
+            scroll.direction = Scrollbar.Direction.BottomToTop;
             scroll.gameObject.AddComponent<Image>();
             scroll.gameObject.AddComponent<SetScrollBar>();
             var copy = Ui.Add<TextMeshProUGUI>("PanelCopy", info.transform).gameObject.AddComponent<CopyText>();

@@ -54,6 +54,7 @@ namespace Player
             dsc.DescriptionUI = Ui.Add<TextMeshProUGUI>("Description", dsc.ItemInfoTextHolder.transform);
             dsc.ItemInfoText = Ui.Text("InfoText", dsc.ItemInfoTextHolder.transform);
             dsc.InfoScroll = Ui.Add<Scrollbar>("InfoScroll", dsc.ItemInfoTextHolder.transform);
+            dsc.InfoScroll.direction = Scrollbar.Direction.BottomToTop;
             Ui.Button("Info", single, dsc, "InfoTextSetup");
             Ui.Button("NotesButton", single, dsc, "Notes");
             dsc.DisCheck = Ui.Toggle("Btn_Dis", single, false, dsc, "DisTextSetup");
@@ -70,6 +71,7 @@ namespace Player
             dsc.DisSetupMain = Ui.Node("DeseaseHolder", root);
             dsc.DisSetupHolder = Ui.Node("DiseaseList", dsc.DisSetupMain.transform);
             dsc.DisScroll = Ui.Add<Scrollbar>("DiseaseScroll", dsc.DisSetupMain.transform);
+            dsc.DisScroll.direction = Scrollbar.Direction.BottomToTop;
             var templates = Ui.Node("Templates", dsc.DisSetupMain.transform).transform;
             dsc.DisSetupPrefabTextHeader = Ui.Node("DiseaseHeader", templates);
             Ui.Text("Text", dsc.DisSetupPrefabTextHeader.transform);

@@ -4,7 +4,6 @@ using System.Linq;
 using Player;
 using TMPro;
 using UnityEngine;
-using UnityEngine.StandIn;
 using UnityEngine.UI;
 using Xunit;
 
@@ -101,28 +100,18 @@ public class AnimationTests : SceneTest
     public void DraggingTheSliderScrubsTheClipAndResumesIt()
     {
         Play("Breathing");
-        var slider = Find("AnimationTimeline");
-        Pointer.Down(slider);
-        Host.Frames(1);
-        Assert.True(On("AnimationPause"));
-        slider.GetComponent<Slider>().value = 1.5f;
+        Host.Execute("drag AnimationTimeline 0.25 0.75");
         Host.Frames(2);
-        Assert.Equal(1.5f, Clip("Breathing").time);
-        Pointer.Up(slider);
-        Host.Frames(3);
-        Assert.True(On("AnimationPlay") && Clip("Breathing").time > 1.5f);
+        Assert.True(On("AnimationPlay") && Clip("Breathing").time > 1.5f && Clip("Breathing").time < 1.6f);
 
         Host.Click(Find("AnimationRewind"));
         Assert.True(Clip("Breathing").time < 0.1f);
 
         Host.Click(Find("AnimationPause"));
-        Pointer.Down(slider);
-        Host.Frames(1);
-        slider.GetComponent<Slider>().value = 1f;
+        Host.Execute("drag AnimationTimeline 0 0.5");
         Host.Frames(2);
-        Pointer.Up(slider);
-        Host.Frames(3);
-        Assert.True(On("AnimationPause") && Clip("Breathing").time == 1f);
+        Assert.True(On("AnimationPause"));
+        Assert.Equal(1f, Clip("Breathing").time, 3);
     }
 
     [Fact]

@@ -47,7 +47,8 @@ public class HelpTests : SceneTest
     {
         Load(1);
         Host.Click(Find("HelpButton"));
-        Get<Scrollbar>("HelpScrollbar").value = 0.7f;
+        Host.Execute("drag HelpScrollbar 0 0.7");
+        Assert.Equal(0.7f, Get<Scrollbar>("HelpScrollbar").value, 3);
         Host.Click(Find("HelpClose"));
         Assert.False(Find("Help").activeSelf);
         Assert.Equal(0f, Get<Scrollbar>("HelpScrollbar").value);

@@ -196,8 +196,9 @@ public class LookTests : SceneTest
     public void CopyMirrorsItsSourceAndScrollsItToTheEnd()
     {
         Load(1);
+        Host.Execute("drag PanelScroll 1 0");
+        Assert.Equal(0f, Get<Scrollbar>("PanelScroll").value);
         Get<Text>("PanelText").text = "Heart";
-        Get<Scrollbar>("PanelScroll").value = 0;
         Host.Frames(3);
         Assert.Equal("Heart", Get<TextMeshProUGUI>("PanelCopy").text);
         Assert.Equal("Heart", Get<Text>("PanelText").text);

@@ -82,13 +82,17 @@ public class SaveStateTests : SceneTest
         Assert.Equal(40f, Find("CenterLocalFocus").transform.eulerAngles.y, 2);
         Assert.False(Locked);
 
-        list.value = list.options.FindIndex(o => o.text == "skin.xml");
+        Host.Execute("type SavedViews skin.xml");
         Host.Click(Find("LoadView"));
         Host.Frames(60);
         Assert.False(Shown("Skull"));
         Assert.True(Shown("Male Skin"));
         Assert.Equal(0f, Find("CenterLocalFocus").transform.eulerAngles.y, 2);
         Assert.False(Locked);
+        Host.Execute("type SavedViews bones.xml");
+        Host.Click(Find("LoadView"));
+        Host.Frames(60);
+        Assert.True(Shown("Skull"));
     }
 
     [Fact]

@@ -259,24 +259,32 @@ public class SelectionTests : SceneTest
         Host.Frames(2);
         Assert.Equal((1280, 900), (Screen.width, Screen.height));
         Assert.Equal("900", Text("HeightRes"));
-        Get<Dropdown>("ScreenMode").value = 1;
-        Host.Frames(1);
+        Host.Execute("type ScreenMode On");
         Assert.Equal((1920, 1080, true), (Screen.width, Screen.height, Screen.fullScreen));
-        Get<Dropdown>("ScreenMode").value = 0;
-        Host.Frames(1);
+        Host.Execute("type ScreenMode Off");
         Assert.Equal((1280, 900, false), (Screen.width, Screen.height, Screen.fullScreen));
     }
 
     [Fact]
     public void ScreenshotWritesThePreferredPathAndFlashes()
     {
-        Load(1);
         var path = System.IO.Path.Combine(Application.dataPath, "shot.jpg");
-        PlayerPrefs.SetString("IMAGEPATHSAVE", path);
+        System.IO.File.WriteAllText(System.IO.Path.Combine(Application.dataPath, "PlayerPrefs.txt"), "IMAGEPATHSAVE\t" + path);
+        Load(1);
         Press("Screenshot");
         Assert.True(System.IO.File.Exists(System.IO.Path.ChangeExtension(path, "png")));
         Assert.Equal(0f, Get<Image>("Flash").color.a);
         Host.Frames(26);
+        Assert.True(Get<Image>("Flash").color.a > 0.5f);
+    }
+
+    [Fact]
+    public void ScreenshotWithNoPreferredPathIsLoggedAsFailedAndStillFlashes()
+    {
+        Load(1);
+        Press("Screenshot");
+        Host.Frames(26);
+        Assert.True(Logged("[Screenshot] failed"));
         Assert.True(Get<Image>("Flash").color.a > 0.5f);
     }
 

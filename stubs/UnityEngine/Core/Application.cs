@@ -32,15 +32,22 @@ namespace UnityEngine
         public static void Quit() { quitRequested = true; Debug.Log("[Quit]"); }
         public static void LoadLevel(int index) { SceneManager.LoadScene(index); }
         public static void LoadLevel(string name) { SceneManager.LoadScene(name); }
-        // No pixels are drawn: a blank 1x1 PNG stands for the screen.
+        // No pixels are drawn: a blank 1x1 PNG stands for the screen. A capture that can't be written is logged and the game goes on.
         static readonly byte[] blankPng = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8/5+hHgAHggJ/PchI7wAAAABJRU5ErkJggg==");
         public static void CaptureScreenshot(string filename)
         {
             var path = Path.IsPathRooted(filename) ? filename : Path.Combine(Application.dataPath, "..", filename);
-            var dir = Path.GetDirectoryName(Path.GetFullPath(path));
-            if (!string.IsNullOrEmpty(dir)) Directory.CreateDirectory(dir);
-            File.WriteAllBytes(path, blankPng);
-            Debug.Log("[Screenshot] " + path);
+            try
+            {
+                var dir = Path.GetDirectoryName(Path.GetFullPath(path));
+                if (!string.IsNullOrEmpty(dir)) Directory.CreateDirectory(dir);
+                File.WriteAllBytes(path, blankPng);
+                Debug.Log("[Screenshot] " + path);
+            }
+            catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
+            {
+                Debug.LogError("[Screenshot] failed: " + e.Message);
+            }
         }
     }
 

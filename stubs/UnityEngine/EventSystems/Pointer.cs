@@ -68,7 +68,8 @@ namespace UnityEngine.StandIn
 
         public static void Click(GameObject go) { Enter(go); Down(go); Up(go); }
 
-        public static void Drag(GameObject go, Vector2 from, Vector2 to, int steps)
+        // step, when given, runs after each move (the host steps a frame there).
+        public static void Drag(GameObject go, Vector2 from, Vector2 to, int steps, Action step = null)
         {
             Input.mousePosition = from;
             Enter(go);
@@ -88,18 +89,26 @@ namespace UnityEngine.StandIn
                     if (target != null && pressed != target) { Send<IPointerUpHandler>(pressed, h => h.OnPointerUp(data)); pressed = null; }
                 }
                 Send<IDragHandler>(target, h => h.OnDrag(data));
+                step?.Invoke();
             }
             Up(go);
             Send<IEndDragHandler>(target, h => h.OnEndDrag(Data()));
         }
 
-        // Typing into a field: the text changes (onValueChanged), then editing ends (onEndEdit).
+        // Typing into a field: the text changes (onValueChanged), then editing ends (onEndEdit). On a dropdown, the option
+        // with that text is picked, as from its opened list.
         public static void Type(GameObject go, string text)
         {
             var field = go.GetComponentInParent<InputField>();
-            if (!field || !field.IsActive() || !field.IsInteractable()) return;
-            field.text = text;
-            field.onEndEdit.Invoke(field.text);
+            if (field && field.IsActive() && field.IsInteractable())
+            {
+                field.text = text;
+                field.onEndEdit.Invoke(field.text);
+                return;
+            }
+            var list = go.GetComponentInParent<Dropdown>();
+            int i = list ? list.options.FindIndex(o => o.text == text) : -1;
+            if (i >= 0 && list.IsActive() && list.IsInteractable()) list.value = i;
         }
     }
 }

@@ -51,6 +51,14 @@ namespace UnityEngine.UI
         }
         public void OnPointerDown(PointerEventData eventData) { }
         public void OnPointerUp(PointerEventData eventData) { }
+
+        // The pointer's place over the control's rect, from 0 at the left (or bottom) edge to 1 at the right (or top).
+        protected float Along(PointerEventData eventData, bool vertical)
+        {
+            var rt = (RectTransform)transform;
+            RectTransformUtility.ScreenPointToLocalPointInRectangle(rt, eventData.position, eventData.pressEventCamera, out var p);
+            return vertical ? Mathf.Clamp01((p.y - rt.rect.y) / rt.rect.height) : Mathf.Clamp01((p.x - rt.rect.x) / rt.rect.width);
+        }
     }
 
     public class Button : Selectable, IPointerClickHandler
@@ -101,17 +109,29 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Slider : Selectable
+    public class Slider : Selectable, IDragHandler
     {
         float max = 1f, current;
         public float maxValue { get { return max; } set { max = value; this.value = current; } }
         public float value { get { return current; } set { current = Mathf.Clamp(value, 0f, max); } }
+
+        public void OnDrag(PointerEventData eventData)
+        {
+            if (IsActive() && IsInteractable()) value = Along(eventData, false) * max;
+        }
     }
 
-    public class Scrollbar : Selectable
+    public class Scrollbar : Selectable, IDragHandler
     {
+        public enum Direction { LeftToRight = 0, BottomToTop = 2 }
+        public Direction direction { get; set; }
         float current;
         public float value { get { return current; } set { current = Mathf.Clamp01(value); } }
+
+        public void OnDrag(PointerEventData eventData)
+        {
+            if (IsActive() && IsInteractable()) value = Along(eventData, direction == Direction.BottomToTop);
+        }
     }
 
     public class InputField : Selectable
