@@ -46,11 +46,10 @@ namespace Player
             centerCam.ParentObj2 = AnimationHolder;
             centerCam.CameraFov = cam;
 
-            // Recentres the view when the model's pivot leaves the screen.
-            var watch = new GameObject("ViewCheck");
-            watch.transform.SetParent(CenterLocalFocus.transform, false);
-            watch.AddComponent<MeshRenderer>();
-            watch.AddComponent<AutoCenter>().CenterButtonUIObj = button.gameObject;
+            // Recentres the view when the model leaves the screen: the model root stands for it with a box the size of
+            // the parts, on a skinned renderer so that saved views (which list the mesh renderers) leave it out.
+            ModelRoot.AddComponent<SkinnedMeshRenderer>().sharedMesh = new Mesh { vertices = new[] { new Vector3(-3.5f, -2f, -0.5f), new Vector3(3.5f, 3.5f, 0.5f) } };
+            ModelRoot.AddComponent<AutoCenter>().CenterButtonUIObj = button.gameObject;
         }
 
         static GameObject Holder(string name)

@@ -161,6 +161,7 @@ public partial class PartsContoller : MonoBehaviour
         SetSRCObjectController();
         isMale = true;
         isFemale = false;
+        isLock = false;
     }
 
 
@@ -1020,8 +1021,7 @@ public partial class PartsContoller : MonoBehaviour
     public void ResetScene()
     {
         // iTween animations are stopped before the active scene is reloaded by build index. Static
-        // fields survive the reload: Awake resets the gender flags, but isLock keeps its last
-        // value.
+        // fields survive the reload: Awake resets the gender flags and isLock.
         iTween.Stop();
         SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex);
         Debug.Log("Reset");

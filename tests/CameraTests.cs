@@ -172,7 +172,7 @@ public class CameraTests : SceneTest
         Assert.True(Logged("RESET POSITION"));
         Host.Frames(50);
         Near(PivotStart, Pivot.position);
-        Assert.True(Find("ViewCheck").GetComponent<Renderer>().isVisible);
+        Assert.True(Find("ModelRoot").GetComponent<Renderer>().isVisible);
     }
 
     [Fact]
@@ -198,7 +198,7 @@ public class CameraTests : SceneTest
     {
         Load(1);
         var marker = UiNode("Marker");
-        var target = Find("ViewCheck");
+        var target = Find("CenterLocalFocus");
         marker.AddComponent<UIFollow>().Obj = target;
         Drag(KeyCode.Mouse1, 4f, 2f);
         var screen = Camera.main.WorldToScreenPoint(target.transform.position);
@@ -212,7 +212,7 @@ public class CameraTests : SceneTest
         var label = new GameObject("Label");
         var ui = label.AddComponent<LineRendererUI>();
         ui.LinerendererLocal = label.AddComponent<LineRenderer>();
-        ui.AssignedObject = Find("ViewCheck");
+        ui.AssignedObject = Find("CenterLocalFocus");
         ui.OffsetPosition = new Vector3(2f, 3f, 0f);
         Drag(KeyCode.Mouse1, 4f, 2f);
         var at = Pivot.position + ui.OffsetPosition;

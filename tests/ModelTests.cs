@@ -268,8 +268,11 @@ public class ModelTests : SceneTest
     {
         Load(1);
         var before = Find("ModelController");
+        Press("/UI/Categories/Lock");
         Press("/UI/Categories/Reset");
         Assert.True(before == null && Find("ModelController") != null);
+        Press("/UI/Categories/02");
+        Assert.True(Shown("Skull"));
         Press("/UI/Categories/Exit");
         Assert.True(Logged("Reset") && Logged("[Quit]"));
     }

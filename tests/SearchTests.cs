@@ -52,4 +52,19 @@ public class SearchTests : SceneTest
         Assert.Equal(Find("Male Skin").transform.position, Find("CenterLocalFocus").transform.position);
         Assert.Same(Find("Male Skin"), Get<RotateCenter>("Main Camera").ParentCenter);
     }
+
+    [Fact]
+    public void SecondFocusMovesThePivotOntoTheNextPartWithoutAReset()
+    {
+        Load(1);
+        Host.Click(Find("/UI/Categories/02"));
+        foreach (var part in new[] { "Skin", "Skull" })
+        {
+            Search(part);
+            Host.Click(Find("SearchHolder").transform.GetChild(0).Find("Focus").gameObject);
+            Host.Frames(60);
+        }
+        Assert.False(Logged("RESET POSITION"));
+        Assert.Equal(Find("Skull").transform.position, Find("CenterLocalFocus").transform.position);
+    }
 }

@@ -216,11 +216,14 @@ namespace UnityEngine
             var dir = transform.rotation * new Vector3(nx * t * aspect, ny * t, 1f);
             return new Ray(transform.position, dir);
         }
-        // True when the point lies inside the view frustum (used to tell renderers that left every camera's view).
-        public bool Sees(Vector3 p)
+        // False when the box lies wholly outside one plane of the view frustum (used to tell renderers that left every camera's view).
+        public bool Sees(Bounds b)
         {
-            var v = WorldToViewportPoint(p);
-            return v.z > nearClipPlane && v.z < farClipPlane && v.x >= 0f && v.x <= 1f && v.y >= 0f && v.y <= 1f;
+            float t = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad), a = t * aspect;
+            var c = Enumerable.Range(0, 8).Select(i => Quaternion.Inverse(transform.rotation) * (b.center - transform.position
+                + Vector3.Scale(b.extents, new Vector3((i & 1) * 2 - 1, (i & 2) - 1, (i & 4) / 2 - 1)))).ToArray();
+            return !(c.All(p => p.z <= nearClipPlane) || c.All(p => p.z >= farClipPlane) || c.All(p => p.x < -p.z * a) || c.All(p => p.x > p.z * a)
+                || c.All(p => p.y < -p.z * t) || c.All(p => p.y > p.z * t));
         }
         public void Render() { }
     }

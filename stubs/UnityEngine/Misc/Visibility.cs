@@ -1,5 +1,5 @@
 // Stand-in for Unity's renderer visibility callbacks (no Unity here):
-// each frame a renderer whose bounds centre has left every enabled camera's view gets OnBecameInvisible.
+// each frame a renderer whose bounds have left every enabled camera's view gets OnBecameInvisible.
 using System.Collections.Generic;
 using UnityEngine.StandIn;
 
@@ -18,7 +18,7 @@ namespace UnityEngine
             {
                 if (!r.enabled) continue;
                 bool sees = false;
-                foreach (var c in cameras) sees |= c.enabled && c.Sees(r.bounds.center);
+                foreach (var c in cameras) sees |= c.enabled && c.Sees(r.bounds);
                 r.isVisible = sees;
                 if (sees) seen.Add(r);
                 else if (seen.Remove(r)) r.gameObject.SendMessage("OnBecameInvisible", SendMessageOptions.DontRequireReceiver);
