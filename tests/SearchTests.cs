@@ -60,6 +60,7 @@ public class SearchTests : SceneTest
     {
         Load(1);
         Host.Click(Find("/UI/Categories/02"));
+        Host.Click(Find("SearchToggle"));
         foreach (var part in new[] { "Skin", "Skull" })
         {
             Search(part);
