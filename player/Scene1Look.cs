@@ -41,7 +41,7 @@ namespace Player
             scroll.gameObject.AddComponent<Image>();
             scroll.gameObject.AddComponent<SetScrollBar>();
             var copy = Ui.Add<TextMeshProUGUI>("PanelCopy", info.transform).gameObject.AddComponent<CopyText>();
-            // The copy mirrors the part panel's description text and scrollbar, as DataShowController fills them.
+            // The copy mirrors the part panel's info text and its scrollbar, as DataShowController fills them.
             var dsc = ModelController.GetComponent<DataShowController>();
             copy.SourceCopy = dsc.ItemInfoText;
             copy.SourceCopyScrollbar = dsc.InfoScroll;

@@ -56,6 +56,6 @@ public abstract class SceneTest : IDisposable
 
     protected static void Near(Vector3 expected, Vector3 actual)
     {
-        Assert.True(Vector3.Distance(expected, actual) < 0.01f, expected + " != " + actual);
+        Assert.True(Vector3.Distance(expected, actual) < 1e-3f, expected + " != " + actual);
     }
 }
