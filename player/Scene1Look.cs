@@ -62,7 +62,9 @@ namespace Player
             string[] modeOf = { "Search", "Favorite", "Regional", "Animation" };
             for (int i = 0; i < labels.Length; i++)
             {
-                var b = i == 4 ? Ui.Button(labels[i], menu.transform, skin, "SwitchUI") : Ui.Button(labels[i], menu.transform, si, "SetSelectionMode", modeOf[i]);
+                var b = i == 4 ? Ui.Button(labels[i], menu.transform, skin, "SwitchUI")
+                    : i == 0 ? Ui.Button(labels[i], menu.transform, ModelController.GetComponent<SearchController>(), "OpenSearch")
+                    : Ui.Button(labels[i], menu.transform, si, "SetSelectionMode", modeOf[i]);
                 if (i == 1) Ui.Add<Image>("Icon", b.transform);
                 var sw = b.gameObject.AddComponent<IconMenuUISwitcher>();
                 sw.LangID = i + 1;

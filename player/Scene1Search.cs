@@ -17,7 +17,6 @@ namespace Player
             search.SearchText = Ui.Field("SearchField", menu);
             search.SearchText.onValueChanged.AddPersistentListener(search, "CallSearch");
             search.ActOn = Ui.Toggle("OnlyActive", menu);
-            Ui.Button("OpenSearch", menu, search, "OpenSearch");
             search.EnableButtonExit = Ui.Button("CloseSearch", menu, search, "CloseSearch").gameObject;
             search.EnableButtonExit.SetActive(false);
             Ui.Text("Results", menu);

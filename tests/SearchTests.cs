@@ -1,4 +1,5 @@
 using System.Linq;
+using MELSAREL.Selection;
 using Player;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -69,5 +70,23 @@ public class SearchTests : SceneTest
         }
         Assert.False(Logged("RESET POSITION"));
         Assert.Equal(Find("Skull").transform.position, Find("CenterLocalFocus").transform.position);
+    }
+
+    [Fact]
+    public void MainMenuSearchOpensTheSearchAndASecondClickClosesIt()
+    {
+        Load(1);
+        Host.Click(Find("/UI/Categories/02"));
+        Host.Click(Find("/Canvas/MainMenu/Search"));
+        Assert.Equal(SelectionItems.SelectionModes.Search, SelectionItems.SelectedMode);
+        Assert.True(Find("SearchMenu").activeSelf && Get<Toggle>("SearchToggle").isOn && Find("CloseSearch").activeSelf);
+        Assert.True(Get<SearchController>("ModelController").SearchIsOn);
+        Search("Vert");
+        Assert.Equal(new[] { "Vertebra" }, Rows());
+        Host.Click(Find("SearchHolder").transform.GetChild(0).Find("Focus").gameObject);
+        Assert.Same(Find("Vertebra"), Get<RotateCenter>("Main Camera").ParentCenter);
+        Host.Click(Find("/Canvas/MainMenu/Search"));
+        Assert.Equal(SelectionItems.SelectionModes.Single, SelectionItems.SelectedMode);
+        Assert.False(Find("SearchMenu").activeSelf);
     }
 }
