@@ -98,8 +98,7 @@ public class DRCS : MonoBehaviour
             instance = this;
         }
 
-        // Runs on every DRCS, not only on the one chosen as instance, so each additional DRCS
-        // appends another copy of the tags.
+        // Runs on every DRCS, not only on the one chosen as instance; each reloads the tags.
         InitTags();
 
         if (!addedInTheScene)
@@ -133,6 +132,7 @@ public class DRCS : MonoBehaviour
             return;
         }
 
+        tags.Clear();
         char[] _txt = textAsset.text.ToCharArray();
         string temp = string.Empty;
 
@@ -2023,8 +2023,7 @@ public class DRCS : MonoBehaviour
     {
         get
         {
-            // Counts every loaded line, including an empty last one and any copies appended by
-            // later Awake calls.
+            // Counts every loaded line, including an empty last one.
             return tags.Count;
         }
     }

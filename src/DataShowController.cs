@@ -143,9 +143,10 @@ public class DataShowController : MonoBehaviour
     }
 
     /// <summary>
-    /// For each data entry, builds a comma-terminated string of indices of entries whose DataChild
-    /// contains that entry's ID, and stores it in DataChildOrder. It yields between entries so the
-    /// work is spread over frames.
+    /// For each data entry, builds a comma-terminated string of indices of its ancestors: the entry
+    /// whose DataChild contains its ID, then the one holding that entry's ID, and so on up. It is
+    /// stored in DataChildOrder, and the method yields between entries so the work is spread over
+    /// frames.
     /// </summary>
     IEnumerator FindPaths()
     {
@@ -166,7 +167,7 @@ public class DataShowController : MonoBehaviour
                 {
 
 
-                    if (DataHolderLocal.DataChild[a].Contains(DataHolderLocal.DataID[i]))
+                    if (DataHolderLocal.DataChild[a].Contains(DataHolderLocal.DataID[int.Parse(LookingChild)]))
                     {
                         Path = Path + a.ToString() + ",";
                         LookingChild = a.ToString();
@@ -880,6 +881,7 @@ public class DataShowController : MonoBehaviour
 
     public void ClearParentLines()
     {
+        StopCoroutine("ButtonsCall");
         for (int i = 0; i < ParentButtons.Count; i++)
         {
             Destroy(ParentButtons[i]);

@@ -23,10 +23,8 @@ public class LineRendererUI : MonoBehaviour
     void Update()
     {
         LinerendererLocal.SetPosition(1, AssignedObject.transform.position);
-        // Endpoint 0 is taken before the move below, so it uses the label's position from the
-        // previous frame.
-        LinerendererLocal.SetPosition(0, this.transform.position);
         this.transform.position = AssignedObject.transform.position + OffsetPosition;
+        LinerendererLocal.SetPosition(0, this.transform.position);
         Vector3 targetPosition = Camera.main.transform.position - transform.position;
         transform.rotation = Quaternion.LookRotation(targetPosition);
     }

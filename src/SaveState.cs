@@ -370,6 +370,7 @@ public class SaveState : MonoBehaviour {
 		// LoadFromExport set and found at least one file.
 		System.IO.StreamReader reader = new System.IO.StreamReader(Application.dataPath + "/SavedScenes/"+LocalSaves[0], System.Text.Encoding.Default);
 		LocalXml = reader.ReadToEnd();
+		reader.Close();
 		Debug.Log(LocalXml);
 	}
 	public Object[] SavespRECON;

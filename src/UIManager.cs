@@ -134,12 +134,12 @@ public class UIManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Writes the frame's Time.deltaTime value when ui_deltaTime is assigned.
+    /// Writes the frame's Time.deltaTime in milliseconds when ui_deltaTime is assigned.
     /// </summary>
     public void DeltaTime()
     {
         if (ui_deltaTime)
-            ui_deltaTime.text = "ms: " + Time.deltaTime.ToString();
+            ui_deltaTime.text = "ms: " + (Time.deltaTime * 1000f).ToString();
     }
 
     /// <summary>

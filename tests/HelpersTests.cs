@@ -150,7 +150,16 @@ public class HelpersTests : SceneTest
         Load(0);
         Assert.True(made != null);
         Assert.Same(made, Singleton<OpenMacStore>.Instance);
+        // A placed singleton that a scene load destroys is made again, not taken for quitting.
+        Engine.BeginLoad();
+        var placed = Add<Kept>("placed");
+        Run();
+        Assert.Same(placed, Singleton<Kept>.Instance);
+        Load(0);
+        Assert.True(Singleton<Kept>.Instance != null);
     }
+
+    class Kept : Singleton<Kept> { }
 
     [Fact]
     public void ToListKeepsTheOrderOfTheSequence()

@@ -74,11 +74,10 @@ namespace MELSAREL.History
                     if (undoGameObjectHistory.GetComponent<Renderer>() && undoGameObjectHistory.GetComponent<MaterialObjectController>())
                         undoGameObjectHistory.GetComponent<MaterialObjectController>().UnsetSelection();
                     undoGameObjectHistory.SetActive(true);
-                    // Remove deletes the first equal entry; since HideItemControls never adds an
-                    // object twice, that is the last one. For example, hiding A then B and undoing
-                    // once shows B and leaves [A].
-                    undoArrayHistory.Remove(undoArrayHistory[undoArrayHistory.Count - 1]);
                 }
+                // The last entry goes even if its object was destroyed since. For example, hiding
+                // A then B and undoing once shows B and leaves [A].
+                undoArrayHistory.RemoveAt(undoArrayHistory.Count - 1);
             }
         }
     }
