@@ -12,7 +12,7 @@ public class DisEnableText : MonoBehaviour {
 
 	public void FindChild()
 	{
-		if (transform.parent.Find(gameObject.name + "T").gameObject)
+		if (transform.parent.Find(gameObject.name + "T"))
 		{
 			TextHolder = transform.parent.Find(gameObject.name + "T").gameObject;
 		}

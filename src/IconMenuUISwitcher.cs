@@ -152,7 +152,7 @@ public class IconMenuUISwitcher : MonoBehaviour
 
     public void Set_Lang()
     {
-        if (IgnoreText == false)
+        if (Local_BaseText && IgnoreText == false)
         {
             Local_BaseText.GetComponent<TextMeshProUGUI>().text = LangUIBase.ReturnValue(LangID.ToString());
         }
@@ -180,7 +180,7 @@ public class IconMenuUISwitcher : MonoBehaviour
     {
         // Example: a saved name containing "white" becomes the same name with "black"; a name
         // without "white" stays as it is and is loaded again unchanged.
-        namee = namee.Replace("white", "black");
+        namee = namee?.Replace("white", "black");
         if (MobileOn == true)
         {
 
@@ -205,7 +205,7 @@ public class IconMenuUISwitcher : MonoBehaviour
     {
         // Undoes the black swap by turning "black" back into "white" in the saved name before
         // loading from TotalWhiteIcons; the label takes the dark colour.
-        namee = namee.Replace("black", "white");
+        namee = namee?.Replace("black", "white");
         if (MobileOn == true)
         {
 

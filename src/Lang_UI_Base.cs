@@ -44,8 +44,8 @@ public class LangController
     public void Load(string path)
     {
         var serializer = new XmlSerializer(typeof(LangController));
-        var stream = new FileStream(path, FileMode.Open);
-        var reader = XmlReader.Create(stream, new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit, XmlResolver = null });
+        using var stream = new FileStream(path, FileMode.Open);
+        using var reader = XmlReader.Create(stream, new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit, XmlResolver = null });
         LangController container = serializer.Deserialize(reader) as LangController;
         stream.Close();
         LangTextsCounter = container.ID.Count;

@@ -139,12 +139,12 @@ public class ModesUSet : MonoBehaviour
         }
         else if (MELSAREL.Selection.SelectionItems.SelectedMode == MELSAREL.Selection.SelectionItems.SelectionModes.Regional)
         {
-            // Only listener 0 of Precons is muted in this branch, whereas SwitchOffAll mutes
-            // indices 0 and 1.
             Precons.onValueChanged.SetPersistentListenerState(0, UnityEngine.Events.UnityEventCallState.Off);
+            Precons.onValueChanged.SetPersistentListenerState(1, UnityEngine.Events.UnityEventCallState.Off);
             Precons.isOn = true;
             Precons.GetComponent<ToggleBackController>().CheckColor();
             Precons.onValueChanged.SetPersistentListenerState(0, UnityEngine.Events.UnityEventCallState.RuntimeOnly);
+            Precons.onValueChanged.SetPersistentListenerState(1, UnityEngine.Events.UnityEventCallState.RuntimeOnly);
             RightMenu.SetActive(true);
             RegionalMenu.SetActive(true);
         }

@@ -45,6 +45,15 @@ public class LookTests : SceneTest
         table.EnglishLang[0] = "Look up";
         search.GetComponent<IconMenuUISwitcher>().Set_Lang();
         Assert.Equal("Look up", Label("Search").text);
+
+        // A button saved without the automatic label has none to relabel.
+        var plain = Add<Image>("Plain", search.transform.parent);
+        plain.gameObject.SetActive(false);
+        var switcher = plain.gameObject.AddComponent<IconMenuUISwitcher>();
+        switcher.AutoSet_TMP_On_Start = false;
+        plain.gameObject.SetActive(true);
+        switcher.Set_Lang();
+        Assert.Null(plain.GetComponentInChildren<TextMeshProUGUI>());
     }
 
     [Fact]

@@ -135,6 +135,9 @@ public class SelectionTests : SceneTest
         Press("/UI/DeseaseHolder/DiseaseList/Fracture");
         Assert.True(list.Find("FractureT").gameObject.activeSelf);
         Assert.Equal("A break in a bone.", list.Find("FractureT").GetComponent<TextMeshProUGUI>().text);
+        // The row template has no text sibling, so FindChild finds nothing and leaves it unset.
+        Get<DisEnableText>("DiseaseRow").FindChild();
+        Assert.Null(Get<DisEnableText>("DiseaseRow").TextHolder);
     }
 
     [Fact]
