@@ -83,7 +83,7 @@ public class DragMouseRotate : MonoBehaviour {
 	{
 		// Speed is scaled by deltaTime and rotationSpeed, so a mouse axis value of 1 at
 		// rotationSpeed 10 turns the object 10 degrees per second.
-		transform.Rotate(transform.up, (theSpeed.x) * Time.deltaTime * rotationSpeed, Space.Self);
+		transform.Rotate(transform.up, (theSpeed.x) * Time.deltaTime * rotationSpeed, Space.World);
 		transform.Rotate(transform.right, (theSpeed.y) * Time.deltaTime * rotationSpeed, Space.World);
 	}
 }

@@ -29,8 +29,8 @@ public class MaterialObjectController : MonoBehaviour
     Material FadeMat;
 
     /// <summary>
-    /// Runs the same setup as Awake; each call appends one more color and fade entry per slot
-    /// rather than replacing the lists.
+    /// Runs the same setup as Awake, recording the colors and fade entries afresh and keeping the
+    /// fade material already made.
     /// </summary>
     public void Inisitalise()
 
@@ -38,9 +38,12 @@ public class MaterialObjectController : MonoBehaviour
         this.gameObject.tag = "Body";
         // Instantiate makes a copy of the loaded material, so tinting it does not change the asset
         // in Resources.
-        FadeMat = Instantiate(Resources.Load("SemiShader")) as Material;
+        if (FadeMat == null)
+            FadeMat = Instantiate(Resources.Load("SemiShader")) as Material;
         GenSettings = Resources.Load<GeneralSettings_SO>("ScriptableObjects/GeneralSettings");
         CurrentMaterial = this.GetComponent<Renderer>().materials;
+        CurrentMaterialColor.Clear();
+        CurrentMaterialFade.Clear();
         for (int i = 0; i < CurrentMaterial.Length; i++)
         {
             CurrentMaterialColor.Add(CurrentMaterial[i].color);
@@ -60,12 +63,13 @@ public class MaterialObjectController : MonoBehaviour
         }
     }
     /// <summary>
-    /// Re-reads the renderer's materials and appends their colors and fade entries; entries already
-    /// recorded stay at the front of the lists.
+    /// Re-reads the renderer's materials and records their colors and fade entries afresh.
     /// </summary>
     public void ResetMats()
     {
         CurrentMaterial = this.GetComponent<Renderer>().materials;
+        CurrentMaterialColor.Clear();
+        CurrentMaterialFade.Clear();
         for (int i = 0; i < CurrentMaterial.Length; i++)
         {
             CurrentMaterialColor.Add(CurrentMaterial[i].color);

@@ -121,7 +121,7 @@ public partial class PartsContoller : MonoBehaviour {
     }
 
     /// <summary>
-    /// Every active Body-tagged object that lacks a Renderer gets one added.
+    /// Every active Body-tagged object that lacks a Renderer gets a MeshRenderer added.
     /// </summary>
     public void MagicSwitch()
     {
@@ -135,7 +135,7 @@ public partial class PartsContoller : MonoBehaviour {
             }
             else
             {
-                LocalItem.AddComponent<Renderer>();
+                LocalItem.AddComponent<MeshRenderer>();
             }
             
         }

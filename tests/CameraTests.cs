@@ -186,6 +186,11 @@ public class CameraTests : SceneTest
         Host.Frames(10);
         float first = Quaternion.Angle(r0, r1), later = Quaternion.Angle(r2, spinner.rotation);
         Assert.True(later > 0f && later < first, first + " / " + later);
+
+        Drag(KeyCode.Mouse0, 0f, 20f, 5);
+        var up = spinner.up;
+        Drag(KeyCode.Mouse0, 20f, 0f, 5);
+        Assert.True(Vector3.Angle(up, spinner.up) < 0.1f, up + " / " + spinner.up);
     }
 
     [Fact]

@@ -209,6 +209,31 @@ public class ModelTests : SceneTest
     }
 
     [Fact]
+    public void ReinitialisedMaterialsKeepOneRecordPerSlot()
+    {
+        Load(1);
+        var skin = Find("Male Skin").GetComponent<Renderer>();
+        var mc = skin.GetComponent<MaterialObjectController>();
+        mc.Inisitalise();
+        mc.SetFade();
+        Assert.Single(skin.materials);
+        mc.SetNormal();
+        skin.materials = new[] { new Material(Shader.Find("Standard")) { color = Color.red } };
+        mc.ResetMats();
+        mc.SetNormal();
+        Assert.Equal(Color.red, skin.materials[0].color);
+    }
+
+    [Fact]
+    public void MagicSwitchGivesABodyPieceWithoutARendererOne()
+    {
+        Load(1);
+        var piece = new GameObject("Piece") { tag = "Body" };
+        Get<PartsContoller>("ModelController").MagicSwitch();
+        Assert.NotNull(piece.GetComponent<Renderer>());
+    }
+
+    [Fact]
     public void OlderMultiSelectionTintsCountsFadesAndHides()
     {
         Load(1);

@@ -88,6 +88,7 @@ namespace UnityEngine
                 if (type == typeof(RectTransform) && !(tr is RectTransform)) return ReplaceTransform(new RectTransform());
                 return tr;
             }
+            if (type.IsAbstract) { Debug.LogError("Cannot add component of type '" + type.Name + "' because it is abstract."); return null; }
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
                 if (GetComponent(req.m_Type0) == null) AddComponent(req.m_Type0);
             var c = (Component)Activator.CreateInstance(type, true);

@@ -56,7 +56,7 @@ namespace UnityEngine
         public static Material skybox { get; set; }
     }
 
-    public partial class Renderer : Component
+    public abstract partial class Renderer : Component
     {
         Material[] shared = new Material[0];
         Material[] instances;
