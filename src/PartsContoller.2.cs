@@ -235,7 +235,7 @@ public partial class PartsContoller : MonoBehaviour
                         {
                             for (int i = 0; i < CategoryItemsSet[j].ItemsFemale[M].transform.childCount; i++)
                             {
-                                if (CategoryItemsSet[j].ItemsMale[M].transform.GetChild(i))
+                                if (i < CategoryItemsSet[j].ItemsMale[M].transform.childCount)
                                 {
                                     if (CategoryItemsSet[j].ItemsMale[M].transform.GetChild(i).transform.gameObject.activeSelf)
                                     {

@@ -89,10 +89,10 @@ public class SelectionController : MonoBehaviour
 		bool IsExist = false;
 		
 		int indexcount = 0;
-		// The loop has no break, so the last entry with a matching name is the one used.
+		// The loop has no break, so the last entry holding this part is the one used.
 		for(int _i = 0; _i < MatC.Count; _i++)
 		{
-			if (MatC[_i].nameI == ItemToAdd.name)
+			if (MatC[_i].Item == ItemToAdd)
 			{
 				IsExist  = true;
 				indexcount = _i;
