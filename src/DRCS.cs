@@ -453,6 +453,7 @@ public class DRCS : MonoBehaviour
                 }
                 // Waiting for the result
                 if (objectsCount > 0) WaitHandle.WaitAll(resetEvents);
+                foreach (ManualResetEvent resetEvent in resetEvents) resetEvent.Close();
             }
             else
             {
@@ -512,6 +513,7 @@ public class DRCS : MonoBehaviour
                     }
                     // Waiting for the result
                     WaitHandle.WaitAll(resetEvents);
+                    foreach (ManualResetEvent resetEvent in resetEvents) resetEvent.Close();
                     ++k;
                 }
 
@@ -558,6 +560,7 @@ public class DRCS : MonoBehaviour
                     }
                     // Waiting for the result
                     WaitHandle.WaitAll(resetEvents);
+                    foreach (ManualResetEvent resetEvent in resetEvents) resetEvent.Close();
                 }
             }
 
@@ -878,6 +881,7 @@ public class DRCS : MonoBehaviour
                 }
                 // Waiting for the result
                 if (objectsCount > 0) WaitHandle.WaitAll(resetEvents);
+                foreach (ManualResetEvent resetEvent in resetEvents) resetEvent.Close();
             }
             else
             {
@@ -927,6 +931,7 @@ public class DRCS : MonoBehaviour
                     }
                     // Waiting for the result
                     WaitHandle.WaitAll(resetEvents);
+                    foreach (ManualResetEvent resetEvent in resetEvents) resetEvent.Close();
                     ++k;
                 }
 
@@ -970,6 +975,7 @@ public class DRCS : MonoBehaviour
                     }
                     // Waiting for the result
                     WaitHandle.WaitAll(resetEvents);
+                    foreach (ManualResetEvent resetEvent in resetEvents) resetEvent.Close();
                 }
             }
 
@@ -1225,6 +1231,7 @@ public class DRCS : MonoBehaviour
                 }
                 // Waiting for the result
                 if (objectsCount > 0) WaitHandle.WaitAll(resetEvents);
+                foreach (ManualResetEvent resetEvent in resetEvents) resetEvent.Close();
             }
             else
             {
@@ -1278,6 +1285,7 @@ public class DRCS : MonoBehaviour
                     }
                     // Waiting for the result
                     WaitHandle.WaitAll(resetEvents);
+                    foreach (ManualResetEvent resetEvent in resetEvents) resetEvent.Close();
                     k++;
                 }
                 if (doRest)
@@ -1324,6 +1332,7 @@ public class DRCS : MonoBehaviour
                     }
                     // Waiting for the result
                     WaitHandle.WaitAll(resetEvents);
+                    foreach (ManualResetEvent resetEvent in resetEvents) resetEvent.Close();
                 }
             }
 
@@ -1467,6 +1476,7 @@ public class DRCS : MonoBehaviour
                 }
                 // Waiting for the result
                 if (objectsCount > 0) WaitHandle.WaitAll(resetEvents);
+                foreach (ManualResetEvent resetEvent in resetEvents) resetEvent.Close();
             }
             else
             {
@@ -1519,6 +1529,7 @@ public class DRCS : MonoBehaviour
                     }
                     // Waiting for the result
                     WaitHandle.WaitAll(resetEvents);
+                    foreach (ManualResetEvent resetEvent in resetEvents) resetEvent.Close();
                     k++;
                 }
                 if (doRest)
@@ -1563,6 +1574,7 @@ public class DRCS : MonoBehaviour
                     }
                     // Waiting for the result
                     WaitHandle.WaitAll(resetEvents);
+                    foreach (ManualResetEvent resetEvent in resetEvents) resetEvent.Close();
                 }
             }
 

@@ -75,8 +75,8 @@ public class DrawMouseUILines : MonoBehaviour {
 
 
 
-		// Right click removes every line object. UIL keeps its points until the next left press
-		// clears it.
+		// Right click removes every line object, and a held left button samples no more until its
+		// next press makes a new line. UIL keeps its points until that press clears it.
 		if (Input.GetMouseButtonDown (1)) {
 			for (int i = 0; i < UILine.Count; i++) {
 				
@@ -89,7 +89,7 @@ public class DrawMouseUILines : MonoBehaviour {
 			AddNewLine ();
 		}
 
-		if (Input.GetMouseButton (0)) {
+		if (Input.GetMouseButton (0) && UILine.Count > 0) {
 			// The IsInvoking check keeps one repeating sampler, firing every UpdateLine seconds,
 			// instead of starting a new one each frame the button is held.
 			if (!IsInvoking ("AddLinePoint")) {

@@ -35,6 +35,8 @@ public class WebTextFileChecker : MonoBehaviour {
            
 
         }
+        // Frees the finished download's request now rather than at finalization.
+        w.Dispose();
 
 
     }

@@ -6,7 +6,7 @@ using System.Text;
 
 namespace UnityEngine
 {
-    public class WWW : CustomYieldInstruction
+    public class WWW : CustomYieldInstruction, IDisposable
     {
         volatile bool done;
         byte[] data = new byte[0];
@@ -46,6 +46,9 @@ namespace UnityEngine
         public string error { get { return done ? failure : null; } }
         public string text { get { return done ? Encoding.UTF8.GetString(data) : string.Empty; } }
         public override bool keepWaiting { get { return !done; } }
+
+        // Nothing native to free here: the client that fetched the data is disposed when the download ends.
+        public void Dispose() { }
 
         public static string EscapeURL(string s)
         {

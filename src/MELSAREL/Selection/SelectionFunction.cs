@@ -26,6 +26,10 @@ namespace MELSAREL.Selection
         /// contains when isolation ends.
         /// </summary>
         private static List<GameObject> TargetIsolation = new List<GameObject>();
+        /// <summary>
+        /// The selected parts that were faded when isolation began, faded again when it ends.
+        /// </summary>
+        private static List<GameObject> FadedBeforeIsolation = new List<GameObject>();
 
         /// <summary>
         /// Both tool bar groups are made non-interactable for as long as isolation is on, and
@@ -89,6 +93,7 @@ namespace MELSAREL.Selection
                     {
                         //Store isFaded state
                         var IfFadedisActive = SelectionItems.SelectedItems[i].GetComponent<MaterialObjectController>().IsFaded;
+                        if (IfFadedisActive) FadedBeforeIsolation.Add(SelectionItems.SelectedItems[i]);
 
                         SelectionItems.SetAddEnum("Isolate");
                         SelectionItems.SelectedItems[i].layer = 9;
@@ -125,8 +130,8 @@ namespace MELSAREL.Selection
                     // view is passed back to CenterCam.
                     for (int i = 0; i < SelectionItems.SelectedItems.Count; i++)
                     {
-                        //Store isFaded state
-                        var IfFadedisActive = SelectionItems.SelectedItems[i].GetComponent<MaterialObjectController>().IsFaded;
+                        //Read the isFaded state stored when isolation began
+                        var IfFadedisActive = FadedBeforeIsolation.Remove(SelectionItems.SelectedItems[i]);
 
                         SelectionItems.SetAddEnum("None");
                         CenterCam SelObj = FindObjectOfType<CenterCam>();
@@ -139,8 +144,8 @@ namespace MELSAREL.Selection
                         //Reset isFaded state
                         if (IfFadedisActive)
                         {
-                            // The fade is reapplied only if the part was faded when this pass read
-                            // its state.
+                            // The fade is reapplied only if the part was faded when isolation
+                            // began.
                             SelectionItems.SelectedItems[i].GetComponent<MaterialObjectController>().SetFade();
                         }
 
