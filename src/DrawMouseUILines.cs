@@ -50,7 +50,7 @@ public class DrawMouseUILines : MonoBehaviour {
 		GameObject NewIt = Instantiate(DrawPrefab);
 		NewIt.GetComponent<UILineRenderer>().color = SetColor[SelectedColor];
 		NewIt.GetComponent<UILineRenderer>().LineThickness = SetSize[SelectedSize];
-		NewIt.transform.SetParent(transform.parent.transform);
+		NewIt.transform.SetParent(transform.parent);
 		UILine.Add(NewIt);
 		CurrentLine = UILine.Count - 1;
 	}
@@ -63,8 +63,7 @@ public class DrawMouseUILines : MonoBehaviour {
 		// Samples this object's cursor-following position plus Offset, not Input.mousePosition
 		// itself, so each point also carries OffsetImage.
 		Vector2 LocalPoint = new Vector3(Offset.x + GetComponent<RectTransform>().position.x, Offset.y + GetComponent<RectTransform>().position.y);
-		Vector2 NewPoint =	LocalPoint;
-		UIL.Add(NewPoint);
+		UIL.Add(LocalPoint);
 		// The whole point list is assigned again each time as a new array, so the renderer redraws
 		// the full stroke.
 		UILine[CurrentLine].GetComponent<UILineRenderer>().Points = UIL.ToArray();
