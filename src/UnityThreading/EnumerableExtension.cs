@@ -31,7 +31,7 @@ namespace UnityThreading
         /// <returns>An enumerable with tasks that represent the processing of each single element.</returns>
         public static IEnumerable<Task> ParallelForEach<T>(this IEnumerable<T> that, Action<T> action, TaskDistributor target)
         {
-            return (IEnumerable<Task>) ParallelForEach<Task.Unit, T>(that, element =>
+            return ParallelForEach<Task.Unit, T>(that, element =>
             {
                 action.Invoke(element);
                 return default(Task.Unit);
@@ -102,7 +102,7 @@ namespace UnityThreading
         /// <returns>An enumerable with tasks that represent the processing of each single element.</returns>
         public static IEnumerable<Task> SequentialForEach<T>(this IEnumerable<T> that, Action<T> action, TaskDistributor target)
         {
-            return (IEnumerable<Task>) SequentialForEach<Task.Unit, T>(that, element =>
+            return SequentialForEach<Task.Unit, T>(that, element =>
             {
                 action.Invoke(element);
                 return default(Task.Unit);
