@@ -311,17 +311,17 @@ public class DataShowController : MonoBehaviour
                     // the button's DisEnableText refers to.
                     if(DisSetupList.Count == 0)
                     {
-                        GameObject Clone = Instantiate(DisSetupPrefabTextHeader) as GameObject;
+                        GameObject Clone = Instantiate(DisSetupPrefabTextHeader);
                         DisSetupList.Add(Clone);
                         Clone.transform.SetParent(DisSetupHolder.transform);
                         Clone.transform.localScale = new Vector3(1.1f, 1.1f, 1.1f);
                         Clone.name = Dease.DiseaseName[i];
-                        Clone.gameObject.transform.Find("Text").GetComponent<Text>().text = Dease.DiseaseName[i];
+                        Clone.transform.Find("Text").GetComponent<Text>().text = Dease.DiseaseName[i];
                         Clone.SetActive(true);
                     }
                     else
                     {
-                        GameObject Clone = Instantiate(DisSetupPrefab) as GameObject;
+                        GameObject Clone = Instantiate(DisSetupPrefab);
                         DisSetupList.Add(Clone);
                         Clone.transform.GetChild(0).GetComponent<Text>().text = Dease.DiseaseName[i];
                         Clone.transform.SetParent(DisSetupHolder.transform);
@@ -329,7 +329,7 @@ public class DataShowController : MonoBehaviour
                         Clone.name = Dease.DiseaseName[i];
                         Clone.SetActive(true);
 
-                        GameObject CloneText = Instantiate(DisSetupPrefabText) as GameObject;
+                        GameObject CloneText = Instantiate(DisSetupPrefabText);
                         DisSetupListT.Add(CloneText);
                         CloneText.transform.SetParent(DisSetupHolder.transform);
                         CloneText.name = Dease.DiseaseName[i] + "T";
@@ -1091,10 +1091,10 @@ public class DataShowController : MonoBehaviour
                 charcounts = 0;
             }
             
-            GameObject CloneB = Instantiate(ButtonParentChild) as GameObject;
+            GameObject CloneB = Instantiate(ButtonParentChild);
 
             CloneB.transform.SetParent(HorLine.transform.Find("Horizontal"),false);
-            CloneB.transform.GetChild(0).transform.GetComponent<TextMeshProUGUI>().text = ParentButtonsNames[i];
+            CloneB.transform.GetChild(0).GetComponent<TextMeshProUGUI>().text = ParentButtonsNames[i];
             CloneB.SetActive(true);
        
             charcounts = charcounts + ParentButtonsNames[i].Length;
@@ -1106,14 +1106,14 @@ public class DataShowController : MonoBehaviour
 
         // The last button is the selected part and takes the single-selection header's text
         // colour.
-        MELSAREL.SelectionUI.SelectionItemsUI sel = FindObjectOfType(typeof(MELSAREL.SelectionUI.SelectionItemsUI)) as MELSAREL.SelectionUI.SelectionItemsUI;
-        ParentButtons[ParentButtons.Count - 1].transform.GetChild(0).gameObject.GetComponent<TextMeshProUGUI>().color = sel.HeaderSingle.GetComponent<TextMeshProUGUI>().color;
+        MELSAREL.SelectionUI.SelectionItemsUI sel = FindObjectOfType<MELSAREL.SelectionUI.SelectionItemsUI>();
+        ParentButtons[ParentButtons.Count - 1].transform.GetChild(0).GetComponent<TextMeshProUGUI>().color = sel.HeaderSingle.color;
 
         if (ParentButtonsLines.Count >= 1)
         {
             for (int i = 0; i < ParentButtonsLines.Count; i++)
             {
-                ParentButtonsLines[i].transform.GetComponent<HorizontalLayoutGroup>().SetLayoutHorizontal();
+                ParentButtonsLines[i].GetComponent<HorizontalLayoutGroup>().SetLayoutHorizontal();
             }
         }
         // Toggling the group and nudging its spacing mark the layout dirty, so Unity recalculates
@@ -1133,13 +1133,13 @@ public class DataShowController : MonoBehaviour
     /// </summary>
     void CreateLineParent()
     {
-        GameObject Clone = Instantiate(ParentHolderSpawmed) as GameObject;
-        Clone.transform.SetParent(ParentHolderSpawmed.transform.parent.transform, false);
-        Clone.transform.Find("Horizontal").transform.gameObject.SetActive(true);
+        GameObject Clone = Instantiate(ParentHolderSpawmed);
+        Clone.transform.SetParent(ParentHolderSpawmed.transform.parent, false);
+        Clone.transform.Find("Horizontal").gameObject.SetActive(true);
 
         if (ParentButtonsLines.Count >= 1)
         {
-            RectTransform RTLocal = Clone.transform.GetComponent<RectTransform>();
+            RectTransform RTLocal = Clone.GetComponent<RectTransform>();
             RTLocal.localPosition = RTLocal.localPosition - new Vector3(0, 35, 0);
         }
         Clone.SetActive(true);

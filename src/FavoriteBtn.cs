@@ -15,8 +15,8 @@ public class FavoriteBtn : MonoBehaviour, IPointerDownHandler {
 		if(isDelete == true)
 		{
 
-				Debug.Log ("Delete" + gameObject.transform.parent.GetChild (1).transform.GetComponent<Text> ().text);
-				GameObject.Find ("EditotSaveState").GetComponent<SaveState> ().DeleteSaveState (gameObject.transform.parent.GetChild (1).transform.GetComponent<Text> ().text);
+				Debug.Log ("Delete" + transform.parent.GetChild (1).GetComponent<Text> ().text);
+				GameObject.Find ("EditotSaveState").GetComponent<SaveState> ().DeleteSaveState (transform.parent.GetChild (1).GetComponent<Text> ().text);
 
 
 		}
@@ -24,7 +24,7 @@ public class FavoriteBtn : MonoBehaviour, IPointerDownHandler {
 		// object's own second child.
 		if(isLoad == true)
 		{
-			GameObject.Find ("EditotSaveState").GetComponent<SaveState> ().FavoriteNameLoad = gameObject.transform.GetChild (1).transform.GetComponent<Text> ().text;
+			GameObject.Find ("EditotSaveState").GetComponent<SaveState> ().FavoriteNameLoad = transform.GetChild (1).GetComponent<Text> ().text;
 			GameObject.Find ("EditotSaveState").GetComponent<SaveState> ().LoadItems ();
 		}
 	}

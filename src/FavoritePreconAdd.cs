@@ -18,13 +18,13 @@ public class FavoritePreconAdd : MonoBehaviour {
 	{
 		if (AnimSet) {
 			if (GetComponent<Toggle> ().isOn == true) {
-				PlayerPrefs.SetString ("Action_" + gameObject.transform.parent.name, "true");
+				PlayerPrefs.SetString ("Action_" + transform.parent.name, "true");
 			}
 
 			// Turning the toggle off deletes the Action_ key instead of writing false. Start's
 			// check for false therefore never matches it, and the toggle keeps its scene default.
 			if (GetComponent<Toggle> ().isOn == false) {
-				PlayerPrefs.DeleteKey ("Action_" + gameObject.transform.parent.name);
+				PlayerPrefs.DeleteKey ("Action_" + transform.parent.name);
 			}
 
 		}
@@ -32,11 +32,11 @@ public class FavoritePreconAdd : MonoBehaviour {
 		// The plain key is always written, as true or false, even when AnimSet also handles the
 		// Action_ key.
 		if (GetComponent<Toggle> ().isOn == true) {
-			PlayerPrefs.SetString (gameObject.transform.parent.name, "true");
+			PlayerPrefs.SetString (transform.parent.name, "true");
 		}
 
 		if (GetComponent<Toggle> ().isOn == false) {
-			PlayerPrefs.SetString (gameObject.transform.parent.name, "false");
+			PlayerPrefs.SetString (transform.parent.name, "false");
 		}
 	}
 
@@ -49,7 +49,7 @@ public class FavoritePreconAdd : MonoBehaviour {
 
 		if(AnimSet)
 		{
-			if (PlayerPrefs.GetString ("Action_" + gameObject.transform.parent.gameObject.name) == "true") {
+			if (PlayerPrefs.GetString ("Action_" + transform.parent.name) == "true") {
 				// Listener 0 is turned off around the isOn change and then set to RuntimeOnly
 				// afterwards. This assumes the toggle has at least one persistent listener.
 				GetComponent<Toggle> ().onValueChanged.SetPersistentListenerState (0,UnityEventCallState.Off);
@@ -57,7 +57,7 @@ public class FavoritePreconAdd : MonoBehaviour {
 				GetComponent<Toggle>().onValueChanged.SetPersistentListenerState(0,UnityEventCallState.RuntimeOnly);
 			}
 
-			if (PlayerPrefs.GetString ("Action_" + gameObject.transform.parent.gameObject.name) == "false") {
+			if (PlayerPrefs.GetString ("Action_" + transform.parent.name) == "false") {
 				GetComponent<Toggle> ().onValueChanged.SetPersistentListenerState (0,UnityEventCallState.Off);
 				GetComponent<Toggle> ().isOn = false;
 				GetComponent<Toggle>().onValueChanged.SetPersistentListenerState(0,UnityEventCallState.RuntimeOnly);
@@ -68,13 +68,13 @@ public class FavoritePreconAdd : MonoBehaviour {
 		
 		// When nothing has been saved under this name, neither branch runs and the toggle keeps
 		// its scene default.
-		if (PlayerPrefs.GetString (gameObject.transform.parent.gameObject.name) == "true") {
+		if (PlayerPrefs.GetString (transform.parent.name) == "true") {
 			GetComponent<Toggle> ().onValueChanged.SetPersistentListenerState (0,UnityEventCallState.Off);
 			GetComponent<Toggle> ().isOn = true;
 			GetComponent<Toggle>().onValueChanged.SetPersistentListenerState(0,UnityEventCallState.RuntimeOnly);
 		}
 
-		if (PlayerPrefs.GetString (gameObject.transform.parent.gameObject.name) == "false") {
+		if (PlayerPrefs.GetString (transform.parent.name) == "false") {
 			GetComponent<Toggle> ().onValueChanged.SetPersistentListenerState (0,UnityEventCallState.Off);
 			GetComponent<Toggle> ().isOn = false;
 			GetComponent<Toggle>().onValueChanged.SetPersistentListenerState(0,UnityEventCallState.RuntimeOnly);

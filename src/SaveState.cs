@@ -552,8 +552,8 @@ public class SaveState : MonoBehaviour {
 	/// </summary>
 	public void SetNewFavoritePrecon(Toggle FavToggle) {
 		Debug.Log (FavToggle.isOn.ToString ());
-		Debug.Log (FavToggle.gameObject.transform.parent.name);
-		PlayerPrefs.SetString (FavToggle.gameObject.transform.parent.name,FavToggle.isOn.ToString().ToLower());
+		Debug.Log (FavToggle.transform.parent.name);
+		PlayerPrefs.SetString (FavToggle.transform.parent.name,FavToggle.isOn.ToString().ToLower());
 	}
 	//data holder class and serialization!
 	[System.Serializable]

@@ -23,9 +23,9 @@ public class SearchButton : MonoBehaviour, IPointerDownHandler
 	public void Start()
 	{
 		// If the parent's second child has no Text, isEnableButton keeps its Inspector value.
-		if ((bool)transform.parent.transform.GetChild(1).GetComponent<Text>())
+		if (transform.parent.GetChild(1).GetComponent<Text>())
 		{
-			if ((bool)GameObject.Find(transform.parent.transform.GetChild(1).GetComponent<Text>().text))
+			if (GameObject.Find(transform.parent.GetChild(1).GetComponent<Text>().text))
 			{
 				isEnableButton = true;
 			}
@@ -42,9 +42,9 @@ public class SearchButton : MonoBehaviour, IPointerDownHandler
 
         if(SearchButton_Focus){
 
-			if ( (bool)transform.parent.transform.GetChild(1).GetComponent<Text>())
+			if (transform.parent.GetChild(1).GetComponent<Text>())
 			{
-				FindToFocus = GameObject.Find(transform.parent.transform.GetChild(1).GetComponent<Text>().text);
+				FindToFocus = GameObject.Find(transform.parent.GetChild(1).GetComponent<Text>().text);
 			}
 			else
 			{
@@ -85,7 +85,7 @@ public class SearchButton : MonoBehaviour, IPointerDownHandler
 				GetComponent<Image>().color = Color.white;
 			}
 				
-			if ((bool)HideBtn)
+			if (HideBtn)
 			{
 				HideBtn.SetActive (true);
 			}
@@ -99,7 +99,7 @@ public class SearchButton : MonoBehaviour, IPointerDownHandler
 				GetComponent<Image>().color = new Color(1, 1, 1, 0.5f);
 			}
 				
-			if ((bool)HideBtn)
+			if (HideBtn)
 			{
 				HideBtn.SetActive(false);
 			}

@@ -149,7 +149,7 @@ public class SearchController : MonoBehaviour
 				{
 					// Case-insensitive substring match: typing "FEM" matches a name "Femur"
 					// because both become lowercase before Contains.
-					if (ItemName[b].ToString().ToLower().Contains(SearchTextCheck.ToLower()))
+					if (ItemName[b].ToLower().Contains(SearchTextCheck.ToLower()))
 					{
 						// && binds tighter than ||, so this reads as (Female and isFemale) or
 						// (Male and isMale) or Both.
@@ -174,7 +174,7 @@ public class SearchController : MonoBehaviour
 							prefabObj.name = GetComponent<DataShowController>().DataHolderLocal.DataName[b] + "B";
 							prefabObj.transform.SetParent(GameObject.Find("SearchHolder").transform, false);
 							prefabObj.transform.GetChild(1).GetComponent<Text>().text = ItemName[b];
-							prefabObj.gameObject.SetActive(true);
+							prefabObj.SetActive(true);
 									
 							// Rows for hidden parts get a half-transparent icon, and visible parts
 							// get an opaque one.
@@ -235,13 +235,13 @@ public class SearchController : MonoBehaviour
 						SearchBtn.isEnableButton = false;
 						StartCoroutine(SearchDelay());
 					}
-					else if (!AllObjects[i].gameObject.transform.parent.gameObject.activeInHierarchy)
+					else if (!AllObjects[i].parent.gameObject.activeInHierarchy)
 					{
-						AllObjects[i].gameObject.transform.parent.gameObject.SetActive(true);
+						AllObjects[i].parent.gameObject.SetActive(true);
 							
-						for (int g = 0; g < AllObjects[i].gameObject.transform.parent.transform.childCount; g++)
+						for (int g = 0; g < AllObjects[i].parent.childCount; g++)
 						{
-							AllObjects[i].gameObject.transform.parent.transform.GetChild(g).gameObject.SetActive(false);
+							AllObjects[i].parent.GetChild(g).gameObject.SetActive(false);
 						}
 							
 						AllObjects[i].gameObject.SetActive(true);
@@ -277,14 +277,14 @@ public class SearchController : MonoBehaviour
 				{
 					// The found part becomes the camera's RotateCenter ParentCenter before any
 					// selection.
-					GameObject.Find("Main Camera").GetComponent<RotateCenter>().ParentCenter = GameObject.Find(NameItem.Substring(0, NameItem.Length - 1)).gameObject;
+					GameObject.Find("Main Camera").GetComponent<RotateCenter>().ParentCenter = GameObject.Find(NameItem.Substring(0, NameItem.Length - 1));
 				}
 
 				// Selection happens only while SearchIsOn is false; once OpenSearch has run, focus
 				// only re-centres the camera.
-				if(!SearchIsOn && GameObject.Find(NameItem.Substring(0, NameItem.Length - 1)).gameObject)
+				if(!SearchIsOn && GameObject.Find(NameItem.Substring(0, NameItem.Length - 1)))
 				{
-					GameObject.Find("ModelController").GetComponent<DataShowController>().SelectItemObj(GameObject.Find(NameItem.Substring(0, NameItem.Length - 1)).gameObject);
+					GameObject.Find("ModelController").GetComponent<DataShowController>().SelectItemObj(GameObject.Find(NameItem.Substring(0, NameItem.Length - 1)));
 				}
 			}
 			
