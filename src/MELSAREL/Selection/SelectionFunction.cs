@@ -97,8 +97,7 @@ namespace MELSAREL.Selection
 
                         SelectionItems.SetAddEnum("Isolate");
                         SelectionItems.SelectedItems[i].layer = 9;
-                        CenterCam SelObj = FindObjectOfType<CenterCam>();
-                        SelObj.ReturnFromIsolateGetPos();
+                        FindObjectOfType<CenterCam>().ReturnFromIsolateGetPos();
                         // Example: for a layer index of 3, 1 << 3 is 8, and &= ~8 clears only that
                         // bit. Every other layer stays visible, and the next line sets the Isolate
                         // layer's bit.
@@ -134,8 +133,7 @@ namespace MELSAREL.Selection
                         var IfFadedisActive = FadedBeforeIsolation.Remove(SelectionItems.SelectedItems[i]);
 
                         SelectionItems.SetAddEnum("None");
-                        CenterCam SelObj = FindObjectOfType<CenterCam>();
-                        SelObj.ReturnFromIsolateCall(FoVCameraiSO);
+                        FindObjectOfType<CenterCam>().ReturnFromIsolateCall(FoVCameraiSO);
                         SelectionItems.SelectedItems[i].layer = 8;
                         Camera.main.cullingMask |= 1 << LayerMask.NameToLayer("Body");
                         Camera.main.cullingMask &= ~(1 << LayerMask.NameToLayer("Isolate"));

@@ -221,8 +221,7 @@ namespace MELSAREL.Selection
 
         public void CallTopographicSet()
         {
-            CenterCam SelObj = FindObjectOfType<CenterCam>();
-            SelObj.PosItem();
+            FindObjectOfType<CenterCam>().PosItem();
 
         }
         
