@@ -12,12 +12,12 @@ public class ItemNotes : MonoBehaviour {
 
     public InputField Notes;
     static InputField NotesS;
-    static SelectionItemsUI TargetName;
+    static SelectionItemsUI SelectionUI;
     public TextMeshProUGUI CounterText;
 
     public void Start()
     {
-        TargetName = FindObjectOfType<SelectionItemsUI>();
+        SelectionUI = FindObjectOfType<SelectionItemsUI>();
         NotesS = Notes;
     }
 
@@ -34,7 +34,7 @@ public class ItemNotes : MonoBehaviour {
 
     public static void LoadNote()
     {
-        string targetname = TargetName.HeaderSingle.text;
+        string targetname = SelectionUI.HeaderSingle.text;
         
         if (PlayerPrefs.HasKey(targetname))
         {
@@ -56,7 +56,7 @@ public class ItemNotes : MonoBehaviour {
     public static void SaveNote()
     {
         Debug.Log("Save note");
-        string targetname = TargetName.HeaderSingle.text;
+        string targetname = SelectionUI.HeaderSingle.text;
         PlayerPrefs.SetString(targetname, NotesS.text);
 
     }

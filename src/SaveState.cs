@@ -190,11 +190,11 @@ public class SaveState : MonoBehaviour {
 		// Everything is switched off and hidden first, so only the parts listed in the state end
 		// up visible.
 		BroadcastMessage ("SwitchOOffAll", SendMessageOptions.DontRequireReceiver);
-		PartsContoller Coontroller = FindObjectOfType<PartsContoller> ();
-		for (int i =0; i< Coontroller.AllCategories.Length; i++) {
-			Coontroller.HideAllMeshesPreconCall ();
+		PartsContoller Controller = FindObjectOfType<PartsContoller> ();
+		for (int i =0; i< Controller.AllCategories.Length; i++) {
+			Controller.HideAllMeshesPreconCall ();
 		}
-		Coontroller.DisableAllMuscles ();
+		Controller.DisableAllMuscles ();
 		// An empty state leaves the model hidden and skips the camera restore.
 		if (SetHolder.AllChildsItemsNames.Count == 0) {
 			ControlCamera.LockModelMovementDragElement = false;
@@ -258,11 +258,11 @@ public class SaveState : MonoBehaviour {
 		ControlCamera = FindObjectOfType<AppRoot> ();
 		ControlCamera.LockModelMovementDragElement = true;
 		BroadcastMessage ("SwitchOOffAll", SendMessageOptions.DontRequireReceiver);
-		PartsContoller Coontroller = FindObjectOfType<PartsContoller> ();
-		for (int i =0; i< Coontroller.AllCategories.Length; i++) {
-			Coontroller.HideAllMeshesPreconCall ();
+		PartsContoller Controller = FindObjectOfType<PartsContoller> ();
+		for (int i =0; i< Controller.AllCategories.Length; i++) {
+			Controller.HideAllMeshesPreconCall ();
 		}
-		Coontroller.DisableAllMuscles ();
+		Controller.DisableAllMuscles ();
 
 		for (int i = 0; i< SetHolder.AllChildsItemsNames.Count; i++) {
 			Transform Item = MainObjectRead.transform.Find (SetHolder.AllChildsItemsNames [i]);
@@ -601,11 +601,10 @@ public class SaveState : MonoBehaviour {
 		/// Deserializes a TextAsset's text into a new instance, then copies its fields onto this
 		/// one.
 		/// </summary>
-		public void LoadOut (TextAsset path)
+		public void LoadOut (TextAsset Asset)
 		{
-			TextAsset Holder =path;
-			Debug.Log (path.name);
-			var reader = new XmlTextReader(new StringReader(Holder.text));
+			Debug.Log (Asset.name);
+			var reader = new XmlTextReader(new StringReader(Asset.text));
 			// With no resolver set, external DTDs and entities are not fetched.
 			reader.XmlResolver = null;
 			var serializer = new XmlSerializer(typeof(DataHolder));
