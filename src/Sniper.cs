@@ -228,7 +228,7 @@ public class Sniper : MonoBehaviour
             {
                 anim.CrossFade("Fire", 0f);
                 shootTime = Time.time;
-                Projectile projectileInstance = Instantiate(grenadeProjectile, grenadePos.position, grenadePos.rotation) as Projectile;
+                Projectile projectileInstance = Instantiate(grenadeProjectile, grenadePos.position, grenadePos.rotation);
                 projectileInstance.Init(grenadeRadius, grenadeSpeed, true, true, ProjectileType.grenade);
             }
         }
@@ -395,7 +395,7 @@ public class Sniper : MonoBehaviour
                                 // Integer Random.Range excludes its upper bound, so the index
                                 // stays inside stickObjects, but the list must not be empty when
                                 // createStickObject is on.
-                                DRCSticker stickObjectInstance = Instantiate(stickObjects[Random.Range(0, stickObjects.Count)], hitInfo.hitPoint, Quaternion.Euler(hitInfo.hitNormal)) as DRCSticker;
+                                DRCSticker stickObjectInstance = Instantiate(stickObjects[Random.Range(0, stickObjects.Count)], hitInfo.hitPoint, Quaternion.Euler(hitInfo.hitNormal));
                                 // Binds the sticker to the hit triangle by index and barycentric
                                 // weights, together with the camera's forward vector.
                                 stickObjectInstance.Load(hitInfo.drcmObject as DRCMesh, hitInfo.triangleIndex, hitInfo.barycentricCoordinate, cam.transform.forward);
@@ -514,7 +514,7 @@ public class Sniper : MonoBehaviour
                                 // The object hit has a DRCMesh script attached
                                 if (createStickObject && (hit.drcmObject as DRCMesh).CanStickObjectToMesh())
                                 {
-                                    DRCSticker stickObjectInstance = Instantiate(stickObjects[Random.Range(0, stickObjects.Count)], hit.hitPoint, Quaternion.Euler(hit.hitNormal)) as DRCSticker;
+                                    DRCSticker stickObjectInstance = Instantiate(stickObjects[Random.Range(0, stickObjects.Count)], hit.hitPoint, Quaternion.Euler(hit.hitNormal));
                                     stickObjectInstance.Load(hit.drcmObject as DRCMesh, hit.triangleIndex, hit.barycentricCoordinate, cam.transform.forward);
 
                                 }
@@ -621,7 +621,7 @@ public class Sniper : MonoBehaviour
                                 // The object hit has a DRCMesh script attached
                                 if (createStickObject && (info.drcmObject as DRCMesh).CanStickObjectToMesh())
                                 {
-                                    DRCSticker stickObjectInstance = Instantiate(stickObjects[Random.Range(0, stickObjects.Count)], info.hitPoint, Quaternion.Euler(info.hitNormal)) as DRCSticker;
+                                    DRCSticker stickObjectInstance = Instantiate(stickObjects[Random.Range(0, stickObjects.Count)], info.hitPoint, Quaternion.Euler(info.hitNormal));
                                     stickObjectInstance.Load(info.drcmObject as DRCMesh, info.triangleIndex, info.barycentricCoordinate, cam.transform.forward);
                                 }
                                 GetClosestBone(info.hitObject.GetComponent<DRCMesh>(), info.triangleIndex, info.barycentricCoordinate);
@@ -728,7 +728,7 @@ public class Sniper : MonoBehaviour
                                         // The object hit has a DRCMesh script attached
                                         if (createStickObject && (shotInfo.drcmObject as DRCMesh).CanStickObjectToMesh())
                                         {
-                                            DRCSticker stickObjectInstance = Instantiate(stickObjects[Random.Range(0, stickObjects.Count)], shotInfo.hitPoint, Quaternion.Euler(shotInfo.hitNormal)) as DRCSticker;
+                                            DRCSticker stickObjectInstance = Instantiate(stickObjects[Random.Range(0, stickObjects.Count)], shotInfo.hitPoint, Quaternion.Euler(shotInfo.hitNormal));
                                             stickObjectInstance.Load(shotInfo.drcmObject as DRCMesh, shotInfo.triangleIndex, shotInfo.barycentricCoordinate, cam.transform.forward);
                                         }
 
@@ -787,7 +787,7 @@ public class Sniper : MonoBehaviour
                 // Spawns a moving bullet instead of casting a ray, and stamps shootTime so the
                 // grenade cooldown also counts from this shot.
                 shootTime = Time.time;
-                Projectile projectileInstance = Instantiate(bulletProjectile, bulletPos.position, bulletPos.rotation) as Projectile;
+                Projectile projectileInstance = Instantiate(bulletProjectile, bulletPos.position, bulletPos.rotation);
                 // Set up like the grenade on middle click, except for the fourth argument and the
                 // projectile type.
                 projectileInstance.Init(bulletRadius, bulletSpeed, true, false, ProjectileType.bullet);
