@@ -149,8 +149,8 @@ public class RayCastAdvanced : MonoBehaviour
             if (Time.time > shootTime + fireRates[2])
             {
                 shootTime = Time.time;
-                var t = Instantiate(grenadeProjectile, grenadePos.position, grenadePos.rotation);
-                t.Init(grenadeRadius, grenadeSpeed, true, true, ProjectileType.grenade);
+                var projectileInstance = Instantiate(grenadeProjectile, grenadePos.position, grenadePos.rotation);
+                projectileInstance.Init(grenadeRadius, grenadeSpeed, true, true, ProjectileType.grenade);
             }
         }
 
@@ -183,10 +183,10 @@ public class RayCastAdvanced : MonoBehaviour
     /// </summary>
     DRCRay ShotGunRay ()
     {
-        var randDirUp = UnityEngine.Random.Range (-coneAngle, coneAngle);
         var randDirRight = UnityEngine.Random.Range (-coneAngle, coneAngle);
+        var randDirUp = UnityEngine.Random.Range (-coneAngle, coneAngle);
 		
-		return new DRCRay(cam.transform.position, cam.transform.TransformDirection(new Vector3(randDirUp, randDirRight, 1.0f)));
+		return new DRCRay(cam.transform.position, cam.transform.TransformDirection(new Vector3(randDirRight, randDirUp, 1.0f)));
     }
 
     void Fire()
@@ -216,34 +216,34 @@ public class RayCastAdvanced : MonoBehaviour
             case FireType.RayCastAll:
 
                 //Calling the function
-                DRCHitInfo[] hitInfo = new DRCHitInfo[0];
+                DRCHitInfo[] hitInfos = new DRCHitInfo[0];
 
                 if (useGroupsIDs)
                 {
-                    DRCS.RayCastAll(DRCRay.RayCastMainCam(), shootDistance, ref hitInfo, passTroughWalls, groupsIDs);
+                    DRCS.RayCastAll(DRCRay.RayCastMainCam(), shootDistance, ref hitInfos, passTroughWalls, groupsIDs);
                 }
                 else
                 {
-                    DRCS.RayCastAll(DRCRay.RayCastMainCam(), shootDistance, ref hitInfo, passTroughWalls);
+                    DRCS.RayCastAll(DRCRay.RayCastMainCam(), shootDistance, ref hitInfos, passTroughWalls);
                 }
 
                 break;
             case FireType.Shotgun:
 
-                DRCHitInfo hitO = new DRCHitInfo();
+                DRCHitInfo pelletHit = new DRCHitInfo();
 
                 // One hit record is reused for all pellets, so it is cleared before each cast to
                 // keep one pellet's result from carrying into the next.
                 for (int i = 0; i < shotgunBulletsCount; i++)
                 {
-                    hitO.Clear();
+                    pelletHit.Clear();
                     if (useGroupsIDs)
                     {
-                        DRCS.RayCast(ShotGunRay(), shootDistance, ref hitO, passTroughWalls, groupsIDs);
+                        DRCS.RayCast(ShotGunRay(), shootDistance, ref pelletHit, passTroughWalls, groupsIDs);
                     }
                     else
                     {
-                        DRCS.RayCast(ShotGunRay(), shootDistance, ref hitO, passTroughWalls);
+                        DRCS.RayCast(ShotGunRay(), shootDistance, ref pelletHit, passTroughWalls);
                     }
                 }
 
@@ -274,8 +274,8 @@ public class RayCastAdvanced : MonoBehaviour
                 if (bulletProjectile)
                 {
                     shootTime = Time.time;
-                    var t = Instantiate(bulletProjectile, bulletPos.position, bulletPos.rotation);
-                    t.Init(bulletRadius, bulletSpeed, true, false, ProjectileType.bullet);
+                    var projectileInstance = Instantiate(bulletProjectile, bulletPos.position, bulletPos.rotation);
+                    projectileInstance.Init(bulletRadius, bulletSpeed, true, false, ProjectileType.bullet);
                 }
 
                 break;
@@ -338,10 +338,10 @@ public class RayCastAdvanced : MonoBehaviour
             fireType = FireType.RayCast;
         }
 
-    var t = GameObject.Find("FireType");
-		if(t)
+    var fireTypeTextObj = GameObject.Find("FireType");
+		if(fireTypeTextObj)
 		{
-			t.GetComponent<Text>().text = fireType.ToString();
+			fireTypeTextObj.GetComponent<Text>().text = fireType.ToString();
 		}
     }
 
@@ -352,10 +352,10 @@ public class RayCastAdvanced : MonoBehaviour
     {
         passTroughWalls = !passTroughWalls;
 
-        var t = GameObject.Find("PassingWalls");
-        if (t)
+        var passingWallsTextObj = GameObject.Find("PassingWalls");
+        if (passingWallsTextObj)
         {
-            t.GetComponent<Text>().text = passTroughWalls ? "Yes" : "No";
+            passingWallsTextObj.GetComponent<Text>().text = passTroughWalls ? "Yes" : "No";
         }
     }
 
@@ -376,10 +376,10 @@ public class RayCastAdvanced : MonoBehaviour
             }
         }
 
-        var d = GameObject.Find("RaycastDistance");
-        if (d)
+        var raycastDistanceTextObj = GameObject.Find("RaycastDistance");
+        if (raycastDistanceTextObj)
         {
-            d.GetComponent<Text>().text = shootDistance.ToString () ;
+            raycastDistanceTextObj.GetComponent<Text>().text = shootDistance.ToString () ;
         }
     }
 

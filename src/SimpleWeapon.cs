@@ -131,10 +131,10 @@ public class SimpleWeapon : MonoBehaviour
     /// </summary>
     DRCRay ShotGunRay ()
     {
-        var randDirUp = Random.Range (-shotgunRaysSpreadAngle, shotgunRaysSpreadAngle);
         var randDirRight = Random.Range (-shotgunRaysSpreadAngle, shotgunRaysSpreadAngle);
+        var randDirUp = Random.Range (-shotgunRaysSpreadAngle, shotgunRaysSpreadAngle);
 
-        return new DRCRay (Camera.main.transform.position, Camera.main.transform.TransformDirection (new Vector3 (randDirUp, randDirRight, 1.0f)));
+        return new DRCRay (Camera.main.transform.position, Camera.main.transform.TransformDirection (new Vector3 (randDirRight, randDirUp, 1.0f)));
     }
     
 

@@ -311,12 +311,12 @@ public class Sniper : MonoBehaviour
     /// </summary>
     private DRCRay ShotGunRay()
     {
-        float f0 = Random.Range(-coneAngle, coneAngle);
-        float f1 = Random.Range(-coneAngle, coneAngle);
+        float randDirRight = Random.Range(-coneAngle, coneAngle);
+        float randDirUp = Random.Range(-coneAngle, coneAngle);
 
         return new DRCRay(
           cam.transform.position,
-          cam.transform.TransformDirection(new Vector3(f0, f1, 1.0f)));
+          cam.transform.TransformDirection(new Vector3(randDirRight, randDirUp, 1.0f)));
     }
 
     /// <summary>
@@ -692,17 +692,17 @@ public class Sniper : MonoBehaviour
 
                     // A new empty array for each pellet, filled by RayCastAll with every object
                     // that pellet passes through.
-                    DRCHitInfo[] infoallfsa = new DRCHitInfo[0];
+                    DRCHitInfo[] pelletHits = new DRCHitInfo[0];
 
                     if (useGroupsIDs)
-                        DRCS.RayCastAll(ShotGunRay(), shootDistance, ref infoallfsa, passTroughWalls, groupsIDs);
+                        DRCS.RayCastAll(ShotGunRay(), shootDistance, ref pelletHits, passTroughWalls, groupsIDs);
                     else
-                        DRCS.RayCastAll(ShotGunRay(), shootDistance, ref infoallfsa, passTroughWalls);
+                        DRCS.RayCastAll(ShotGunRay(), shootDistance, ref pelletHits, passTroughWalls);
 
                     {
                         // Every hit from every pellet is handled and listed; five pellets that
                         // each pierce two objects add ten lines.
-                        foreach (DRCHitInfo shotInfo in infoallfsa)
+                        foreach (DRCHitInfo shotInfo in pelletHits)
                         {
                             if (shotInfo.hitDistance < float.MaxValue)
                             {

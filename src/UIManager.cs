@@ -191,8 +191,8 @@ public class UIManager : MonoBehaviour
     /// Appends one line, so callers must clear the list with ResetHitsList at the start of each
     /// shot.
     /// </summary>
-    public void UpdateHitList(DRCHitInfo hI)
+    public void UpdateHitList(DRCHitInfo hit)
     {
-        multiHitsConsole.text += "You hit: " + hI.hitObject.name + "\n";
+        multiHitsConsole.text += "You hit: " + hit.hitObject.name + "\n";
     }
 }
