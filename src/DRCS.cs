@@ -737,9 +737,7 @@ public class DRCS : MonoBehaviour
                 {
                     // Cached as its own one-element array, separate from the one given to the
                     // caller.
-                    DRCHitInfo[] hitInf = new DRCHitInfo[] { hit };
-
-                    cachedRaysSD.Add(new CachedObjects(ray.CopyTo(), distance, ignoreColliders, hitInf, null));
+                    cachedRaysSD.Add(new CachedObjects(ray.CopyTo(), distance, ignoreColliders, new DRCHitInfo[] { hit }, null));
                 }
 
                 return true;
@@ -1135,9 +1133,7 @@ public class DRCS : MonoBehaviour
 
                 if (instance.cachingRays)
                 {
-                    DRCHitInfo[] hitInf = new DRCHitInfo[] { hit };
-
-                    cachedRaysSD.Add(new CachedObjects(ray.CopyTo(), distance, ignoreColliders, hitInf, groupsIDs));
+                    cachedRaysSD.Add(new CachedObjects(ray.CopyTo(), distance, ignoreColliders, new DRCHitInfo[] { hit }, groupsIDs));
                 }
                 
                 return true;
@@ -2022,9 +2018,7 @@ public class DRCS : MonoBehaviour
         get
         {
             // Returns a copy, so callers can change it without touching the internal list.
-            List<string> result = new List<string>(tags);
-
-            return result;
+            return new List<string>(tags);
         }
     }
 
