@@ -161,7 +161,7 @@ public class DRCS : MonoBehaviour
 
     /// <summary>
     /// Adds a specific DRCM to the "DRCSObjects" list. This replaces the manual process for adding DRCM
-    /// object. The system handles all the work by itself. Usually called from the DRC_Master component.
+    /// object. The system handles all the work by itself. Usually called from the DRCM component.
     /// </summary>
     /// <param name="_object">The object which we want to add to the DRCSObjects list.</param>
     public static void Add(DRCM _object)
@@ -175,7 +175,7 @@ public class DRCS : MonoBehaviour
     }
     /// <summary>
     /// Removes a specific DRCM from the "DRCSObjects". This replaces the manual process for removing DRCM
-    /// object. The system handles all the work by itself. Usually called from the DRC_Master component.
+    /// object. The system handles all the work by itself. Usually called from the DRCM component.
     /// </summary>
     /// <param name="_object">The object which we want to remove from the "DRCSObjects" list.</param>
     public static void Remove(DRCM _object)
