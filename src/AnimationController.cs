@@ -184,7 +184,7 @@ public class AnimationController : MonoBehaviour
 				// The prefab's scale is saved and reapplied after SetParent, which keeps world
 				// scale and so can change localScale under a scaled parent.
 				Vector3 tempScale = AnimationPrefabPrecon.transform.localScale;
-				GameObject currentcatButton = Instantiate(AnimationPrefabPrecon) as GameObject;
+				GameObject currentcatButton = Instantiate(AnimationPrefabPrecon);
 				SpawnedCategories.Add(currentcatButton);
 				currentcatButton.transform.SetParent(AnimationPreconHolder.transform);
 				// The button's name is the clip key that PlayAnimation receives.

@@ -87,7 +87,7 @@ public class HelpControlller : MonoBehaviour
 	void Start ()
 	{
 		for (int i = 0; i < HelpDataHolder._HelperDataMain.Length; i++) {
-			GameObject _MainHolder = Instantiate(HelperMainPrefab) as GameObject;
+			GameObject _MainHolder = Instantiate(HelperMainPrefab);
 			_MainHolder.transform.GetChild(0).GetComponent<Text>().text = HelpDataHolder._HelperDataMain[i].Main_Name;
 			_MainHolder.SetActive(true);
 			// worldPositionStays is false, so the clone keeps its template's local layout under
@@ -95,7 +95,7 @@ public class HelpControlller : MonoBehaviour
 			_MainHolder.transform.SetParent(HelperHolder.transform, false);
 
 			for (int j = 0; j < HelpDataHolder._HelperDataMain[i].SubCategories.Length; j++) {
-				GameObject _SubHolder = Instantiate(HelderSubPrefab) as GameObject;
+				GameObject _SubHolder = Instantiate(HelderSubPrefab);
 				// Relies on the tile template's child order: child 3 holds the label and child 1
 				// the image.
 				_SubHolder.transform.GetChild(3).GetComponent<Text>().text = HelpDataHolder._HelperDataMain[i].SubCategories[j].Sub_Name;
