@@ -16,14 +16,14 @@ public class CopyText : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if(GetComponent<Text>()){
-			if(GetComponent<Text>().text != SourceCopy.GetComponent<Text>().text){
-				GetComponent<Text>().text = SourceCopy.GetComponent<Text>().text;
+			if(GetComponent<Text>().text != SourceCopy.text){
+				GetComponent<Text>().text = SourceCopy.text;
 				StartCoroutine(SetUpscrollBar());
 
 			}			
 		}
-		else{ if(GetComponent<TMPro.TextMeshProUGUI>().text != SourceCopy.GetComponent<Text>().text){
-				GetComponent<TMPro.TextMeshProUGUI>().text = SourceCopy.GetComponent<Text>().text;
+		else{ if(GetComponent<TMPro.TextMeshProUGUI>().text != SourceCopy.text){
+				GetComponent<TMPro.TextMeshProUGUI>().text = SourceCopy.text;
 				StartCoroutine(SetUpscrollBar());
 			}
 		}

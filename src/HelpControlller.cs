@@ -59,27 +59,27 @@ public class HelpControlller : MonoBehaviour
 		if (_PlayerMovie.isPlaying) {
 			FloatVideoAlpha = Mathf.Lerp(FloatVideoAlpha, 0.0f, 2.0f * Time.deltaTime);
 			FloatVideoScale = Mathf.Lerp(FloatVideoScale, 4.0f, 10.0f * Time.deltaTime);
-			Icon.GetComponent<Image>().color = new Color(Icon.GetComponent<Image>().color.r, Icon.GetComponent<Image>().color.g, Icon.GetComponent<Image>().color.b, FloatVideoAlpha);
-			BackCircle.GetComponent<Image>().color = new Color(1,1,1, FloatVideoAlpha);
+			Icon.color = new Color(Icon.color.r, Icon.color.g, Icon.color.b, FloatVideoAlpha);
+			BackCircle.color = new Color(1,1,1, FloatVideoAlpha);
 
-			BackCircle.GetComponent<RectTransform>().transform.localScale = new Vector3(FloatVideoScale, FloatVideoScale, FloatVideoScale);
+			BackCircle.transform.localScale = new Vector3(FloatVideoScale, FloatVideoScale, FloatVideoScale);
 		} else {
 			FloatVideoAlpha = Mathf.Lerp(FloatVideoAlpha, 1.0f, 2.0f * Time.deltaTime);
 			FloatVideoScale = Mathf.Lerp(FloatVideoScale, 2.8f, 10.0f * Time.deltaTime);
-			Icon.GetComponent<Image>().color = new Color(Icon.GetComponent<Image>().color.r, Icon.GetComponent<Image>().color.g, Icon.GetComponent<Image>().color.b, FloatVideoAlpha);
-			BackCircle.GetComponent<Image>().color = new Color(1,1,1, FloatVideoAlpha / 2);
+			Icon.color = new Color(Icon.color.r, Icon.color.g, Icon.color.b, FloatVideoAlpha);
+			BackCircle.color = new Color(1,1,1, FloatVideoAlpha / 2);
 
-			BackCircle.GetComponent<RectTransform>().transform.localScale = new Vector3(FloatVideoScale, FloatVideoScale, FloatVideoScale);
+			BackCircle.transform.localScale = new Vector3(FloatVideoScale, FloatVideoScale, FloatVideoScale);
 		}
 	}
 
 	public void ToggleVideo ()
 	{
 		if (_PlayerMovie.isPlaying) {
-			Icon.GetComponent<Image>().sprite = StopSprite;
+			Icon.sprite = StopSprite;
 			_PlayerMovie.Stop();
 		} else {
-			Icon.GetComponent<Image>().sprite = PlaySprite;
+			Icon.sprite = PlaySprite;
 			_PlayerMovie.Play();
 		}
 	}

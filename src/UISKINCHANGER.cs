@@ -183,9 +183,9 @@ public class UISKINCHANGER : MonoBehaviour {
 
                 // The dark look turns on the Shadow components of tinted icons; the light look
                 // turns them off.
-                if (ColorOnly[i].transform.GetComponent<Shadow>())
+                if (ColorOnly[i].GetComponent<Shadow>())
                 {
-                    ColorOnly[i].transform.GetComponent<Shadow>().enabled = true;
+                    ColorOnly[i].GetComponent<Shadow>().enabled = true;
                 }
                
             }
@@ -273,9 +273,9 @@ public class UISKINCHANGER : MonoBehaviour {
             {
                 ColorOnly[i].color = UIGREY;
 
-                if (ColorOnly[i].transform.GetComponent<Shadow>())
+                if (ColorOnly[i].GetComponent<Shadow>())
                 {
-                    ColorOnly[i].transform.GetComponent<Shadow>().enabled = false;
+                    ColorOnly[i].GetComponent<Shadow>().enabled = false;
                 }
 
             }
