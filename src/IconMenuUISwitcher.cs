@@ -30,7 +30,7 @@ public class IconMenuUISwitcher : MonoBehaviour
     /// Name of the icon sprite saved at the end of Awake; the icon swaps edit it in place, so each
     /// call builds on the one before.
     /// </summary>
-    string namee;
+    string IconName;
 
     [Header("Text Mesh Pro Settings")]
     public bool AutoSet_TMP_On_Start = true;
@@ -126,12 +126,12 @@ public class IconMenuUISwitcher : MonoBehaviour
         {
             GetComponent<Image>().sprite = LangUIBase.ReturnValueIcon(LangID);
         }
-        // Saves the sprite name for the swap methods; if the Image has no sprite, namee stays
+        // Saves the sprite name for the swap methods; if the Image has no sprite, IconName stays
         // null.
         Textureicon = GetComponent<Image>().sprite;
         if (GetComponent<Image>().sprite != null)
         {
-            namee = Textureicon.name;
+            IconName = Textureicon.name;
         }
     }
 
@@ -180,19 +180,19 @@ public class IconMenuUISwitcher : MonoBehaviour
     {
         // Example: a saved name containing "white" becomes the same name with "black"; a name
         // without "white" stays as it is and is loaded again unchanged.
-        namee = namee?.Replace("white", "black");
+        IconName = IconName?.Replace("white", "black");
         if (MobileOn == true)
         {
 
-            GetComponent<Image>().sprite = Resources.Load<Sprite>("TotalWhiteIcons/" + namee);
+            GetComponent<Image>().sprite = Resources.Load<Sprite>("TotalWhiteIcons/" + IconName);
             if (transform.childCount > 0 && ChangeChild == true)
-                transform.GetChild(0).GetComponent<Image>().sprite = Resources.Load<Sprite>("TotalWhiteIcons/" + namee);
+                transform.GetChild(0).GetComponent<Image>().sprite = Resources.Load<Sprite>("TotalWhiteIcons/" + IconName);
         }
         else
         {
-            GetComponent<Image>().sprite = Resources.Load<Sprite>("TotalWhiteIcons/" + namee);
+            GetComponent<Image>().sprite = Resources.Load<Sprite>("TotalWhiteIcons/" + IconName);
             if (transform.childCount > 0 && ChangeChild == true)
-                transform.GetChild(0).GetComponent<Image>().sprite = Resources.Load<Sprite>("TotalWhiteIcons/" + namee);
+                transform.GetChild(0).GetComponent<Image>().sprite = Resources.Load<Sprite>("TotalWhiteIcons/" + IconName);
         }
 
         // Black icons get the light label colour from the font settings.
@@ -205,19 +205,19 @@ public class IconMenuUISwitcher : MonoBehaviour
     {
         // Undoes the black swap by turning "black" back into "white" in the saved name before
         // loading from TotalWhiteIcons; the label takes the dark colour.
-        namee = namee?.Replace("black", "white");
+        IconName = IconName?.Replace("black", "white");
         if (MobileOn == true)
         {
 
-            GetComponent<Image>().sprite = Resources.Load<Sprite>("TotalWhiteIcons/" + namee);
+            GetComponent<Image>().sprite = Resources.Load<Sprite>("TotalWhiteIcons/" + IconName);
             if (transform.childCount > 0 && ChangeChild == true)
-                transform.GetChild(0).GetComponent<Image>().sprite = Resources.Load<Sprite>("TotalWhiteIcons/" + namee);
+                transform.GetChild(0).GetComponent<Image>().sprite = Resources.Load<Sprite>("TotalWhiteIcons/" + IconName);
         }
         else
         {
-            GetComponent<Image>().sprite = Resources.Load<Sprite>("TotalWhiteIcons/" + namee);
+            GetComponent<Image>().sprite = Resources.Load<Sprite>("TotalWhiteIcons/" + IconName);
             if (transform.childCount > 0 && ChangeChild == true)
-                transform.GetChild(0).GetComponent<Image>().sprite = Resources.Load<Sprite>("TotalWhiteIcons/" + namee);
+                transform.GetChild(0).GetComponent<Image>().sprite = Resources.Load<Sprite>("TotalWhiteIcons/" + IconName);
         }
 
         if (Local_BaseText)

@@ -133,16 +133,16 @@ public class Lang_UI_Base : MonoBehaviour {
     public Sprite ReturnValueIcon(int value)
     {
         Sprite s = null;
-        int somethingelse = 0;
+        int row = 0;
         for (int i = 0; i < LangControll.ID.Count; i++)
         {
             if (LangControll.ID[i] == value.ToString())
             {
-                somethingelse = i;
+                row = i;
 
             }
         }
-        s = Resources.Load<Sprite>("TotalWhiteIcons/" + LangControll.UI_Graphic[somethingelse]);
+        s = Resources.Load<Sprite>("TotalWhiteIcons/" + LangControll.UI_Graphic[row]);
         return s;
     }
     /// <summary>
@@ -151,16 +151,16 @@ public class Lang_UI_Base : MonoBehaviour {
     public Sprite ReturnValueIconChild(int value)
     {
         Sprite s = null;
-        int somethingelse = 0;
+        int row = 0;
         for (int i = 0; i < LangControll.ID.Count; i++)
         {
             if (LangControll.ID[i] == value.ToString())
             {
-                somethingelse = i;
+                row = i;
 
             }
         }
-        s = Resources.Load<Sprite>("BlueIcons/" + LangControll.UI_Graphic[somethingelse]);
+        s = Resources.Load<Sprite>("BlueIcons/" + LangControll.UI_Graphic[row]);
         return s;
     }
 
