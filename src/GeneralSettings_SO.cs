@@ -5,7 +5,6 @@
  */
 using System;
 using UnityEngine;
-using itweenEasing = iTween.EaseType;
 
 [CreateAssetMenu(fileName = "GeneralSettings", menuName = "3DOrganon/GeneralSettings", order = 1)]
 public class GeneralSettings_SO : ScriptableObject
@@ -25,6 +24,6 @@ public class GeneralSettings_SO : ScriptableObject
     public Color MultiSelectionColor;
 
     [Header("Selection Settings")]
-    public itweenEasing FadeTimeEasyType;
+    public iTween.EaseType FadeTimeEasyType;
     public float FadeTimeSelection;
 }

@@ -5,7 +5,6 @@
  */
 using UnityEngine;
 using UnityEngine.UI;
-using itweenEasing = iTween.EaseType;
 
 [CreateAssetMenu(fileName = "UISettings", menuName = "3DOrganon/UISettings", order = 1)]
 
@@ -32,7 +31,7 @@ public class UISettings_SO : ScriptableObject
     [Header("Slide Panels")]
     public float SpeedPanels;
 
-    public itweenEasing TypeOfMovement;
+    public iTween.EaseType TypeOfMovement;
 
     [Header("Canvas Fade Settings")]
     public bool CanvasFadeOnStart;
