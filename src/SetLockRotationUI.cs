@@ -10,13 +10,11 @@ public class SetLockRotationUI : MonoBehaviour, IPointerEnterHandler, IPointerEx
 {
     public void OnPointerEnter(PointerEventData eventData)
     {
-        AppRoot ModelPosition = FindObjectOfType<AppRoot>();
-        ModelPosition.LockModelMovement = true;
+        FindObjectOfType<AppRoot>().LockModelMovement = true;
     }
 
     public void OnPointerExit(PointerEventData eventData)
     {
-        AppRoot ModelPosition = FindObjectOfType<AppRoot>();
-        ModelPosition.LockModelMovement = false;
+        FindObjectOfType<AppRoot>().LockModelMovement = false;
     }
 }
