@@ -911,7 +911,7 @@ public partial class PartsContoller : MonoBehaviour
         {
             
 			if (ObjectTags [i].gameObject.GetComponent<SkinnedMeshRenderer> ()) {
-				ObjectTags [i].gameObject.AddComponent<DRCMesh> ().Initialize ((Renderer)ObjectTags [i].GetComponent<SkinnedMeshRenderer> (), ObjectTags [i].GetComponent<SkinnedMeshRenderer> ().transform);
+				ObjectTags [i].gameObject.AddComponent<DRCMesh> ().Initialize (ObjectTags [i].GetComponent<SkinnedMeshRenderer> (), ObjectTags [i].GetComponent<SkinnedMeshRenderer> ().transform);
 			}
 
             
@@ -922,7 +922,7 @@ public partial class PartsContoller : MonoBehaviour
             if (Trails[i].gameObject.GetComponent<MeshRenderer>())
             {
                        
-                Trails[i].gameObject.AddComponent<SRCMesh>().Initialize((Renderer)Trails[i].GetComponent<MeshRenderer>(), Trails[i].GetComponent<MeshRenderer>().transform);
+                Trails[i].gameObject.AddComponent<SRCMesh>().Initialize(Trails[i].GetComponent<MeshRenderer>(), Trails[i].GetComponent<MeshRenderer>().transform);
             }
 
         }
