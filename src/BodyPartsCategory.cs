@@ -45,9 +45,9 @@ public class BodyPartsCategory : MonoBehaviour
 	{
 		for (int i = 0; i < Parents.Count; i++)
 		{
-			for (int b = 0; b < Parents[i].gameObject.transform.childCount; b++)
+			for (int b = 0; b < Parents[i].transform.childCount; b++)
 			{
-				Parents[i].gameObject.transform.GetChild(b).gameObject.SetActive(true);
+				Parents[i].transform.GetChild(b).gameObject.SetActive(true);
 			}
 		}
 	}

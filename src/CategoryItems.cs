@@ -184,7 +184,7 @@ public class CategoryItems
 					{
 
 						ItemsGeneral[i].transform.GetChild(j).gameObject.SetActive(true);
-						for(int k=0;k< ItemsGeneral[i].transform.GetChild(j).gameObject.transform.childCount;k++)
+						for(int k=0;k< ItemsGeneral[i].transform.GetChild(j).childCount;k++)
 						{
 							ItemsGeneral[i].transform.GetChild(j).GetChild(k).gameObject.SetActive(true);
 						}
@@ -210,7 +210,7 @@ public class CategoryItems
 							
 							
 							ItemsMale[i].transform.GetChild(j).gameObject.SetActive(true);
-							for(int k=0;k< ItemsMale[i].transform.GetChild(j).gameObject.transform.childCount;k++)
+							for(int k=0;k< ItemsMale[i].transform.GetChild(j).childCount;k++)
 							{
 								ItemsMale[i].transform.GetChild(j).GetChild(k).gameObject.SetActive(true);
 							}
@@ -234,7 +234,7 @@ public class CategoryItems
 							
 							
 							ItemsFemale[i].transform.GetChild(j).gameObject.SetActive(true);
-							for(int k=0;k< ItemsFemale[i].transform.GetChild(j).gameObject.transform.childCount;k++)
+							for(int k=0;k< ItemsFemale[i].transform.GetChild(j).childCount;k++)
 							{
 								ItemsFemale[i].transform.GetChild(j).GetChild(k).gameObject.SetActive(true);
 							}

@@ -20,7 +20,7 @@ public class MultipleLineSet : MonoBehaviour,IPointerEnterHandler, IPointerExitH
     {
         // Reparents Lines four levels up, keeping its world position, so OnDestroy has to destroy
         // it explicitly.
-        Lines.transform.SetParent(Lines.transform.parent.parent.parent.parent.transform, true);
+        Lines.transform.SetParent(Lines.transform.parent.parent.parent.parent, true);
         Lines.SetActive(false);
     }
 

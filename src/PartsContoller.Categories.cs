@@ -196,13 +196,13 @@ public partial class PartsContoller : MonoBehaviour
                             for (int i = 0; i < CategoryItemsSet[j].ItemsMale[M].transform.childCount; i++)
                             {
 
-                                if (CategoryItemsSet[j].ItemsFemale[M].transform.GetChild(i).transform.gameObject.activeSelf)
+                                if (CategoryItemsSet[j].ItemsFemale[M].transform.GetChild(i).gameObject.activeSelf)
                                 {
-                                    CategoryItemsSet[j].ItemsMale[M].transform.GetChild(i).transform.gameObject.SetActive(true);
+                                    CategoryItemsSet[j].ItemsMale[M].transform.GetChild(i).gameObject.SetActive(true);
                                 }
                                 else
                                 {
-                                    CategoryItemsSet[j].ItemsMale[M].transform.GetChild(i).transform.gameObject.SetActive(false);
+                                    CategoryItemsSet[j].ItemsMale[M].transform.GetChild(i).gameObject.SetActive(false);
                                 }
 
 
@@ -237,13 +237,13 @@ public partial class PartsContoller : MonoBehaviour
                             {
                                 if (i < CategoryItemsSet[j].ItemsMale[M].transform.childCount)
                                 {
-                                    if (CategoryItemsSet[j].ItemsMale[M].transform.GetChild(i).transform.gameObject.activeSelf)
+                                    if (CategoryItemsSet[j].ItemsMale[M].transform.GetChild(i).gameObject.activeSelf)
                                     {
-                                        CategoryItemsSet[j].ItemsFemale[M].transform.GetChild(i).transform.gameObject.SetActive(true);
+                                        CategoryItemsSet[j].ItemsFemale[M].transform.GetChild(i).gameObject.SetActive(true);
                                     }
                                     else
                                     {
-                                        CategoryItemsSet[j].ItemsFemale[M].transform.GetChild(i).transform.gameObject.SetActive(false);
+                                        CategoryItemsSet[j].ItemsFemale[M].transform.GetChild(i).gameObject.SetActive(false);
                                     }
                                 }
 
@@ -432,7 +432,7 @@ public partial class PartsContoller : MonoBehaviour
                     if (AllCategories[i].transform.GetChild(j).gameObject.activeSelf) 
                     {
 
-                        CategoryItemsSet[i].ItemsLockedOnly.Add(AllCategories[i].transform.GetChild(j).gameObject.transform.gameObject );
+                        CategoryItemsSet[i].ItemsLockedOnly.Add(AllCategories[i].transform.GetChild(j).gameObject );
 
                     }
 
@@ -553,9 +553,9 @@ public partial class PartsContoller : MonoBehaviour
     {
 		// First activates every child of Muscle01[0]'s grandparent, so the layer parents are
 		// visible before single muscles are switched.
-		for(int i=0;i<Muscle01[0].transform.parent.parent.gameObject.transform.childCount;i++)
+		for(int i=0;i<Muscle01[0].transform.parent.parent.childCount;i++)
 		{
-			Muscle01[0].transform.parent.parent.gameObject.transform.GetChild(i).gameObject.SetActive(true);
+			Muscle01[0].transform.parent.parent.GetChild(i).gameObject.SetActive(true);
 		}
 		
         if (Num == 8 && CurrentDot < 4)
@@ -806,10 +806,10 @@ public partial class PartsContoller : MonoBehaviour
         {
             for (int j = 0; j < AllCategories[i].transform.childCount; j++)
             {
-                for (int k = 0; k < AllCategories[i].transform.GetChild(j).transform.childCount; k++)
+                for (int k = 0; k < AllCategories[i].transform.GetChild(j).childCount; k++)
                 {
 
-                    AllCategories[i].transform.GetChild(j).transform.GetChild(k).gameObject.AddComponent<MaterialObjectController>();
+                    AllCategories[i].transform.GetChild(j).GetChild(k).gameObject.AddComponent<MaterialObjectController>();
 
                 }
 
@@ -829,9 +829,9 @@ public partial class PartsContoller : MonoBehaviour
         {
             for (int j = 0; j < AllCategories[i].transform.childCount; j++)
             {
-                for (int k = 0; k < AllCategories[i].transform.GetChild(j).transform.childCount; k++)
+                for (int k = 0; k < AllCategories[i].transform.GetChild(j).childCount; k++)
                 {
-                    GameObject assign = AllCategories[i].transform.GetChild(j).transform.GetChild(k).gameObject;
+                    GameObject assign = AllCategories[i].transform.GetChild(j).GetChild(k).gameObject;
                     if (!assign.GetComponent<SRCMesh>())
                     {
                         if (assign.GetComponent<Renderer>())
@@ -945,11 +945,11 @@ public partial class PartsContoller : MonoBehaviour
         {
             for (int j = 0; j < AllCategories[i].transform.childCount; j++)
             {
-                for (int k = 0; k < AllCategories[i].transform.GetChild(j).transform.childCount; k++)
+                for (int k = 0; k < AllCategories[i].transform.GetChild(j).childCount; k++)
                 {
 
 
-                    AllCategories[i].transform.GetChild(j).transform.GetChild(k).gameObject.SetActive(false);
+                    AllCategories[i].transform.GetChild(j).GetChild(k).gameObject.SetActive(false);
 
                 }
 

@@ -68,7 +68,7 @@ public partial class PartsContoller : MonoBehaviour {
             {
                 foreach(Transform obj in bodyobj.GetComponentsInChildren<Transform>())
                 {
-                    if(obj.gameObject.transform.gameObject.tag == "GameBody")
+                    if(obj.tag == "GameBody")
                     {
                     }
 
@@ -85,7 +85,7 @@ public partial class PartsContoller : MonoBehaviour {
             {
                 foreach (Transform obj in bodyobj.GetComponentsInChildren<Transform>())
                 {
-                    if (obj.gameObject.transform.gameObject.tag == "GameBody")
+                    if (obj.tag == "GameBody")
                     {
                     }
                 }

@@ -96,9 +96,9 @@ public class UIMainCatStatus : MonoBehaviour
             // of 4 and a toggle set on.
             for (int j = 0; j< Categories[i].transform.childCount; j++)
             {
-              for (int k = 0; k < Categories[i].transform.GetChild(j).transform.childCount; k++)
+              for (int k = 0; k < Categories[i].transform.GetChild(j).childCount; k++)
                    {
-                      if (Categories[i].transform.GetChild(j).transform.GetChild(k).gameObject.activeInHierarchy)
+                      if (Categories[i].transform.GetChild(j).GetChild(k).gameObject.activeInHierarchy)
                         {
                             activeCounts++;
                         }
