@@ -73,9 +73,9 @@ public class BodyPartsCategory : MonoBehaviour
 		for (int i = 0; i < Parents.Count; i++)
 		{
 
-			Parents[i].gameObject.GetComponent<MaterialObjectController>().UnsetSelection();
-			Parents[i].gameObject.SetActive(true);
-			Parents[i].gameObject.GetComponent<MaterialObjectController>().SetNormal();
+			Parents[i].GetComponent<MaterialObjectController>().UnsetSelection();
+			Parents[i].SetActive(true);
+			Parents[i].GetComponent<MaterialObjectController>().SetNormal();
 
 		}
 	}

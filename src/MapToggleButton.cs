@@ -74,7 +74,7 @@ public class MapToggleButton : MonoBehaviour {
 
                         // Parents whose name starts with 03 are judged by Muscles, which looks one
                         // level deeper; other parents use the child's own active flag.
-                        if (ParentObj.transform.name.StartsWith("03") == false)
+                        if (ParentObj.name.StartsWith("03") == false)
                         {
                             if (ParentObj.transform.GetChild(i).gameObject.activeSelf)
                             {
@@ -97,7 +97,7 @@ public class MapToggleButton : MonoBehaviour {
                                 ToggleB.onValueChanged.SetPersistentListenerState(0, UnityEngine.Events.UnityEventCallState.RuntimeOnly);
                             }
                         }
-                        else if(ParentObj.transform.name.StartsWith("03"))
+                        else if(ParentObj.name.StartsWith("03"))
                         {                      
                             ToggleB.onValueChanged.SetPersistentListenerState(0, UnityEngine.Events.UnityEventCallState.Off);
                             ToggleB.isOn = Muscles(ParentObj.transform.GetChild(i).gameObject);

@@ -26,11 +26,11 @@ public class Map_Lines : MonoBehaviour {
 
     void Update()
     {
-        UILine.Points[0].x = stage1.GetComponent<RectTransform>().localPosition.x + Offset;
-        UILine.Points[0].y = stage1.GetComponent<RectTransform>().localPosition.y + Offset;
+        UILine.Points[0].x = stage1.localPosition.x + Offset;
+        UILine.Points[0].y = stage1.localPosition.y + Offset;
 
-        UILine.Points[1].x = stage2.GetComponent<RectTransform>().localPosition.x + Offset;
-        UILine.Points[1].y = stage2.GetComponent<RectTransform>().localPosition.y + Offset;
+        UILine.Points[1].x = stage2.localPosition.x + Offset;
+        UILine.Points[1].y = stage2.localPosition.y + Offset;
 
         GetComponent<UILineRenderer>().SetVerticesDirty();
     }

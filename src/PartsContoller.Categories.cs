@@ -501,7 +501,7 @@ public partial class PartsContoller : MonoBehaviour
         {
             if(!AllMuscles[i].activeInHierarchy)
             {
-                AllMuscles[i].gameObject.SetActive(false);
+                AllMuscles[i].SetActive(false);
             }
 
 

@@ -143,32 +143,32 @@ public partial class PartsContoller : MonoBehaviour {
 
     void ActivateExternal()
     {
-        ExternalParts.gameObject.SetActive(true);
+        ExternalParts.SetActive(true);
     }
 
     void DeActivateExternal()
     {
-        ExternalParts.gameObject.SetActive(false);
+        ExternalParts.SetActive(false);
     }
 
     void ActivateInternal()
     {
-        InternalParts.gameObject.SetActive(true);
+        InternalParts.SetActive(true);
     }
 
     void DeActivateInternal()
     {
-        InternalParts.gameObject.SetActive(false);
+        InternalParts.SetActive(false);
     }
 
     void ActivateAccessory()
     {
-        AccessoryParts.gameObject.SetActive(true);
+        AccessoryParts.SetActive(true);
     }
 
     void DeActivateAccessory()
     {
-        AccessoryParts.gameObject.SetActive(false);
+        AccessoryParts.SetActive(false);
     }
 
     /// <summary>
@@ -176,26 +176,26 @@ public partial class PartsContoller : MonoBehaviour {
     /// </summary>
     void ActivateMale()
     {
-        MaleHolder.gameObject.SetActive(true);
-        InternalMaleHolder.gameObject.SetActive(true);
+        MaleHolder.SetActive(true);
+        InternalMaleHolder.SetActive(true);
     }
 
     void DeActivateMale()
     {
-        MaleHolder.gameObject.SetActive(false);
-        InternalMaleHolder.gameObject.SetActive(false);
+        MaleHolder.SetActive(false);
+        InternalMaleHolder.SetActive(false);
     }
 
     void ActivateFemale()
     {
-        FemaleHolder.gameObject.SetActive(true);
-        InternalFemaleHolder.gameObject.SetActive(true);
+        FemaleHolder.SetActive(true);
+        InternalFemaleHolder.SetActive(true);
     }
 
     void DeActivateFemale()
     {
-        FemaleHolder.gameObject.SetActive(false);
-        InternalFemaleHolder.gameObject.SetActive(false);
+        FemaleHolder.SetActive(false);
+        InternalFemaleHolder.SetActive(false);
     }
 
     void ModifyMaterialsToTransparent(Transform target)
