@@ -123,7 +123,7 @@ public class AppRoot : MonoBehaviour
 		}
 		else if (!LockModelMovement && !LockModelMovementDragElement)
 		{
-			mTransform.Moveee();
+			mTransform.Move();
 		}
 
 		

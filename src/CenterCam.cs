@@ -22,8 +22,8 @@ public class CenterCam : MonoBehaviour {
 	public Vector3 RotStart;
 	public float FOV;
 	public GameObject CenterPosition;
-	private Camera_SO _UISettings;
-	private float MultiplayerSpeed;
+	private Camera_SO _CameraSettings;
+	private float SpeedMultiplier;
 	public bool isMoving;
 	private Vector3 ParentObjM;
 	private Vector3 CharacterObjParentM;
@@ -42,11 +42,11 @@ public class CenterCam : MonoBehaviour {
 		PosStartParent = ParentObj.transform.localPosition;
 
 		//Load SO File
-		_UISettings = Resources.Load<Camera_SO>("ScriptableObjects/CameraSettings");
+		_CameraSettings = Resources.Load<Camera_SO>("ScriptableObjects/CameraSettings");
 
 		// Scales every tween duration: with FocusSpeed 2, moves take 0.4 s and rotations 1.8 s in
 		// PosItem, and half that in ResetForNextPos.
-		MultiplayerSpeed = _UISettings.FocusSpeed;
+		SpeedMultiplier = _CameraSettings.FocusSpeed;
 
 
 	}
@@ -75,13 +75,13 @@ public class CenterCam : MonoBehaviour {
 			// Stops all running iTweens first so earlier tweens don't compete with the new
 			// targets.
 			iTween.Stop();
-			iTween.MoveTo(ParentObj, iTween.Hash("position", ParentObjM, "time", 0.2f*MultiplayerSpeed, "easetype", iTween.EaseType.linear, "islocal", true));
-			iTween.MoveTo(CharacterObjParent, iTween.Hash("position", CharacterObjParentM, "time", 0.2f*MultiplayerSpeed, "easetype", iTween.EaseType.linear));
-			iTween.MoveTo(CharacterObj, iTween.Hash("position", CharacterObjM, "time", 0.2f*MultiplayerSpeed, "easetype", iTween.EaseType.linear, "islocal", true));
+			iTween.MoveTo(ParentObj, iTween.Hash("position", ParentObjM, "time", 0.2f*SpeedMultiplier, "easetype", iTween.EaseType.linear, "islocal", true));
+			iTween.MoveTo(CharacterObjParent, iTween.Hash("position", CharacterObjParentM, "time", 0.2f*SpeedMultiplier, "easetype", iTween.EaseType.linear));
+			iTween.MoveTo(CharacterObj, iTween.Hash("position", CharacterObjM, "time", 0.2f*SpeedMultiplier, "easetype", iTween.EaseType.linear, "islocal", true));
 			// Only this rotation has a completion callback. At 0.9 times the factor it is the
 			// longest tween, so isMoving clears once everything has arrived.
-			iTween.RotateTo(CameraPos, iTween.Hash("rotation", CameraPosR, "time", 0.9f*MultiplayerSpeed, "easetype", iTween.EaseType.linear, "oncompletetarget", gameObject, "oncomplete", "SetMovingTrue"));
-			iTween.RotateTo(CharacterObj, iTween.Hash("rotation", CharacterObjR, "time", 0.9f*MultiplayerSpeed, "easetype", iTween.EaseType.linear));
+			iTween.RotateTo(CameraPos, iTween.Hash("rotation", CameraPosR, "time", 0.9f*SpeedMultiplier, "easetype", iTween.EaseType.linear, "oncompletetarget", gameObject, "oncomplete", "SetMovingTrue"));
+			iTween.RotateTo(CharacterObj, iTween.Hash("rotation", CharacterObjR, "time", 0.9f*SpeedMultiplier, "easetype", iTween.EaseType.linear));
 
 		}
 
@@ -96,12 +96,12 @@ public class CenterCam : MonoBehaviour {
 
 		CameraFov.GetComponent<ZoomTarget2>().distance = CameraDistance;
 		iTween.Stop();
-		iTween.MoveTo(ParentObj2, iTween.Hash("position", new Vector3(0.0f, -0.4406114f, -0.053391f), "time", 0.2f*MultiplayerSpeed/2, "easetype", iTween.EaseType.linear, "islocal", true));
-		iTween.MoveTo(ParentObj, iTween.Hash("position", new Vector3(0.0f, -0.4406114f, -0.053391f), "time", 0.2f*MultiplayerSpeed/2, "easetype", iTween.EaseType.linear, "islocal", true));
-		iTween.MoveTo(CharacterObjParent, iTween.Hash("position", new Vector3(0.0f, 6.16f, 0.1f), "time", 0.2f*MultiplayerSpeed/2, "easetype", iTween.EaseType.linear));
-		iTween.MoveTo(CharacterObj, iTween.Hash("position", new Vector3(0.0f, 20.19073f, -49.35176f), "time", 0.2f*MultiplayerSpeed/2, "easetype", iTween.EaseType.linear, "islocal", true));
-		iTween.RotateTo(CameraPos, iTween.Hash("rotation", RotStart, "time", 0.9f*MultiplayerSpeed/2, "easetype", iTween.EaseType.linear, "oncompletetarget", gameObject, "oncomplete", "SetMovingTrue"));
-		iTween.RotateTo(CharacterObj, iTween.Hash("rotation", CameraRot, "time", 0.9f*MultiplayerSpeed/2, "easetype", iTween.EaseType.linear));
+		iTween.MoveTo(ParentObj2, iTween.Hash("position", new Vector3(0.0f, -0.4406114f, -0.053391f), "time", 0.2f*SpeedMultiplier/2, "easetype", iTween.EaseType.linear, "islocal", true));
+		iTween.MoveTo(ParentObj, iTween.Hash("position", new Vector3(0.0f, -0.4406114f, -0.053391f), "time", 0.2f*SpeedMultiplier/2, "easetype", iTween.EaseType.linear, "islocal", true));
+		iTween.MoveTo(CharacterObjParent, iTween.Hash("position", new Vector3(0.0f, 6.16f, 0.1f), "time", 0.2f*SpeedMultiplier/2, "easetype", iTween.EaseType.linear));
+		iTween.MoveTo(CharacterObj, iTween.Hash("position", new Vector3(0.0f, 20.19073f, -49.35176f), "time", 0.2f*SpeedMultiplier/2, "easetype", iTween.EaseType.linear, "islocal", true));
+		iTween.RotateTo(CameraPos, iTween.Hash("rotation", RotStart, "time", 0.9f*SpeedMultiplier/2, "easetype", iTween.EaseType.linear, "oncompletetarget", gameObject, "oncomplete", "SetMovingTrue"));
+		iTween.RotateTo(CharacterObj, iTween.Hash("rotation", CameraRot, "time", 0.9f*SpeedMultiplier/2, "easetype", iTween.EaseType.linear));
 
 		return true;
 	}
@@ -113,12 +113,12 @@ public class CenterCam : MonoBehaviour {
 			// The distance is fixed here, while the other two methods take it as an argument.
 			CameraFov.GetComponent<ZoomTarget2>().distance = 25;
 			iTween.Stop();
-			iTween.MoveTo(ParentObj2, iTween.Hash("position", new Vector3(0.0f, -0.4406114f, -0.053391f), "time", 0.2f*MultiplayerSpeed, "easetype", iTween.EaseType.linear, "islocal", true));
-			iTween.MoveTo(ParentObj, iTween.Hash("position", new Vector3(0.0f, -0.4406114f, -0.053391f), "time", 0.2f*MultiplayerSpeed, "easetype", iTween.EaseType.linear, "islocal", true));
-			iTween.MoveTo(CharacterObjParent, iTween.Hash("position", new Vector3(0.0f, 6.16f, 0.1f), "time", 0.2f*MultiplayerSpeed, "easetype", iTween.EaseType.linear));
-			iTween.MoveTo(CharacterObj, iTween.Hash("position", new Vector3(0.0f, 20.19073f, -49.35176f), "time", 0.2f*MultiplayerSpeed, "easetype", iTween.EaseType.linear, "islocal", true));
-			iTween.RotateTo(CameraPos, iTween.Hash("rotation", RotStart, "time", 0.9f*MultiplayerSpeed, "easetype", iTween.EaseType.linear, "oncompletetarget", gameObject, "oncomplete", "SetMovingTrue"));
-			iTween.RotateTo(CharacterObj, iTween.Hash("rotation", CameraRot, "time", 0.9f*MultiplayerSpeed, "easetype", iTween.EaseType.linear));
+			iTween.MoveTo(ParentObj2, iTween.Hash("position", new Vector3(0.0f, -0.4406114f, -0.053391f), "time", 0.2f*SpeedMultiplier, "easetype", iTween.EaseType.linear, "islocal", true));
+			iTween.MoveTo(ParentObj, iTween.Hash("position", new Vector3(0.0f, -0.4406114f, -0.053391f), "time", 0.2f*SpeedMultiplier, "easetype", iTween.EaseType.linear, "islocal", true));
+			iTween.MoveTo(CharacterObjParent, iTween.Hash("position", new Vector3(0.0f, 6.16f, 0.1f), "time", 0.2f*SpeedMultiplier, "easetype", iTween.EaseType.linear));
+			iTween.MoveTo(CharacterObj, iTween.Hash("position", new Vector3(0.0f, 20.19073f, -49.35176f), "time", 0.2f*SpeedMultiplier, "easetype", iTween.EaseType.linear, "islocal", true));
+			iTween.RotateTo(CameraPos, iTween.Hash("rotation", RotStart, "time", 0.9f*SpeedMultiplier, "easetype", iTween.EaseType.linear, "oncompletetarget", gameObject, "oncomplete", "SetMovingTrue"));
+			iTween.RotateTo(CharacterObj, iTween.Hash("rotation", CameraRot, "time", 0.9f*SpeedMultiplier, "easetype", iTween.EaseType.linear));
 		}
 	}
 	/// <summary>

@@ -64,13 +64,13 @@ public class HideAllChildren : MonoBehaviour {
 					// The fourth character is the key. For a child whose characters 2 and 3 are F
 					// and 3, the key is 3, and in male mode every child whose name contains
 					// M3 is shown.
-					string Sbstr = ListAll [i].name.Substring (3, 1);
+					string Key = ListAll [i].name.Substring (3, 1);
 					if (PartsContoller.isMale) {
-						if (ListAll [i].name.Contains ("F" + Sbstr)) {
+						if (ListAll [i].name.Contains ("F" + Key)) {
 							ListAll [i].SetActive (false);
 							for (int t = 0; t < ListAll.Count;t++)
 							{
-								if(ListAll[t].name.Contains("M" + Sbstr))
+								if(ListAll[t].name.Contains("M" + Key))
 								{
 									ListAll [t].SetActive (true);
 								}
@@ -79,11 +79,11 @@ public class HideAllChildren : MonoBehaviour {
 					}
 
 					if (PartsContoller.isFemale) {
-						if (ListAll [i].name.Contains ("M" + Sbstr)) {
+						if (ListAll [i].name.Contains ("M" + Key)) {
 							ListAll [i].SetActive (false);
 							for (int t = 0; t < ListAll.Count;t++)
 							{
-								if(ListAll[t].name.Contains("F" + Sbstr))
+								if(ListAll[t].name.Contains("F" + Key))
 								{
 									ListAll [t].SetActive (true);
 								}

@@ -120,20 +120,20 @@ public class MapToggleButton : MonoBehaviour {
     /// </summary>
     public bool Muscles(GameObject Child)
     {
-        int ReturnI = 0;
+        int ActiveCount = 0;
         for (int j = 0; j < Child.transform.childCount; j++)
         {
             if (Child.transform.GetChild(j).gameObject.active)
             {
-                ReturnI += 1;
+                ActiveCount += 1;
                 
             }
         }
-        if(ReturnI == 0)
+        if(ActiveCount == 0)
         {
             return false;
         }
-        else if (ReturnI > 0)
+        else if (ActiveCount > 0)
         {
             return true;
         }

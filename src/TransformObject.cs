@@ -15,7 +15,7 @@ public class TransformObject
 		mPivot = goMove;
 	}
 
-	public void Moveee()
+	public void Move()
 	{
 		Transform cam = Camera.main.transform;
 		float x = Input.GetAxis("Mouse X");

@@ -20,10 +20,10 @@ public class UIMainCatStatus : MonoBehaviour
         Categories.Clear();
         // Each child of the second child of CenterLocalFocus is one category; Awake throws if that
         // object or that child is missing.
-        GameObject localFocusArray = GameObject.Find("CenterLocalFocus").transform.GetChild(1).gameObject;
-        for (int i = 0; i < localFocusArray.transform.childCount; i++)
+        GameObject categoriesHolder = GameObject.Find("CenterLocalFocus").transform.GetChild(1).gameObject;
+        for (int i = 0; i < categoriesHolder.transform.childCount; i++)
         {
-            Categories.Add(localFocusArray.transform.GetChild(i).gameObject);
+            Categories.Add(categoriesHolder.transform.GetChild(i).gameObject);
         }
     }
 
