@@ -108,7 +108,7 @@ public class ZoomTarget2 : MonoBehaviour
 
 
         Quaternion rotation = Quaternion.Euler(y, x, 0);
-        Vector3 position = gameObject.transform.rotation * new Vector3(0.0f, 0.0f, -distance) + target.position; //target position of the object
+        Vector3 position = transform.rotation * new Vector3(0.0f, 0.0f, -distance) + target.position; //target position of the object
 
 
     }
