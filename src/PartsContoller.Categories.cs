@@ -760,8 +760,7 @@ public partial class PartsContoller : MonoBehaviour
     /// </summary>
     public void SingleCatEnabled(string name)
     {
-        GameObject CatHolder = MainHolder.transform.Find(name).gameObject;
-        CatHolder.SetActive(true);
+        MainHolder.transform.Find(name).gameObject.SetActive(true);
         for (int i = 0; i < CategoryItemsSet.Count; i++)
         {
             if (CategoryItemsSet[i].CategoryName.Contains(name))

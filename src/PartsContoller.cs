@@ -125,9 +125,7 @@ public partial class PartsContoller : MonoBehaviour {
     /// </summary>
     public void MagicSwitch()
     {
-        GameObject[] List = GameObject.FindGameObjectsWithTag("Body");
-
-        foreach (GameObject LocalItem in List)
+        foreach (GameObject LocalItem in GameObject.FindGameObjectsWithTag("Body"))
         {
             if(LocalItem.GetComponent<Renderer>())
             {
