@@ -74,7 +74,7 @@ public class MapToggleButton : MonoBehaviour {
 
                         // Parents whose name starts with 03 are judged by Muscles, which looks one
                         // level deeper; other parents use the child's own active flag.
-                        if (ParentObj.transform.name.StartsWith("03") == false)
+                        if (ParentObj.name.StartsWith("03") == false)
                         {
                             if (ParentObj.transform.GetChild(i).gameObject.activeSelf)
                             {
@@ -97,7 +97,7 @@ public class MapToggleButton : MonoBehaviour {
                                 ToggleB.onValueChanged.SetPersistentListenerState(0, UnityEngine.Events.UnityEventCallState.RuntimeOnly);
                             }
                         }
-                        else if(ParentObj.transform.name.StartsWith("03"))
+                        else if(ParentObj.name.StartsWith("03"))
                         {                      
                             ToggleB.onValueChanged.SetPersistentListenerState(0, UnityEngine.Events.UnityEventCallState.Off);
                             ToggleB.isOn = Muscles(ParentObj.transform.GetChild(i).gameObject);
@@ -120,20 +120,20 @@ public class MapToggleButton : MonoBehaviour {
     /// </summary>
     public bool Muscles(GameObject Child)
     {
-        int ReturnI = 0;
+        int ActiveCount = 0;
         for (int j = 0; j < Child.transform.childCount; j++)
         {
             if (Child.transform.GetChild(j).gameObject.active)
             {
-                ReturnI += 1;
+                ActiveCount += 1;
                 
             }
         }
-        if(ReturnI == 0)
+        if(ActiveCount == 0)
         {
             return false;
         }
-        else if (ReturnI > 0)
+        else if (ActiveCount > 0)
         {
             return true;
         }

@@ -20,10 +20,10 @@ public class UIMainCatStatus : MonoBehaviour
         Categories.Clear();
         // Each child of the second child of CenterLocalFocus is one category; Awake throws if that
         // object or that child is missing.
-        GameObject localFocusArray = GameObject.Find("CenterLocalFocus").transform.GetChild(1).gameObject;
-        for (int i = 0; i < localFocusArray.transform.childCount; i++)
+        GameObject categoriesHolder = GameObject.Find("CenterLocalFocus").transform.GetChild(1).gameObject;
+        for (int i = 0; i < categoriesHolder.transform.childCount; i++)
         {
-            Categories.Add(localFocusArray.transform.GetChild(i).gameObject);
+            Categories.Add(categoriesHolder.transform.GetChild(i).gameObject);
         }
     }
 
@@ -96,9 +96,9 @@ public class UIMainCatStatus : MonoBehaviour
             // of 4 and a toggle set on.
             for (int j = 0; j< Categories[i].transform.childCount; j++)
             {
-              for (int k = 0; k < Categories[i].transform.GetChild(j).transform.childCount; k++)
+              for (int k = 0; k < Categories[i].transform.GetChild(j).childCount; k++)
                    {
-                      if (Categories[i].transform.GetChild(j).transform.GetChild(k).gameObject.activeInHierarchy)
+                      if (Categories[i].transform.GetChild(j).GetChild(k).gameObject.activeInHierarchy)
                         {
                             activeCounts++;
                         }
